@@ -1,0 +1,69 @@
+// The start: the screen printed as text. Rendering is not rebuilt; this lists what a player would see: the
+// visible interface's labels, sprites and buttons, the tiles on the field, the bar and the totals.
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static class TextScreen
+{
+    /// <summary>On screen: within the 1080 x 1920 view around UI Root's centre (a margin for half-hidden ones).</summary>
+    public static bool OnScreen(Vector3 p) { return Mathf.Abs(p.x) < 700f && Mathf.Abs(p.y) < 1100f; }
+
+    static float Alpha(GameObject g)
+    {
+        float a = 1f;
+        for (Transform t = g.transform; t != null; t = t.parent)
+        {
+            UIWidget w = t.GetComponents<UIWidget>().FirstOrDefault();
+            UIPanel p = t.GetComponents<UIPanel>().FirstOrDefault();
+            if (w != null) a *= w.alpha;
+            if (p != null) a *= p.alpha;
+        }
+        return a;
+    }
+
+    public static string Text()
+    {
+        StringBuilder sb = new StringBuilder("== screen ==\n");
+        GameObject ui = GameObject.Find("UI Root");
+        foreach (GameObject g in ui.GetComponentsInChildren<Transform>().Select(t => t.gameObject))
+        {
+            if (g == ui || !OnScreen(g.transform.position)) continue;
+            bool visible = Alpha(g) > 0.01f;
+            UILabel label = g.GetComponents<UILabel>().FirstOrDefault();
+            UISprite sprite = g.GetComponents<UISprite>().FirstOrDefault();
+            UI2DSprite sprite2D = g.GetComponents<UI2DSprite>().FirstOrDefault();
+            Button button = g.GetComponents<Button>().FirstOrDefault();
+            string line = "";
+            if (button != null)
+            {
+                BoxCollider box = g.GetComponents<BoxCollider>().FirstOrDefault();
+                line += "[" + g.name + (box != null && !box.enabled ? " (off)" : "") + "]";
+            }
+            if (visible && label != null && label.text != "") line += " " + g.name + ": \"" + label.text.Replace("\n", "\\n") + "\"";
+            if (visible && sprite != null && sprite.spriteName != "") line += " " + g.name + " <" + sprite.spriteName + ">";
+            if (visible && sprite2D != null && sprite2D.sprite2D != null) line += " " + g.name + " <" + sprite2D.sprite2D.name + ">";
+            if (line != "") sb.Append(Path(g)).Append(' ').Append(line.Trim()).Append('\n');
+        }
+        gameManager gm = GameObject.Find("GameManager").GetComponent<gameManager>();
+        GameObject bar = GameObject.Find("Bar");
+        var tiles = GameObject.FindGameObjectsWithTag("Rune").Concat(GameObject.FindGameObjectsWithTag("RuneSpecial"))
+            .Where(t => t.GetComponent<Rune>() != null).OrderBy(t => t.transform.position.x).ThenByDescending(t => t.transform.position.y).ToList();
+        if (tiles.Count > 0 || gm.spawnr.started)
+        {
+            sb.Append("field: bar y=").Append(bar.transform.position.y.ToString("F2"))
+              .Append(" top=").Append(gm.topBalance).Append(" bottom=").Append(gm.bottomBalance)
+              .Append(" score=").Append(gm.spawnr.finalScore).Append('\n');
+            foreach (GameObject t in tiles)
+                sb.Append("  tile ").Append(t.name).Append(" at (").Append(t.transform.position.x.ToString("F2")).Append(", ")
+                  .Append(t.transform.position.y.ToString("F2")).Append(")").Append('\n');
+        }
+        return sb.ToString();
+    }
+
+    static string Path(GameObject g)
+    {
+        string p = g.transform.parent != null && g.transform.parent.name != "UI Root" ? g.transform.parent.name + "/" : "";
+        return p + g.name;
+    }
+}

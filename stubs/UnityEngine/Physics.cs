@@ -1,0 +1,138 @@
+// Stand-in for the Unity engine (not rebuilt): plain 2D physics along y. A Rigidbody2D falls with gravityScale
+// (9.81 per s^2, down for a positive scale); collider boxes stop a moving body on contact and push resting bodies
+// along when what they rest on moves; OnCollisionEnter2D goes to both at first contact. BoxCollider is the 3D
+// collider that NGUI buttons carry (only its enabled flag matters here).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public partial class Rigidbody2D : Component
+    {
+        public float gravityScale = 1f;
+        public bool isKinematic;
+        public bool simulated = true;
+        public Vector2 velocity;
+        public float mass = 1f;
+        public float angularVelocity;
+    }
+
+    public partial class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+        internal virtual Vector2 LocalSize { get { return Vector2.one; } }
+        internal virtual Vector2 LocalCenter { get { return offset; } }
+        public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
+        /// <summary>World box: x min, x max, y min, y max.</summary>
+        internal (float x0, float x1, float y0, float y1) Box
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                Vector3 c = transform.TransformPoint(LocalCenter);
+                float hx = Mathf.Abs(LocalSize.x * s.x) / 2f, hy = Mathf.Abs(LocalSize.y * s.y) / 2f;
+                return (c.x - hx, c.x + hx, c.y - hy, c.y + hy);
+            }
+        }
+    }
+    public partial class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        internal override Vector2 LocalSize { get { return size; } }
+    }
+    public partial class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+        internal override Vector2 LocalSize
+        {
+            get { return new Vector2(points.Max(p => p.x) - points.Min(p => p.x), points.Max(p => p.y) - points.Min(p => p.y)); }
+        }
+        internal override Vector2 LocalCenter
+        {
+            get { return offset + new Vector2((points.Max(p => p.x) + points.Min(p => p.x)) / 2f, (points.Max(p => p.y) + points.Min(p => p.y)) / 2f); }
+        }
+    }
+    public partial class BoxCollider : Behaviour { public Vector3 size = Vector3.one; public Vector3 center; }
+
+    public partial class Collision2D
+    {
+        public Collider2D collider;
+        public Collider2D otherCollider;
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+    }
+
+    public static partial class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
+        static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        const float Skin = 0.001f;
+
+        static List<Collider2D> Colliders()
+        {
+            List<Collider2D> list = new List<Collider2D>();
+            foreach (GameObject g in Engine.AllObjects())
+                if (g.activeInHierarchy)
+                    foreach (Collider2D c in g.GetComponents<Collider2D>())
+                        if (c.enabled && !c.isTrigger) list.Add(c);
+            return list;
+        }
+
+        internal static void Simulate(float dt)
+        {
+            List<Collider2D> all = Colliders();
+            List<Collider2D> moving = all.Where(c => c.GetComponent<Rigidbody2D>() is Rigidbody2D rb && !rb.isKinematic && rb.simulated)
+                .OrderBy(c => Mathf.Abs(c.transform.position.y)).ToList();
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            foreach (Collider2D c in moving)
+            {
+                Rigidbody2D rb = c.GetComponent<Rigidbody2D>();
+                rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y + gravity.y * rb.gravityScale * dt);
+                float dy = rb.velocity.y * dt;
+                float before = c.Box.y0, beforeTop = c.Box.y1;
+                c.transform.position += new Vector3(0f, dy, 0f);
+                foreach (Collider2D o in all)
+                {
+                    if (o == c || o.transform.IsChildOf(c.transform) || c.transform.IsChildOf(o.transform)) continue;
+                    var a = c.Box; var b = o.Box;
+                    if (a.x1 <= b.x0 + Skin || a.x0 >= b.x1 - Skin) continue;
+                    if (a.y1 < b.y0 - Skin || a.y0 > b.y1 + Skin) continue;
+                    float mid = (a.y0 + a.y1) / 2f, omid = (b.y0 + b.y1) / 2f;
+                    bool above = before >= b.y1 - Skin * 10f ? true : beforeTop <= b.y0 + Skin * 10f ? false : mid >= omid;
+                    float push = above ? b.y1 - a.y0 : b.y0 - a.y1;
+                    c.transform.position += new Vector3(0f, push, 0f);
+                    if ((above && rb.velocity.y < 0f) || (!above && rb.velocity.y > 0f)) rb.velocity = new Vector2(rb.velocity.x, 0f);
+                    if (above && push > 0f && rb.velocity.y < 0f) rb.velocity = new Vector2(rb.velocity.x, 0f);
+                    (Collider2D, Collider2D) key = c.GetHashCode() < o.GetHashCode() ? (c, o) : (o, c);
+                    now.Add(key);
+                }
+            }
+            foreach ((Collider2D a, Collider2D b) in now)
+                if (!contacts.Contains((a, b)))
+                {
+                    Collide(a, b);
+                    Collide(b, a);
+                }
+            contacts = now;
+        }
+        static void Collide(Collider2D self, Collider2D other)
+        {
+            if (self.m_destroyed || !self.gameObject.activeInHierarchy) return;
+            Collision2D col = new Collision2D { collider = other, otherCollider = self };
+            foreach (Component comp in self.gameObject.components.ToList())
+                if (comp is MonoBehaviour mb && mb.enabled)
+                {
+                    System.Reflection.MethodInfo m = comp.GetType().GetMethod("OnCollisionEnter2D",
+                        System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                    if (m != null) Engine.Guard(() => m.Invoke(comp, new object[] { col }));
+                }
+        }
+    }
+
+    public partial class Transform
+    {
+        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
+    }
+}
