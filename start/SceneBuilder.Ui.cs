@@ -156,7 +156,7 @@ public static partial class SceneBuilder
         Btn("TogglePause", gm._hudContainerStatic, gm, "TogglePause");
         gm._topNumber = Label("_topNumber", gm._hudContainer);
         gm._bottomNumber = Label("_bottomNumber", gm._hudContainer);
-        gm._hudConsumablesContainer = O("_hudConsumablesContainer", hud, -660, -135);
+        gm._hudConsumablesContainer = O("_hudConsumablesContainer", hud, -660, -135, false);
         O<UIGrid>("consumablesGrid", gm._hudConsumablesContainer);
         gm.HudConsumableSprites = new[] { "6", "7", "8", "9", "13" }.Select(n => Spr("hudItem" + n, gm._hudConsumablesContainer, "item_" + n)).ToArray();
         gm._starsHud = Stars(gm._hudContainer, new[] { "star1", "star2", "star3", "star4", "m01", "m02", "m03" }, false);
@@ -291,6 +291,8 @@ public static partial class SceneBuilder
         GameObject panel = gm._missionsPanel = O("_missionsPanel", ui, -1200, 0);
         tm._missionsPanel = panel.AddComponent<UIPanel>();
         tm._missionsGrid = O<UIGrid>("_missionsGrid", panel);
+        tm._missionsGrid.arrangement = UIGrid.Arrangement.Vertical;
+        tm._missionsGrid.cellHeight = 100f;
         tm._czysciec = O("_czysciec", panel, 5000, 0).transform;
         int[] timed = { 8, 12, 13, 21, 25, 30, 31, 32, 35 };
         tm._missions = Enumerable.Range(0, 42).Select(i =>

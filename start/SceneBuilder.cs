@@ -263,11 +263,12 @@ public static partial class SceneBuilder
     /// <summary>Fills each null serialized reference of an engine or NGUI type, as the scene file would.</summary>
     static void FillBlanks()
     {
+        placements = Placements();
         foreach (GameObject root in Engine.Roots().ToList().Concat(prefabs.ToList()))
             foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 if (!IsGameClass(mb.GetType())) continue;
-                GameObject holder = root.isAsset ? root : ui;
+                GameObject holder = root.isAsset ? root : mb.transform.IsChildOf(ui.transform) && mb.gameObject != ui ? mb.gameObject : ui;
                 for (Type k = mb.GetType(); k != typeof(MonoBehaviour); k = k.BaseType)
                     foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
@@ -281,8 +282,40 @@ public static partial class SceneBuilder
                     }
             }
     }
+    /// <summary>Where a blank of a manager's field sits: its panel, and its rest position there.</summary>
+    static Dictionary<string, (GameObject parent, float x, float y)> Placements()
+    {
+        GameObject unused = O("_unusedBuffs", ui, 3000, 0), coins = O("coinsAnchor", top, 1000, 0);
+        var p = new Dictionary<string, (GameObject, float, float)>();
+        void At(GameObject parent, float x, float y, params string[] names) { foreach (string n in names) p[n] = (parent, x, y); }
+        At(gm._hudContainer, 0, 0, "scoreCounter", "balanceCounter", "_sumaLiczbLabel", "_levelNumberLabel", "_gridBuffs", "_bhitsLabel", "_bshitsLabel");
+        At(gm._hudContainerStatic, 0, 0, "_staticScoreLabel", "_staticLevelLabel", "_timeLabel", "_timeBonusLabel");
+        At(unused, 0, 0, "_gridUnusedBuffs", "_lightBuffIcon", "_freezeBuffIcon", "_shrinkBuffIcon", "_speedBuffIcon", "_shakeBuffIcon", "_shieldBuffIcon", "_slowBuffIcon", "_extendBuffIcon", "_debugTitle");
+        At(gm._boostsPanel, 0, 0, "_currentBoostMultiplayerLabel", "_boostSlotA", "_boostSlotB", "_boostSlotC", "_namesContainer", "_slotAname", "_slotBname", "_slotCname",
+            "_lastUsedContainer", "_lastUsedContainerRandom", "_lastUsedContainerLast");
+        At(gm.summaryScreen, 0, 0, "summaryScoreCounter", "summaryBalanceHitsCount", "summarySumOfNumbersCount", "summaryLabel", "summaryLevelIcon", "_NextStarContainer", "_NextStarCount");
+        At(gm.summaryScreenStatic, 0, 0, "summaryScoreCounterStatic", "summaryBalanceHitsCountStatic", "summarySumOfNumbersCountStatic", "summaryLabelStatic",
+            "summaryTimeLabelStatic", "summaryLevelIconStatic", "_NextStarContainerStatic", "_NextStarCountStatic");
+        At(ui, 1080, 23, "StartText1", "StartText2", "StartText3", "BalancetartText", "Balance321StartText", "startText");
+        At(gm._menuPanel.gameObject, 0, 0, "_newItemsInShopLabel", "_newLabelChallenges", "_newLabelOnDailyButton");
+        At(gm.levelsPanel.gameObject, 0, 0, "_bestScoreLevels");
+        At(gm._challengesPanel, 0, 0, "_bestScoreStatics");
+        At(bottom, 0, -400, "_tutorialContainer");
+        At(coins, -2000, -80, "_newCoinsPopup");
+        At(coins, -2000, -200, "_newGreenShamrocksPopup", "_newGoldenShamrocksPopup", "_newGuardsPopup");
+        At(top, 1200, -80, "_newMissionPopup", "_newMissionsPopup", "_missionCompletedPopup");
+        return p;
+    }
+    static Dictionary<string, (GameObject parent, float x, float y)> placements;
+
     static UnityEngine.Object MakeBlank(string name, Type t, GameObject holder)
     {
+        if (placements.TryGetValue(name, out var place))
+        {
+            GameObject g = BlankObject(name, place.parent);
+            g.transform.localPosition = new Vector3(place.x, place.y, 0f);
+            return t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : (UnityEngine.Object)g.GetComponent(t);
+        }
         if (typeof(Component).IsAssignableFrom(t))
         {
             GameObject g = BlankObject(name, holder);

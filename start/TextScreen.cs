@@ -7,7 +7,7 @@ using UnityEngine;
 public static class TextScreen
 {
     /// <summary>On screen: within the 1080 x 1920 view around UI Root's centre (a margin for half-hidden ones).</summary>
-    public static bool OnScreen(Vector3 p) { return Mathf.Abs(p.x) < 700f && Mathf.Abs(p.y) < 1100f; }
+    public static bool OnScreen(Vector3 p) { return Mathf.Abs(p.x) < 640f && Mathf.Abs(p.y) < 1100f; }
 
     static float Alpha(GameObject g)
     {

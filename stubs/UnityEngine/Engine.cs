@@ -39,25 +39,45 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Roots() { return roots.Where(g => !g.isAsset && !g.m_destroyed).ToList(); }
         public static IEnumerable<GameObject> AllObjects()
         {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject r in Roots()) AddTree(r, list, false);
+            List<GameObject> list = new List<GameObject>(roots.Count * 8);
+            foreach (GameObject r in roots.ToArray()) if (!r.isAsset && !r.m_destroyed) AddTree(r, list, false);
             return list;
         }
         static void AddTree(GameObject g, List<GameObject> list, bool activeOnly)
         {
             if (g.m_destroyed || (activeOnly && !g.activeSelf)) return;
             list.Add(g);
-            foreach (Transform c in g.transform.children.ToList()) AddTree(c.gameObject, list, activeOnly);
+            List<Transform> ch = g.transform.children;
+            for (int i = 0; i < ch.Count; i++) AddTree(ch[i].gameObject, list, activeOnly);
         }
-        static List<MonoBehaviour> ActiveBehaviours()
+        /// <summary>The enabled behaviours and colliders on active objects, in tree order, taken once a frame.</summary>
+        static readonly List<MonoBehaviour> frameStarts = new List<MonoBehaviour>(), frameFixed = new List<MonoBehaviour>(),
+            frameUpdates = new List<MonoBehaviour>(), frameLate = new List<MonoBehaviour>();
+        internal static readonly List<Collider2D> frameColliders = new List<Collider2D>();
+        static void TakeFrame()
         {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject r in Roots()) AddTree(r, list, true);
-            List<MonoBehaviour> mbs = new List<MonoBehaviour>();
-            foreach (GameObject g in list)
-                foreach (Component c in g.components)
-                    if (c is MonoBehaviour mb && mb.enabled && !mb.m_destroyed) mbs.Add(mb);
-            return mbs;
+            frameStarts.Clear(); frameFixed.Clear(); frameUpdates.Clear(); frameLate.Clear();
+            frameColliders.Clear();
+            foreach (GameObject r in roots.ToArray()) if (!r.isAsset) Visit(r);
+        }
+        static void Visit(GameObject g)
+        {
+            if (g.m_destroyed || !g.activeSelf) return;
+            foreach (Component c in g.components)
+            {
+                if (c is MonoBehaviour mb)
+                {
+                    if (!mb.enabled || mb.m_destroyed) continue;
+                    var l = Loop(mb.GetType());
+                    if (!mb.started) frameStarts.Add(mb);
+                    if (l.fixedUpdate != null) frameFixed.Add(mb);
+                    if (l.update != null) frameUpdates.Add(mb);
+                    if (l.lateUpdate != null) frameLate.Add(mb);
+                }
+                else if (c is Collider2D col && col.enabled && !col.isTrigger && !col.m_destroyed) frameColliders.Add(col);
+            }
+            List<Transform> ch = g.transform.children;
+            for (int i = 0; i < ch.Count; i++) Visit(ch[i].gameObject);
         }
 
         internal static MethodInfo FindMethod(Type t, string name)
@@ -68,6 +88,20 @@ namespace UnityEngine
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0);
             methods[(t, name)] = m;
             return m;
+        }
+        static readonly Dictionary<Type, (MethodInfo start, MethodInfo fixedUpdate, MethodInfo update, MethodInfo lateUpdate)> loopMethods
+            = new Dictionary<Type, (MethodInfo, MethodInfo, MethodInfo, MethodInfo)>();
+        static (MethodInfo start, MethodInfo fixedUpdate, MethodInfo update, MethodInfo lateUpdate) Loop(Type t)
+        {
+            if (!loopMethods.TryGetValue(t, out var l))
+                loopMethods[t] = l = (FindMethod(t, "Start"), FindMethod(t, "FixedUpdate"), FindMethod(t, "Update"), FindMethod(t, "LateUpdate"));
+            return l;
+        }
+        static void CallLoop(MonoBehaviour mb, MethodInfo m)
+        {
+            if (m == null || mb.m_destroyed) return;
+            try { m.Invoke(mb, null); }
+            catch (TargetInvocationException e) { Guard(() => throw e.InnerException); }
         }
         internal static void Call(MonoBehaviour mb, string name)
         {
@@ -227,9 +261,10 @@ namespace UnityEngine
             Time.unscaledTime += FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             float dt = FrameTime * Time.timeScale;
+            TakeFrame();
 
-            foreach (MonoBehaviour mb in ActiveBehaviours())
-                if (!mb.started && !mb.m_destroyed) { mb.started = true; Call(mb, "Start"); }
+            foreach (MonoBehaviour mb in frameStarts.ToArray())
+                if (!mb.started && !mb.m_destroyed) { mb.started = true; if (Loop(mb.GetType()).start != null) Call(mb, "Start"); }
 
             fixedAccumulator += dt;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
@@ -237,13 +272,13 @@ namespace UnityEngine
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Time.fixedTime += Time.fixedDeltaTime;
-                foreach (MonoBehaviour mb in ActiveBehaviours()) if (mb.started) Call(mb, "FixedUpdate");
+                foreach (MonoBehaviour mb in frameFixed.ToArray()) if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) CallLoop(mb, Loop(mb.GetType()).fixedUpdate);
                 Physics2D.Simulate(Time.fixedDeltaTime);
             }
 
             Time.time += dt;
             Time.deltaTime = dt;
-            foreach (MonoBehaviour mb in ActiveBehaviours()) if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update");
+            foreach (MonoBehaviour mb in frameUpdates.ToArray()) if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) CallLoop(mb, Loop(mb.GetType()).update);
 
             foreach (var inv in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToList())
             {
@@ -253,7 +288,7 @@ namespace UnityEngine
             }
 
             RunRoutines();
-            foreach (MonoBehaviour mb in ActiveBehaviours()) if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in frameLate.ToArray()) if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) CallLoop(mb, Loop(mb.GetType()).lateUpdate);
 
             foreach (var d in destroys.Where(d => d.due <= Time.time).ToList())
             {

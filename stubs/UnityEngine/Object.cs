@@ -143,8 +143,16 @@ namespace UnityEngine
                     }
                 return null;
             }
-            foreach (GameObject go in Engine.AllObjects())
-                if (go.name == name && go.activeInHierarchy) return go;
+            foreach (GameObject root in Engine.roots.ToArray())
+                if (!root.isAsset && !root.m_destroyed && FindActive(root, name) is GameObject found) return found;
+            return null;
+        }
+        static GameObject FindActive(GameObject g, string name)
+        {
+            if (!g.m_active || g.m_destroyed) return null;
+            if (g.name == name) return g;
+            List<Transform> ch = g.transform.children;
+            for (int i = 0; i < ch.Count; i++) if (FindActive(ch[i].gameObject, name) is GameObject f) return f;
             return null;
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)

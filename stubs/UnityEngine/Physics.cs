@@ -70,19 +70,10 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         const float Skin = 0.001f;
 
-        static List<Collider2D> Colliders()
-        {
-            List<Collider2D> list = new List<Collider2D>();
-            foreach (GameObject g in Engine.AllObjects())
-                if (g.activeInHierarchy)
-                    foreach (Collider2D c in g.GetComponents<Collider2D>())
-                        if (c.enabled && !c.isTrigger) list.Add(c);
-            return list;
-        }
-
         internal static void Simulate(float dt)
         {
-            List<Collider2D> all = Colliders();
+            List<Collider2D> all = Engine.frameColliders.Where(c => !c.m_destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
+            Dictionary<Collider2D, (float x0, float x1, float y0, float y1)> boxes = all.ToDictionary(c => c, c => c.Box);
             List<Collider2D> moving = all.Where(c => c.GetComponent<Rigidbody2D>() is Rigidbody2D rb && !rb.isKinematic && rb.simulated)
                 .OrderBy(c => Mathf.Abs(c.transform.position.y)).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
@@ -91,23 +82,27 @@ namespace UnityEngine
                 Rigidbody2D rb = c.GetComponent<Rigidbody2D>();
                 rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y + gravity.y * rb.gravityScale * dt);
                 float dy = rb.velocity.y * dt;
-                float before = c.Box.y0, beforeTop = c.Box.y1;
-                c.transform.position += new Vector3(0f, dy, 0f);
+                var a = boxes[c];
+                float before = a.y0, beforeTop = a.y1, moved = dy;
+                a = (a.x0, a.x1, a.y0 + dy, a.y1 + dy);
                 foreach (Collider2D o in all)
                 {
-                    if (o == c || o.transform.IsChildOf(c.transform) || c.transform.IsChildOf(o.transform)) continue;
-                    var a = c.Box; var b = o.Box;
+                    if (o == c) continue;
+                    var b = boxes[o];
                     if (a.x1 <= b.x0 + Skin || a.x0 >= b.x1 - Skin) continue;
                     if (a.y1 < b.y0 - Skin || a.y0 > b.y1 + Skin) continue;
+                    if (o.transform.IsChildOf(c.transform) || c.transform.IsChildOf(o.transform)) continue;
                     float mid = (a.y0 + a.y1) / 2f, omid = (b.y0 + b.y1) / 2f;
                     bool above = before >= b.y1 - Skin * 10f ? true : beforeTop <= b.y0 + Skin * 10f ? false : mid >= omid;
                     float push = above ? b.y1 - a.y0 : b.y0 - a.y1;
-                    c.transform.position += new Vector3(0f, push, 0f);
+                    a = (a.x0, a.x1, a.y0 + push, a.y1 + push);
+                    moved += push;
                     if ((above && rb.velocity.y < 0f) || (!above && rb.velocity.y > 0f)) rb.velocity = new Vector2(rb.velocity.x, 0f);
-                    if (above && push > 0f && rb.velocity.y < 0f) rb.velocity = new Vector2(rb.velocity.x, 0f);
                     (Collider2D, Collider2D) key = c.GetHashCode() < o.GetHashCode() ? (c, o) : (o, c);
                     now.Add(key);
                 }
+                boxes[c] = a;
+                c.transform.position += new Vector3(0f, moved, 0f);
             }
             foreach ((Collider2D a, Collider2D b) in now)
                 if (!contacts.Contains((a, b)))
