@@ -1,0 +1,54 @@
+// The start: scene1's challenges (static levels) and their pre-built fields, in its plainest working form. Panels rest where the scripts' own tweens send them
+// when hidden; buttons carry the handler their NGUI onClick would run.
+using System.Linq;
+using UnityEngine;
+
+public static partial class SceneBuilder
+{
+    static void BuildChallenges()
+    {
+        GameObject panel = gm._challengesPanel = O("_challengesPanel", ui, 1080, 0);
+        gm._challengesContainer = O("_challengesContainer", bottom, 0, -400);
+        lm.statics = Enumerable.Range(0, 16).Select(i =>
+        {
+            GameObject t = Btn(i.ToString(), panel, gm, "StartStaticGame");
+            Spr("0i", t, "challenge_" + i);
+            foreach (string n in new[] { "01", "02", "03", "04" }) Spr(n, t);
+            Label("lockedText", t);
+            return t.transform;
+        }).ToArray();
+        int[] sums = new int[16];
+        gm._staticLevels = Enumerable.Range(0, 16).Select(i =>
+        {
+            GameObject level = Prefab("challenge" + i);
+            // Two to five columns of tiles above and below the bar, top and bottom equal in sum.
+            int cols = 2 + i % 4, sum = 0;
+            for (int c = 0; c < cols; c++)
+            {
+                int v = 1 + (i + c * 3) % 9;
+                sum += 2 * v;
+                StaticTile(level, v.ToString(), -2f + c * 1.33f, 0.45f, 1f);
+                StaticTile(level, (200 + v).ToString(), -2f + c * 1.33f, -0.45f, -1f);
+            }
+            sums[i] = sum;
+            return level;
+        }).ToArray();
+        lm.staticLevelMaxPoints = sums;
+        lm.staticLevel1StarPoints = sums.Select(s => s / 3).ToArray();
+        lm.staticLevel2StarPoints = sums.Select(s => s * 2 / 3).ToArray();
+        lm.staticLevel3StarPoints = sums;
+    }
+
+    static void StaticTile(GameObject level, string name, float x, float y, float gravity)
+    {
+        Transform prefab = sp.Numbers.First(n => n.name == name);
+        GameObject t = Object.Instantiate(prefab.gameObject);
+        t.name = name;
+        t.transform.SetParent(level.transform, false);
+        t.transform.localPosition = new Vector3(x, y, 0);
+        Object.DestroyImmediate(t.GetComponent<BoxCollider2D>());
+        t.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.6f, -0.35f), new Vector2(0.6f, -0.35f), new Vector2(0.6f, 0.35f), new Vector2(-0.6f, 0.35f) };
+        t.GetComponent<Rigidbody2D>().gravityScale = gravity;
+        t.SetActive(false);
+    }
+}

@@ -1,0 +1,143 @@
+// The start: scene1's level select, level tables, HUD, pause, summaries, tier selectors and boosts panel, in its plainest working form. Panels rest where the scripts' own tweens send them
+// when hidden; buttons carry the handler their NGUI onClick would run.
+using System.Linq;
+using UnityEngine;
+
+public static partial class SceneBuilder
+{
+    static void BuildLevels()
+    {
+        GameObject panel = O("levelsPanel", ui, 1280, 0);
+        gm.levelsPanel = panel.transform;
+        gm.levelsScrollView = O("levelsScrollView", panel).transform;
+        gm.levelsScroller = gm.levelsScrollView;
+        gm.grid = O("grid", gm.levelsScrollView.gameObject);
+        UICenterOnChild center = gm.grid.AddComponent<UICenterOnChild>();
+        lm.level = Enumerable.Range(0, 52).Select(i =>
+        {
+            GameObject t = O(i.ToString(), gm.grid, i * 400, 0);
+            Btn(t, center, "CenterOn");
+            UILabel locked = Label("lockedText", t);
+            locked.gameObject.tag = "starDecount";
+            Spr("0i", t, "level_" + i);
+            foreach (string n in new[] { "01", "02", "03", "04", "m01", "m02", "m03", "specialText", "leaderboardsButton" }) Spr(n, t);
+            Label("new_level_label", t);
+            Label("LevelBestScoreCount", t);
+            return t.transform;
+        }).ToArray();
+        gm._leftButton = Btn("ScrollLeft", panel, gm, "ScrollLeft", -450, 0);
+        gm._rightButton = Btn("ScrollRight", panel, gm, "ScrollRight", 450, 0);
+        gm._leftButton.AddComponent<UILabel>().text = "<";
+        gm._rightButton.AddComponent<UILabel>().text = ">";
+        gm.startButton = Btn("StartGame", panel, gm, "StartGame", 0, -600).transform;
+        gm.startButton.gameObject.AddComponent<UILabel>().text = "PLAY";
+        lm._newLabelColor = Color.white;
+
+        // The level tables: a level drops 20 + 4 per level of points on each side's share; stars come at
+        // quarters of that total, the master stars above it.
+        lm.levelStatus = new int[100];
+        lm.levelDrop = Table(52, i => 20 + 4 * i);
+        lm.levelSpecialDrop = Table(52, i => i < 2 || i == 51 ? 0 : i == 50 ? 10 : System.Math.Min(1 + (i - 2) / 6, 8));
+        lm.levelSpecialDropCurrent = (int[])lm.levelSpecialDrop.Clone();
+        lm.levelMaxPoints = Table(52, i => lm.levelDrop[i] * 2);
+        lm.level1StarPoints = Table(52, i => lm.levelDrop[i] / 4);
+        lm.level2StarPoints = Table(52, i => lm.levelDrop[i] / 2);
+        lm.level3StarPoints = Table(52, i => lm.levelDrop[i] * 3 / 4);
+        lm.level4StarPoints = Table(52, i => lm.levelDrop[i]);
+        lm.level5StarPoints = Table(52, i => lm.levelDrop[i] * 5 / 4);
+        lm.level6StarPoints = Table(52, i => lm.levelDrop[i] * 3 / 2);
+        lm.level7StarPoints = Table(52, i => lm.levelDrop[i] * 2);
+    }
+
+    static void BuildPlay()
+    {
+        GameObject hud = O("ingameHUD", ui);
+        gm.ingameHUD = hud.transform;
+        gm._hudContainer = O("_hudContainer", top, 0, 400);
+        gm._hudContainerStatic = O("_hudContainerStatic", top, 0, 400);
+        Btn("TogglePause", gm._hudContainer, gm, "TogglePause");
+        Btn("TogglePause", gm._hudContainerStatic, gm, "TogglePause");
+        gm._topNumber = Label("_topNumber", gm._hudContainer);
+        gm._bottomNumber = Label("_bottomNumber", gm._hudContainer);
+        gm._hudConsumablesContainer = O("_hudConsumablesContainer", hud, -660, -135, false);
+        O<UIGrid>("consumablesGrid", gm._hudConsumablesContainer);
+        gm.HudConsumableSprites = new[] { "6", "7", "8", "9", "13" }.Select(n => Spr("hudItem" + n, gm._hudConsumablesContainer, "item_" + n)).ToArray();
+        gm._starsHud = Stars(gm._hudContainer, new[] { "star1", "star2", "star3", "star4", "m01", "m02", "m03" }, false);
+        gm._starsStaticHud = Stars(gm._hudContainerStatic, new[] { "star1s", "star2s", "star3s" }, false);
+
+        GameObject pause = gm.pauseScreen = O("pauseScreen", ui, 0, -2400);
+        gm._pauseContainer = O("_pauseContainer", bottom, 0, -400);
+        Btn("RestartLevel", gm._pauseContainer, gm, "RestartLevel");
+        Btn("BackToLevels", gm._pauseContainer, gm, "BackToLevels");
+
+        GameObject summary = gm.summaryScreen = O("summaryScreen", ui, 0, -2400);
+        gm._summaryContainer = O("_summaryContainer", bottom, 0, -400);
+        gm._summaryNextLevelButton = Btn("NextLevel", gm._summaryContainer, gm, "NextLevel");
+        Btn("RestartLevel", gm._summaryContainer, gm, "RestartLevel");
+        Btn("BackToLevels", gm._summaryContainer, gm, "BackToLevels");
+        Btn("GoToLeaderboardsSummary", gm._summaryContainer, gm, "GoToLeaderboardsSummary");
+        gm._starsSummary = Stars(summary, new[] { "star1", "star2", "star3", "star4", "m01", "m02", "m03" }, true);
+
+        GameObject summaryStatic = gm.summaryScreenStatic = O("summaryScreenStatic", ui, 0, -2400);
+        gm._summaryContainerStatic = O("_summaryContainerStatic", bottom, 0, -400);
+        gm._summaryNextLevelButtonStatic = Btn("NextStaticLevel", gm._summaryContainerStatic, gm, "NextStaticLevel");
+        Btn("BackToStatics", gm._summaryContainerStatic, gm, "BackToStatics");
+        gm._starsStaticSummary = Stars(summaryStatic, new[] { "star1s", "star2s", "star3s" }, false);
+
+        gm._SpecialLevelSelector_Speed = Selector("_SpecialLevelSelector_Speed", "StartSpeedBonus");
+        gm._SpecialLevelSelector_Slow = Selector("_SpecialLevelSelector_Slow", "StartSlowBonus");
+
+        // The boosts panel: slots a, b, c; boost icons named by their id; the consumables named by item id.
+        GameObject boosts = gm._boostsPanel = O("_boostsPanel", ui, 1080, 0);
+        Btn("SetRandomBoosts", boosts, sp, "SetRandomBoosts");
+        Btn("SetLastUsedBoosts", boosts, sp, "SetLastUsedBoosts");
+        sp._slots = new[] { "a", "b", "c" }.Select(n =>
+        {
+            GameObject s = Btn(n, boosts, sp, "OpenSlot");
+            s.AddComponent<UISprite>();
+            O("child0", s);
+            O("earn", s, 0, 0, false);
+            O("new", s, 0, 0, false);
+            return s;
+        }).ToArray();
+        GameObject icons = sp._boostsContainer = O("_boostsContainer", boosts);
+        sp._boosts = Enumerable.Range(1, 15).Select(i =>
+        {
+            GameObject b = Btn(i.ToString(), icons, sp, "SetBoost");
+            b.AddComponent<UISprite>();
+            O("lock", b, 0, 0, false);
+            O("new", b, 0, 0, false);
+            return b;
+        }).ToArray();
+        sp._boostsGO = new[] { O("0", icons, 0, 0, false) }.Concat(sp._boosts).ToArray();
+        gm.ConsumableCountOnBoosts = new[] { "6", "7", "8", "9", "13" }.Select(n =>
+        {
+            GameObject c = Btn(n, boosts, gm, "ResolveClickOnConsumable");
+            GameObject mark = O("button", c);
+            O("checkmark", mark, 0, 0, false);
+            UILabel count = Label("count" + n, c);
+            O("zero", count.gameObject, 0, 0, false);
+            O("owned", count.gameObject, 0, 0, false);
+            return count;
+        }).ToArray();
+        sp._stateRunes = new GameObject[9];
+    }
+
+    static ingameStars[] Stars(GameObject parent, string[] names, bool summary)
+    {
+        return names.Select(n =>
+        {
+            ingameStars s = O<ingameStars>(n, parent);
+            s.gameObject.AddComponent<UISprite>();
+            s._masterOnSummary = summary && n.StartsWith("m");
+            return s;
+        }).ToArray();
+    }
+
+    static GameObject Selector(string name, string handler)
+    {
+        GameObject s = O(name, ui, 0, -1200);
+        for (int i = 0; i < 4; i++) Btn(i.ToString(), s, gm, handler).AddComponent<UI2DSprite>();
+        return s;
+    }
+}

@@ -1,0 +1,55 @@
+// The start: scene1's shop, in its plainest working form. Panels rest where the scripts' own tweens send them
+// when hidden; buttons carry the handler their NGUI onClick would run.
+using System.Linq;
+using UnityEngine;
+
+public static partial class SceneBuilder
+{
+    static void BuildShop()
+    {
+        GameObject panel = O("upgradePanel", ui, 0, 2500);
+        gm.upgradePanel = panel.transform;
+        shop._upgradePanel = panel;
+        O<UIScrollView>("scrollView", panel);
+        shop.upgradeGrid = O("upgradeGrid", panel);
+        UICenterOnChild center = shop.upgradeGrid.AddComponent<UICenterOnChild>();
+        GameObject small = O("items", panel, 0, 300);
+        shop.item = Enumerable.Range(0, 14).Select(i =>
+        {
+            GameObject t = Btn(i.ToString(), small, shop, "SelectUpgrade");
+            t.AddComponent<UI2DSprite>();
+            foreach (string n in new[] { "skillStar1", "skillStar2", "skillStar3", "mysterious", "mysteroious" }) O<UI2DSprite>(n, t);
+            O<UI2DSprite>("question", t).gameObject.AddComponent<BoxCollider>();
+            UILabel unlock = Label("unlock_text", t);
+            O("zero", unlock.gameObject, 0, 0, false);
+            return t.transform;
+        }).ToArray();
+        shop.itemBig = Enumerable.Range(0, 14).Select(i =>
+        {
+            GameObject t = O(i.ToString(), shop.upgradeGrid, i * 800, 0);
+            Label("lockedText", t);
+            O<UI2DSprite>("skill", t);
+            foreach (string n in new[] { "priceIcon", "aktualneStar1", "aktualneStar2", "aktualneStar3" }) O<UI2DSprite>(n, t);
+            foreach (string n in new[] { "aktualneDescription", "aktualneDescription2", "ulepszeniePrice", "coTitle", "Conusmable_owned_count" }) Label(n, t);
+            return t.transform;
+        }).ToArray();
+        GameObject buy = Btn("BUY", panel, gm, "AreYouSure", 320, -700);
+        buy.AddComponent<buyButton>();
+        shop._buyButton = buy.AddComponent<UILabel>();
+        gm.buyButton = buy;
+        Btn("HidePanel2", panel, shop, "HidePanel2");
+        shop._backButton = Label("shopBack", panel);
+        GameObject sure = gm.areYouSurePanel = shop.areYouSurePanel = O("areYouSurePanel", ui, 0, 2500);
+        Btn("AreYouSureYes", sure, gm, "AreYouSureYes");
+        Btn("AreYouSureNo", sure, gm, "AreYouSureNo");
+        foreach (string n in new[] { "6", "7", "8", "9", "13" }) Btn("buy" + n, panel, tm, "ShowPopupBuyMenu").GetComponent<Button>().argument = shop.item[int.Parse(n)].gameObject;
+
+        shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 2500 };
+        shop._itemSprites = Sprites("item_", 22);
+        shop._speedLevelSprites = Sprites("speedB_", 4);
+        shop._slowLevelSprites = Sprites("slowB_", 4);
+        shop._hintLevelSprites = Sprites("lightBulb_", 4);
+        foreach (int k in new[] { 4, 5, 6, 10, 11, 12, 13 })
+            shop.GetType().GetField("_upgradable" + k + "LevelSprites").SetValue(shop, Sprites("upgradable" + k + "_", 4));
+    }
+}
