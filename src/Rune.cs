@@ -1225,10 +1225,10 @@ public class Rune : MonoBehaviour
             gm._lsm._special_0_ever_dropped_upgraded = 1;
         }
 
-        if (gameObject.name == "102" && gm.smanager.itemPurchaseStatus[1] > 0 && gm._lsm._special_0_ever_dropped_upgraded == 0)
+        if (gameObject.name == "102" && gm.smanager.itemPurchaseStatus[1] > 0 && gm._lsm._special_1_ever_dropped_upgraded == 0)
         {
             gm.GetComponent<trophyManager>().ShowPopupSpecialTotorial(9,1);
-            gm._lsm._special_0_ever_dropped_upgraded = 1;
+            gm._lsm._special_1_ever_dropped_upgraded = 1;
         }
 
         if (gameObject.name == "102" && gm._lsm._special_1_ever_dropped == 0)

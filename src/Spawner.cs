@@ -2741,10 +2741,10 @@ public class Spawner : MonoBehaviour
             gmanager._lsm._special_0_ever_dropped_upgraded = 1;
         }
         
-        if (RuneActual == SpecialUpgradableNumbers[1] && smanager.itemPurchaseStatus[1] > 0 && gmanager._lsm._special_0_ever_dropped_upgraded == 0)
+        if (RuneActual == SpecialUpgradableNumbers[1] && smanager.itemPurchaseStatus[1] > 0 && gmanager._lsm._special_1_ever_dropped_upgraded == 0)
         {
             gmanager.GetComponent<trophyManager>().ShowPopupSpecialTotorial(9, _delay);
-            gmanager._lsm._special_0_ever_dropped_upgraded = 1;
+            gmanager._lsm._special_1_ever_dropped_upgraded = 1;
         }
 
         if (RuneActual == SpecialUpgradableNumbers[1] && gmanager._lsm._special_1_ever_dropped == 0)

@@ -31,6 +31,7 @@ public class loadSaveManager : MonoBehaviour {
 		
 	public int _special_0_ever_dropped;
 	public int _special_0_ever_dropped_upgraded;
+	public int _special_1_ever_dropped_upgraded;
 	public int _special_1_ever_dropped;
 	public int _special_2_ever_dropped;
 	public int _special_3_ever_dropped;
@@ -315,6 +316,7 @@ public class loadSaveManager : MonoBehaviour {
 			PlayerPrefs.SetString (_boostUnlockSave, spawnr._boostUnlockStatusString);
 			PlayerPrefs.SetInt(_special_0_dropped_save, _special_0_ever_dropped);
 			PlayerPrefs.SetInt(_special_0_dropped_upgraded_save, _special_0_ever_dropped_upgraded);
+			PlayerPrefs.SetInt("Special1droppedUpgraded", _special_1_ever_dropped_upgraded);
 			PlayerPrefs.SetInt(_special_1_dropped_save, _special_1_ever_dropped);
 			PlayerPrefs.SetInt(_special_2_dropped_save, _special_2_ever_dropped);
 			PlayerPrefs.SetInt(_special_3_dropped_save, _special_3_ever_dropped);
@@ -416,6 +418,7 @@ public class loadSaveManager : MonoBehaviour {
 			
 			PlayerPrefs.SetInt(_special_0_dropped_save, 0);
 			PlayerPrefs.SetInt(_special_0_dropped_upgraded_save, 0);
+			PlayerPrefs.SetInt("Special1droppedUpgraded", 0);
 			PlayerPrefs.SetInt(_special_1_dropped_save, 0);
 			PlayerPrefs.SetInt(_special_2_dropped_save, 0);
 			PlayerPrefs.SetInt(_special_3_dropped_save, 0);
@@ -497,6 +500,7 @@ public class loadSaveManager : MonoBehaviour {
 			{
 				_special_0_ever_dropped = PlayerPrefs.GetInt(_special_0_dropped_save);
 				_special_0_ever_dropped_upgraded = PlayerPrefs.GetInt(_special_0_dropped_upgraded_save);
+				_special_1_ever_dropped_upgraded = PlayerPrefs.GetInt("Special1droppedUpgraded");
 				_special_1_ever_dropped = PlayerPrefs.GetInt(_special_1_dropped_save);
 				_special_2_ever_dropped = PlayerPrefs.GetInt(_special_2_dropped_save);
 				_special_3_ever_dropped = PlayerPrefs.GetInt(_special_3_dropped_save);

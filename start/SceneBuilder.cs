@@ -176,6 +176,22 @@ public static partial class SceneBuilder
         gm._loteriaEffect = Instantiate(cleanup, "loteriaEffect");
         GameObject hidden = Overlay("hidden"), present = Overlay("present"), ice = Overlay("ice");
 
+        // The buff icons: a UISprite each (the power-up sets its sprite and fill), resting in the unused grid, a
+        // panel drawn at alpha 0, until the power-up moves it into the HUD's _gridBuffs.
+        GameObject unusedBuffs = O("_gridUnusedBuffs", ui, 3000, 0);
+        unusedBuffs.AddComponent<UIGrid>();
+        unusedBuffs.AddComponent<UIPanel>().alpha = 0f;
+        sp._gridUnusedBuffs = unusedBuffs;
+        GameObject Buff(string name) { return Spr(name, unusedBuffs).gameObject; }
+        sp._speedBuffIcon = Buff("_speedBuffIcon");
+        sp._slowBuffIcon = Buff("_slowBuffIcon");
+        sp._lightBuffIcon = Buff("_lightBuffIcon");
+        sp._extendBuffIcon = Buff("_extendBuffIcon");
+        sp._shrinkBuffIcon = Buff("_shrinkBuffIcon");
+        sp._freezeBuffIcon = Buff("_freezeBuffIcon");
+        sp._shieldBuffIcon = Buff("_shieldBuffIcon");
+        sp._shakeBuffIcon = Buff("_shakeBuffIcon");
+
         sp._glowMaterial = new Material("SpritesGlow");
         sp._defaultMaterial = new Material("SpritesDefault");
         sp._GreyScaleMaterial = new Material("GreyScale");
@@ -290,7 +306,7 @@ public static partial class SceneBuilder
         void At(GameObject parent, float x, float y, params string[] names) { foreach (string n in names) p[n] = (parent, x, y); }
         At(gm._hudContainer, 0, 0, "scoreCounter", "balanceCounter", "_sumaLiczbLabel", "_levelNumberLabel", "_gridBuffs", "_bhitsLabel", "_bshitsLabel");
         At(gm._hudContainerStatic, 0, 0, "_staticScoreLabel", "_staticLevelLabel", "_timeLabel", "_timeBonusLabel");
-        At(unused, 0, 0, "_gridUnusedBuffs", "_lightBuffIcon", "_freezeBuffIcon", "_shrinkBuffIcon", "_speedBuffIcon", "_shakeBuffIcon", "_shieldBuffIcon", "_slowBuffIcon", "_extendBuffIcon", "_debugTitle");
+        At(unused, 0, 0, "_debugTitle");
         At(gm._boostsPanel, 0, 0, "_currentBoostMultiplayerLabel", "_boostSlotA", "_boostSlotB", "_boostSlotC", "_namesContainer", "_slotAname", "_slotBname", "_slotCname",
             "_lastUsedContainer", "_lastUsedContainerRandom", "_lastUsedContainerLast");
         At(gm.summaryScreen, 0, 0, "summaryScoreCounter", "summaryBalanceHitsCount", "summarySumOfNumbersCount", "summaryLabel", "summaryLevelIcon", "_NextStarContainer", "_NextStarCount");

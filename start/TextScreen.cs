@@ -54,11 +54,27 @@ public static class TextScreen
             sb.Append("field: bar y=").Append(bar.transform.position.y.ToString("F2"))
               .Append(" top=").Append(gm.topBalance).Append(" bottom=").Append(gm.bottomBalance)
               .Append(" score=").Append(gm.spawnr.finalScore).Append('\n');
+            sb.Append("  lines top=").Append(gm.spawnr._lineTop.position.y.ToString("F2"))
+              .Append(" bottom=").Append(gm.spawnr._lineBottom.position.y.ToString("F2")).Append('\n');
             foreach (GameObject t in tiles)
                 sb.Append("  tile ").Append(t.name).Append(" at (").Append(t.transform.position.x.ToString("F2")).Append(", ")
-                  .Append(t.transform.position.y.ToString("F2")).Append(")").Append('\n');
+                  .Append(t.transform.position.y.ToString("F2")).Append(")").Append(Look(t)).Append('\n');
         }
         return sb.ToString();
+    }
+
+    /// <summary>How a tile looks when not plain: its sprite when it is not the tile's own, dimmed, hidden from view,
+    /// and what covers it (hidden, present, ice, lotto).</summary>
+    static string Look(GameObject t)
+    {
+        SpriteRenderer sr = t.GetComponent<SpriteRenderer>();
+        string look = "";
+        if (sr.sprite != null && !sr.sprite.name.EndsWith("_" + t.name)) look += " <" + sr.sprite.name + ">";
+        if (sr.color.a < 1f) look += " dim";
+        if (!sr.enabled) look += " unseen";
+        foreach (Transform c in t.GetComponentsInChildren<Transform>())
+            if (c != t.transform) look += " [" + c.name.Replace("(Clone)", "") + "]";
+        return look;
     }
 
     static string Path(GameObject g)

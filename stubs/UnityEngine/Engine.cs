@@ -101,7 +101,7 @@ namespace UnityEngine
         {
             if (m == null || mb.m_destroyed) return;
             try { m.Invoke(mb, null); }
-            catch (TargetInvocationException e) { Guard(() => throw e.InnerException); }
+            catch (TargetInvocationException e) { Guard(() => { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); return null; }); }
         }
         internal static void Call(MonoBehaviour mb, string name)
         {
