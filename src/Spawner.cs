@@ -3096,7 +3096,7 @@ public class Spawner : MonoBehaviour
         gmanager._sm.PlaySelectedSound(8);
         gmanager._sm.PlayLoopedSound(0);
         
-        
+        CancelInvoke("ResetShakeModifier");
         Invoke("ResetShakeModifier", _time);
         
         
