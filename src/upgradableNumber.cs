@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class upgradableNumber : MonoBehaviour
 {
+    /// <summary>A spawned tile shows the level bought in the shop.</summary>
+    void Start()
+    {
+        CorrectSpriteAfterLotto();
+    }
+
     /// <summary>
     /// Rune.EndLotto puts back the sprite the tile had when the lotto began, which is the prefab's
     /// level 0 sprite when the lotto started at spawn. This sets the bought level again. -1 (never

@@ -49,6 +49,6 @@ public static partial class SceneBuilder
         shop._slowLevelSprites = Sprites("slowB_", 4);
         shop._hintLevelSprites = Sprites("lightBulb_", 4);
         foreach (int k in new[] { 4, 5, 6, 10, 11, 12, 13 })
-            shop.GetType().GetField("_upgradable" + k + "LevelSprites").SetValue(shop, Sprites("upgradable" + k + "_", 4));
+            shop.GetType().GetField("_upgradable" + k + "LevelSprites").SetValue(shop, Sprites(k == 4 ? "enlarge_" : k == 5 ? "shrink_" : k == 6 ? "freezeB_" : "upgradable" + k + "_", 4));
     }
 }

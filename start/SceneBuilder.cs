@@ -173,8 +173,8 @@ public static partial class SceneBuilder
         hit.AddComponent<SpriteRenderer>();
         hit.AddComponent<hitEffect>();
         gm._hitEffect = hit;
-        gm._loteriaEffect = Instantiate(cleanup, "loteriaEffect");
         GameObject hidden = Overlay("hidden"), present = Overlay("present"), ice = Overlay("ice");
+        gm._loteriaEffect = Overlay("loteriaEffect");   // lasts the whole lotto: Rune.EndLotto destroys it
 
         // The buff icons: a UISprite each (the power-up sets its sprite and fill), resting in the unused grid, a
         // panel drawn at alpha 0, until the power-up moves it into the HUD's _gridBuffs.
@@ -224,7 +224,7 @@ public static partial class SceneBuilder
             return Tile(n, "Rune", S("number_" + n));
         }).ToArray();
         string[] upgradable = { "104", "102", "106", "107", "112", "113", "116", "117", "118", "119" };
-        string[] tierSprite = { "speedB_0", "slowB_0", "lightBulb_0", "freezeB_0", "enlarge_0", "shrink_0", "shield_0", "shake_0", "pet_0", "surprise_0" };
+        string[] tierSprite = { "speedB_0", "slowB_0", "lightBulb_0", "freezeB_0", "enlarge_0", "shrink_0", "upgradable10_0", "upgradable11_0", "upgradable12_0", "upgradable13_0" };
         sp.SpecialUpgradableNumbers = upgradable.Select((n, i) => Tile(n, "RuneSpecial", S(tierSprite[i]), true)).ToArray();
         string[] specials = { "111", "101", "100", "105", "109", "110", "115", "114", "111", "108", "30", "50" };
         sp.SpecialNumbers = specials.Select((n, i) => Tile(n, i >= 10 ? "Rune" : "RuneSpecial", S("special_" + n))).ToArray();
