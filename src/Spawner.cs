@@ -3145,7 +3145,7 @@ public class Spawner : MonoBehaviour
         gmanager._sm.PlaySelectedSound(8);
         gmanager._sm.PlayLoopedSound(0);
         
-        
+        CancelInvoke("ResetShieldModifier");
         Invoke("ResetShieldModifier", _time);
         
         AddToBoostGrid(_shieldBuffIcon);
