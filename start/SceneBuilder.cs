@@ -226,7 +226,7 @@ public static partial class SceneBuilder
         string[] upgradable = { "104", "102", "106", "107", "112", "113", "116", "117", "118", "119" };
         string[] tierSprite = { "speedB_0", "slowB_0", "lightBulb_0", "freezeB_0", "enlarge_0", "shrink_0", "upgradable10_0", "upgradable11_0", "upgradable12_0", "upgradable13_0" };
         sp.SpecialUpgradableNumbers = upgradable.Select((n, i) => Tile(n, "RuneSpecial", S(tierSprite[i]), true)).ToArray();
-        string[] specials = { "111", "101", "100", "105", "109", "110", "115", "114", "111", "108", "30", "50" };
+        string[] specials = { "111", "101", "100", "105", "109", "110", "115", "100", "111", "108", "30", "50" };
         sp.SpecialNumbers = specials.Select((n, i) => Tile(n, i >= 10 ? "Rune" : "RuneSpecial", S("special_" + n))).ToArray();
         foreach (string n in new[] { "103", "114" })
         {
