@@ -269,7 +269,7 @@ public class Rune : MonoBehaviour
                     
                     Material grayscale = spawn._GreyScaleMaterial;
                     _sr.material = grayscale;
-                    if(grayscale != null)
+                    if(grayscale == null)
                     {
                         _sr.material = spawn._defaultMaterial;
                     }

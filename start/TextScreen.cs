@@ -63,13 +63,16 @@ public static class TextScreen
         return sb.ToString();
     }
 
-    /// <summary>How a tile looks when not plain: its sprite when it is not the tile's own, dimmed, hidden from view,
-    /// and what covers it (hidden, present, ice, lotto).</summary>
+    /// <summary>How a tile looks when not plain: its sprite when it is not the tile's own, its material when not the
+    /// default one, red (lost), dimmed, hidden from view, and what covers it (hidden, present, ice, lotto).</summary>
     static string Look(GameObject t)
     {
         SpriteRenderer sr = t.GetComponent<SpriteRenderer>();
         string look = "";
         if (sr.sprite != null && !sr.sprite.name.EndsWith("_" + t.name)) look += " <" + sr.sprite.name + ">";
+        string material = sr.sharedMaterial != null ? sr.sharedMaterial.name.Replace(" (Instance)", "") : "";
+        if (material != "" && material != "SpritesDefault") look += " (" + material + ")";
+        if (sr.color == Color.red) look += " red";
         if (sr.color.a < 1f) look += " dim";
         if (!sr.enabled) look += " unseen";
         foreach (Transform c in t.GetComponentsInChildren<Transform>())
