@@ -86,8 +86,6 @@ public static partial class SceneBuilder
 
         gm._SpecialLevelSelector_Speed = Selector("_SpecialLevelSelector_Speed", "StartSpeedBonus");
         gm._SpecialLevelSelector_Slow = Selector("_SpecialLevelSelector_Slow", "StartSlowBonus");
-        gm._timers = new[] { gm._SpecialLevelSelector_Speed, gm._SpecialLevelSelector_Slow }.Select(s => O<UI2DSprite>("timer", s)).ToArray();
-        foreach (UI2DSprite t in gm._timers) t.sprite2D = S("timer");
 
         // The boosts panel: slots a, b, c; boost icons named by their id; the consumables named by item id.
         GameObject boosts = gm._boostsPanel = O("_boostsPanel", ui, 1080, 0);
@@ -123,6 +121,9 @@ public static partial class SceneBuilder
             return count;
         }).ToArray();
         sp._stateRunes = new GameObject[9];
+        // The tier selectors' 4 s timer sprites.
+        gm._timers = new[] { gm._SpecialLevelSelector_Speed, gm._SpecialLevelSelector_Slow }.Select(s => O<UI2DSprite>("timer", s)).ToArray();
+        foreach (UI2DSprite t in gm._timers) t.sprite2D = S("timer");
     }
 
     static ingameStars[] Stars(GameObject parent, string[] names, bool summary)

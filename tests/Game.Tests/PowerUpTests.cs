@@ -1,0 +1,121 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Job 13: the power-up tiles (names 100-119) in levels started from the start. Which special drops when is fixed by
+    /// the level's drop scheme and the seed, so each test names the level and seed that bring its tile.
+    /// </summary>
+    public class PowerUpTests
+    {
+        const string Title = "tap proceedFromTitle; wait 1";
+
+        /// <summary>A save with every level open (debug console), so the tests can start the later levels.</summary>
+        static string Unlocked(string more = "")
+        {
+            string prefs = Play.NewPrefs();
+            string output = Play.Run(prefs, Title + "; tap OpenDebugConsole; wait 1; tap UnlockAllLevelsToFull; wait 0.5; tap HidePopupNew; wait 1" + more);
+            Assert.DoesNotContain("Exception", output);
+            return prefs;
+        }
+
+        /// <summary>From the menu: the level select, the arrows to the level, PLAY, the boosts panel (with the given taps), PLAY.</summary>
+        static string Level(int n, string boosts = "")
+        {
+            string c = "tap SelectLevel; wait 1" + string.Concat(Enumerable.Repeat("; tap ScrollLeft", 11)) + string.Concat(Enumerable.Repeat("; tap ScrollRight", n / 5));
+            for (int i = 1; i <= n % 5; i++) c += "; tap grid/" + (n / 5 * 5 + i);
+            return c + "; wait 1; tap StartGame; wait 1; " + boosts + "tap StartGamePartTwo";
+        }
+
+        static string[] Screens(string output)
+        {
+            return output.Substring(0, output.IndexOf("--- log ---", StringComparison.Ordinal)).Split("== screen ==").Skip(1).ToArray();
+        }
+
+        static float BarY(string screen)
+        {
+            return float.Parse(Regex.Match(screen, "bar y=(-?[0-9.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        static string Run(string prefs, int seed, string commands)
+        {
+            string output = Play.Run(prefs, commands, ("GAME_SEED", seed.ToString()));
+            Assert.DoesNotContain("Exception", output);
+            return output;
+        }
+
+        // Speed 104 and slow 102 with no tier bought: the first one of each kind pauses the level under its popup (a tap
+        // on the tile then does nothing); tapped, the effect applies at once with its floating label and buff icon, and
+        // slow takes the place of speed in the buff grid.
+        [Fact]
+        public void SpeedAndSlowWithoutATierApplyAtOnce()
+        {
+            string output = Run(Unlocked(), 13, Title + "; " + Level(45) + "; wait 14; show; tap 104; wait 0.1; show; tap HidePopupSpecialTutorial; wait 0.5; "
+                + "tap 104; wait 0.1; show; wait 6; tap HidePopupSpecialTutorial; wait 0.5; tap 102; wait 0.1; show");
+            string[] s = Screens(output);
+            Assert.Contains("_titleText: \"SPEED UP\"", s[0]);
+            Assert.Contains("tile 104 at", s[1]);                                   // tapped under the popup: still there
+            Assert.DoesNotContain("_speedBuffIcon", s[1]);
+            Assert.DoesNotContain("tile 104 at", s[2]);
+            Assert.Contains("label label: \"SPEED UP\"", s[2]);
+            Assert.Contains("_gridBuffs/_speedBuffIcon _speedBuffIcon <speedB_0>", s[2]);
+            Assert.DoesNotContain("_SpecialLevelSelector_Speed/0", s[2]);           // no tier bought: no selector
+            Assert.Contains("label label: \"SLOW DOWN\"", s[3]);
+            Assert.Contains("_gridBuffs/_slowBuffIcon _slowBuffIcon <slowB_0>", s[3]);
+            Assert.DoesNotContain("_gridBuffs/_speedBuffIcon", s[3]);
+        }
+
+        // Bought tiers (shop, after the first speed and slow tiles were seen): each tile's "upgraded" popup shows once,
+        // slow's as well as speed's, and tapping the tile opens its tier selector with the bought tiers open (a tap on
+        // a locked tier does nothing); a picked tier applies, and with no pick the 4 s timer applies the bought tier.
+        [Fact]
+        public void BoughtTiersOpenTheSelectorAndBothUpgradedPopupsShow()
+        {
+            string prefs = Unlocked("; tap OpenDebugConsole; wait 0.5; tap UnlockAllUpgrades; wait 0.5; tap HidePopupNew; tap AddSilverStars; tap CloseDebugConsole; wait 1");
+            string buy = "tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; tap backButton_upgrades; wait 1; "
+                + "tap GoToShop; wait 1; tap items/1; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show";
+            string output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 14; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 8; show; "
+                + "tap HidePopupSpecialTutorial; wait 0.3; tap TogglePause; wait 1; tap BackToLevels; wait 1; tap BackToMenu; wait 1; " + buy);
+            string[] s = Screens(output);
+            Assert.Contains("_titleText: \"SPEED UP\"", s[0]);
+            Assert.Contains("_titleText: \"SLOW DOWN\"", s[1]);
+            Assert.Contains("currencyLabel: \"4000\"", s[2]);                      // two tiers at 3000 each
+
+            output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 14; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 1.2; show; "
+                + "tap _SpecialLevelSelector_Speed/3; tap _SpecialLevelSelector_Speed/1; wait 0.3; show; wait 7; show; tap HidePopupSpecialTutorial; wait 0.3; "
+                + "tap 102; wait 1.2; show; wait 4; show");
+            Assert.Contains("3 can't be tapped now", output);
+            s = Screens(output);
+            Assert.Contains("_titleText: \"UPGRADED SPEED UP\"", s[0]);
+            Assert.Contains("_SpecialLevelSelector_Speed/1 [1]", s[1]);
+            Assert.Contains("_SpecialLevelSelector_Speed/2 [2 (off)]", s[1]);
+            Assert.Contains("_SpecialLevelSelector_Speed/timer timer <timer>", s[1]);
+            Assert.DoesNotContain("_speedBuffIcon", s[1]);                          // nothing applies before the pick
+            Assert.Contains("_gridBuffs/_speedBuffIcon _speedBuffIcon <speedB_1>", s[2]);
+            Assert.DoesNotContain("_SpecialLevelSelector_Speed/0", s[2]);
+            Assert.Contains("_titleText: \"UPGRADED SLOW DOWN\"", s[3]);
+            Assert.Contains("_SpecialLevelSelector_Slow/1 [1]", s[4]);
+            Assert.Contains("_gridBuffs/_slowBuffIcon _slowBuffIcon <slowB_1>", s[5]);   // the timer picked the bought tier
+        }
+
+        // Shake 117: the bar jitters while the buff runs (10 s at the base tier). A second shake tapped while the first
+        // runs starts its own 10 s: the first one's end must not cut it short.
+        [Fact]
+        public void ShakeJittersTheBarAndASecondShakeRunsItsFullTime()
+        {
+            string output = Run(Unlocked(), 10, Title + "; " + Level(45) + "; wait 7.5; tap HidePopupSpecialTutorial; wait 11.8; tap HidePopupSpecialTutorial; "
+                + "wait 7.3; tap 117; wait 0.5; tap HidePopupSpecialTutorial; wait 0.8; tap 117; wait 0.05; show; wait 0.05; show; wait 1.4; tap 117; wait 0.1; show; "
+                + "wait 9.1; show; wait 1.2; show");
+            string[] s = Screens(output);
+            Assert.Contains("_gridBuffs/_shakeBuffIcon _shakeBuffIcon <upgradable11_0>", s[0]);
+            Assert.Contains("label label: \"EARTHQUAKE\"", s[1]);
+            Assert.Contains(s.Take(4), screen => Math.Abs(BarY(screen)) >= 0.01);     // nothing was scored: the shake moves it
+            Assert.Contains("_gridBuffs/_shakeBuffIcon", s[2]);
+            Assert.Contains("_gridBuffs/_shakeBuffIcon", s[3]);                      // 10.7 s after the first, 9.2 s after the second
+            Assert.DoesNotContain("_gridBuffs/_shakeBuffIcon", s[4]);
+        }
+    }
+}
