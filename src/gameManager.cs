@@ -1093,7 +1093,7 @@ public class gameManager : MonoBehaviour
                             _NextStarCount.text = lmanager.level4StarPoints[currentLevelInt] + "";
 
                         }
-                        if (_starsFound == 4)
+                        if (_starsFound == 4 || (_starsFound > 4 && !_MasterMode))
                         {
                             status = 4;
                             _NextStarContainer.SetActive(true);

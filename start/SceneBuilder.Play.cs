@@ -13,6 +13,7 @@ public static partial class SceneBuilder
         gm.levelsScroller = gm.levelsScrollView;
         gm.grid = O("grid", gm.levelsScrollView.gameObject);
         UICenterOnChild center = gm.grid.AddComponent<UICenterOnChild>();
+        center.enabled = false; // as BackToMenu leaves it: SelectLevel / BackToLevels switch it on with the grid
         lm.level = Enumerable.Range(0, 52).Select(i =>
         {
             GameObject t = O(i.ToString(), gm.grid, i * 400, 0);
@@ -83,6 +84,7 @@ public static partial class SceneBuilder
         gm._summaryNextLevelButtonStatic = Btn("NextStaticLevel", gm._summaryContainerStatic, gm, "NextStaticLevel");
         Btn("BackToStatics", gm._summaryContainerStatic, gm, "BackToStatics");
         gm._starsStaticSummary = Stars(summaryStatic, new[] { "star1s", "star2s", "star3s" }, false);
+        gm._spriteLost = new[] { O<UI2DSprite>("_spriteLost", summary), O<UI2DSprite>("_spriteLostStatic", summaryStatic) };
 
         gm._SpecialLevelSelector_Speed = Selector("_SpecialLevelSelector_Speed", "StartSpeedBonus");
         gm._SpecialLevelSelector_Slow = Selector("_SpecialLevelSelector_Slow", "StartSlowBonus");
