@@ -26,7 +26,7 @@ public static class Hand
         if (slash > 0) { parent = name.Substring(0, slash); name = name.Substring(slash + 1); }
         GameObject[] found = Engine.AllObjects().Where(g => g.name == name && g.activeInHierarchy
             && (parent == null || (g.transform.parent != null && g.transform.parent.name == parent))
-            && ((g.GetComponent<Button>() != null && TextScreen.OnScreen(g.transform.position)) || g.GetComponent<Rune>() != null)).ToArray();
+            && ((g.GetComponent<Button>() != null && TextScreen.OnScreen(g.transform.position)) || (g.GetComponent<Rune>() != null && Engine.Started(g.GetComponent<Rune>())))).ToArray();
         if (found.Length <= index) return "nothing to tap named " + name;
         GameObject go = found[index];
         BoxCollider box = go.GetComponent<BoxCollider>();

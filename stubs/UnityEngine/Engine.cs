@@ -36,6 +36,8 @@ namespace UnityEngine
         }
         static readonly List<Routine> routines = new List<Routine>();
 
+        /// <summary>Whether the behaviour's Start has run (a tile spawned this frame is not drawn yet, so it can't be tapped).</summary>
+        public static bool Started(MonoBehaviour mb) { return mb.started; }
         public static IEnumerable<GameObject> Roots() { return roots.Where(g => !g.isAsset && !g.m_destroyed).ToList(); }
         public static IEnumerable<GameObject> AllObjects()
         {
