@@ -287,9 +287,7 @@ public class gameManager : MonoBehaviour
         string appId = "YOUR_ADMOB_APP_ID";
         MobileAds.Initialize(appId);
 
-        // The reward handlers attach to the shared rewarded-video singleton.
-        // RequestRewardBasedVideo adds them again on every load, so each added subscription raises
-        // the callback once more.
+        // The reward handlers attach to the shared rewarded-video singleton, once.
         rewardBasedVideo = RewardBasedVideoAd.Instance;
         rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
@@ -418,8 +416,6 @@ public class gameManager : MonoBehaviour
     private void RequestRewardBasedVideo()
     {
         rewardBasedVideo = RewardBasedVideoAd.Instance;
-        rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
-        rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
 
         string adUnitId = "YOUR_REWARDED_AD_UNIT_ID";
 
@@ -429,8 +425,8 @@ public class gameManager : MonoBehaviour
 
     public void HandleVideoLoaded(System.Object sender, EventArgs args)
     {
+        rewardBasedVideo.OnAdLoaded -= HandleVideoLoaded;
         rewardBasedVideo.Show();
-        rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
     }
 
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
@@ -460,7 +456,6 @@ public class gameManager : MonoBehaviour
         if (rewardBasedVideo.IsLoaded())
         {
             rewardBasedVideo.Show();
-            rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         }
 
         Debug.Log("video ad shown");
@@ -477,12 +472,13 @@ public class gameManager : MonoBehaviour
         Debug.Log("reward given");
     }
 
-    public void RequestRewardBasedVideoButton()
+    public void RequestRewardBasedVideoButton(GameObject _go)
     {
+        _tempObjectForVideoReward = _go;
+
         if (rewardBasedVideo.IsLoaded())
         {
             rewardBasedVideo.Show();
-            rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         }
         else
         {

@@ -344,7 +344,7 @@ public class randomMission : MonoBehaviour {
 				
 				int indexTwo = UnityEngine.Random.Range(0,list.Count);
 				
-				_chosenBoost2 = list[indexTwo];
+				_chosenBoost2 = list.Count > 0 ? list[indexTwo] : 0;
 				return;
 			}
 			
@@ -410,7 +410,7 @@ public class randomMission : MonoBehaviour {
 				
 				int indexTwo = UnityEngine.Random.Range(0,list.Count);
 				
-				int chosenTwo = list[indexTwo];
+				int chosenTwo = list.Count > 0 ? list[indexTwo] : 0;
 				
 				// The same conflict removal is applied after the second pick, so the third boost
 				// clashes with neither of the first two.
@@ -472,7 +472,7 @@ public class randomMission : MonoBehaviour {
 				// The third draw uses whatever is left after both picks and their conflicting
 				// partners have been removed.
 				int indexThree = UnityEngine.Random.Range(0,list.Count);
-				_chosenBoost3 = list[indexThree];
+				_chosenBoost3 = list.Count > 0 ? list[indexThree] : 0;
 			}
 		}
 	}

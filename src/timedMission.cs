@@ -34,6 +34,7 @@ public class timedMission : MonoBehaviour
     //target time dat/time
     System.DateTime targetDateTime;
     System.TimeSpan target;
+    bool _renewing;
 
 	// Use this for initialization
 	void Start ()
@@ -87,10 +88,10 @@ public class timedMission : MonoBehaviour
 
 
             // Checks the components rather than TotalSeconds, so a negative remainder also counts
-            // as expired. This calls ActivateThisMissionWithNewDetails each frame until the
-            // coroutine hides _cooldownBg about 1.5 s later.
-            if (procesing.Hours <= 0 && procesing.Minutes <= 0 && procesing.Seconds <= 0)
+            // as expired. The mission is renewed once; the cover hides about 1.5 s later.
+            if (procesing.Hours <= 0 && procesing.Minutes <= 0 && procesing.Seconds <= 0 && !_renewing)
             {
+                _renewing = true;
                 ActivateThisMissionWithNewDetails();
                 Debug.Log("activating");
             }
@@ -200,6 +201,7 @@ public class timedMission : MonoBehaviour
     public void ActivateThisMissionWithNewDetails ()
     {
         gameObject.name = gameObject.GetComponent<mission>().GetMissionBaseName();
+        PlayerPrefs.DeleteKey(_saveStringId);
 
         if (_rewardBasedOnProgress == true)
         {
@@ -222,7 +224,7 @@ public class timedMission : MonoBehaviour
             _zaslonaBg.SetActive(false);
             SetCooldownOnThisMission();
         }
-        
+        PlayerPrefs.Save();
         StartCoroutine("CooldownAnimationNewDetails");
     }
 
@@ -346,7 +348,7 @@ public class timedMission : MonoBehaviour
             _lm.GetComponent<trophyManager>().missionCompleteStatus[_mission.MissionID] = 1001;
             _cooldownBg.SetActive(true);
         }
-        
+        _renewing = false;
         
         target = new System.TimeSpan(_cooldownHours, _cooldownMinutes, _cooldownSeconds);
         targetDateTime = System.DateTime.Now + target;

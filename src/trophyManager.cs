@@ -986,6 +986,7 @@ public class trophyManager : MonoBehaviour
 		if (_coinCount > 0)
 		{
 			_gm.lmanager.currencyCount += _coinCount;
+			_gm._lsm.SaveStatus();
 			OnCoinsAddedPopup(_coinCount);
 		}
 

@@ -10,9 +10,9 @@ public static partial class SceneBuilder
         GameObject panel = gm._missionsPanel = O("_missionsPanel", ui, -1200, 0);
         tm._missionsPanel = panel.AddComponent<UIPanel>();
         // The list: rows from the top of the screen down, as many as the screen holds.
-        tm._missionsGrid = O<UIGrid>("_missionsGrid", panel, 0, 800);
+        tm._missionsGrid = O<UIGrid>("_missionsGrid", panel, 0, 1050);
         tm._missionsGrid.arrangement = UIGrid.Arrangement.Vertical;
-        tm._missionsGrid.cellHeight = 75f;
+        tm._missionsGrid.cellHeight = 50f;
         tm._czysciec = O("_czysciec", panel, 5000, 0).transform;
         tm._newLabelOnDailyButton = Spr("_newLabelOnDailyButton", gm._menuPanel.gameObject, "new_missions").gameObject;
         tm._newLabelOnDailyButton.SetActive(false);

@@ -1,7 +1,10 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api): banners, interstitials and the rewarded video, with no ad
-// network. A load succeeds at once and raises its loaded event; Show raises opening, then (rewarded video)
-// rewarded, then closed, and the ad is used up. Events are plain events: a handler added twice runs twice.
+// network. As with the real service, answers come on a later frame: a load succeeds LoadSeconds later and raises its
+// loaded event; Show raises opening at once, and when the ad has played (ShowSeconds later) rewarded (rewarded video)
+// and closed; the ad is used up. Times are real time, so a paused game does not stop them. Events are plain
+// events: a handler added twice runs twice.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -13,7 +16,30 @@ namespace GoogleMobileAds.Api
         public static void Initialize(string appId)
         {
             RewardBasedVideoAd.instance = null;
+            AdService.Clear();
             Debug.Log("ads: initialized " + appId);
+        }
+    }
+
+    /// <summary>The service's side: what it answers later, run by the player loop on a later frame.</summary>
+    internal class AdService : MonoBehaviour
+    {
+        public const float LoadSeconds = 0.5f, ShowSeconds = 1f;
+        static AdService runner;
+        readonly List<(float due, Action action)> pending = new List<(float, Action)>();
+
+        public static void Later(float seconds, Action action)
+        {
+            if (!runner) runner = new GameObject("ad service").AddComponent<AdService>();
+            runner.pending.Add((Time.realtimeSinceStartup + seconds, action));
+        }
+
+        public static void Clear() { if (runner) runner.pending.Clear(); }
+
+        void Update()
+        {
+            foreach (var p in pending.ToArray())
+                if (p.due <= Time.realtimeSinceStartup && pending.Remove(p)) Engine.Guard(() => { p.action(); return null; });
         }
     }
 
@@ -66,8 +92,12 @@ namespace GoogleMobileAds.Api
                 OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "destroyed" });
                 return;
             }
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            AdService.Later(AdService.LoadSeconds, () =>
+            {
+                if (destroyed) return;
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
         }
 
         public bool IsLoaded() { return loaded; }
@@ -78,7 +108,11 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("ad: interstitial shown (" + adUnitId + ")");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            AdService.Later(AdService.ShowSeconds, () =>
+            {
+                Debug.Log("ad: interstitial closed (" + adUnitId + ")");
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
         }
 
         public void Destroy() { loaded = false; destroyed = true; }
@@ -99,8 +133,11 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            AdService.Later(AdService.LoadSeconds, () =>
+            {
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
         }
 
         public bool IsLoaded() { return loaded; }
@@ -111,8 +148,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("ad: rewarded video shown (" + adUnitId + ")");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            AdService.Later(AdService.ShowSeconds, () =>
+            {
+                Debug.Log("ad: rewarded video watched (" + adUnitId + ")");
+                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
         }
     }
 }
