@@ -27,6 +27,11 @@ public static partial class SceneBuilder
         tm._newMissionsPopup = Toast("_newMissionsPopup", top, 1200, -80, "new_missions", "NEW MISSIONS");
         tm._missionCompletedPopup = Toast("_missionCompletedPopup", top, 1200, -80, "mission_completed", "MISSION COMPLETED");
 
+        // The leaderboards hint on the summary: the first tap of its leaderboards button shows this icon for a while; a
+        // second tap, on the button or the icon, opens the leaderboards panel.
+        gm._leaderboardsSummaryIcon.AddComponent<UISprite>().spriteName = "leaderboards_icon";
+        Btn(gm._leaderboardsSummaryIcon, gm, "GoToLeaderboardsSummary");
+
         int[] timed = { 8, 12, 13, 21, 25, 30, 31, 32, 35 };
         tm._missions = Enumerable.Range(0, 42).Select(i =>
         {

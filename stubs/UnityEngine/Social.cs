@@ -1,6 +1,7 @@
 // Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms): a local player, and
-// achievements and leaderboard scores kept in memory. Sign-in succeeds unless GAME_SIGNIN_REFUSE=1. The UIs are
-// written with Debug.Log, one line per entry. Google Play Games (stubs/GooglePlayGames) builds on Local.
+// achievements and leaderboard scores kept in memory. Sign-in succeeds unless GAME_SIGNIN_REFUSE=1. Other players'
+// scores come from GAME_OTHER_SCORES, e.g. "LEADERBOARD_ID_01=100,50;LEADERBOARD_ID_02=7". The UIs are written with
+// Debug.Log, one line per entry. Google Play Games (stubs/GooglePlayGames) builds on Local.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -91,6 +92,19 @@ namespace UnityEngine.SocialPlatforms
         public bool holdScores;
 
         public ILocalUser localUser { get { return user; } }
+
+        /// <summary>Other players' scores, as the server holds them: GAME_OTHER_SCORES lists them per board.</summary>
+        public Local()
+        {
+            string seed = Environment.GetEnvironmentVariable("GAME_OTHER_SCORES") ?? "";
+            foreach (string board in seed.Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] kv = board.Split('=', 2);
+                if (kv.Length < 2) continue;
+                foreach (string v in kv[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    AddOtherScore(kv[0].Trim(), long.Parse(v.Trim(), CultureInfo.InvariantCulture));
+            }
+        }
 
         /// <summary>A report needs a signed-in player and an id; otherwise the callback gets false.</summary>
         protected bool Accept(string id, Action<bool> callback)
