@@ -15,6 +15,8 @@ public static class Program
     {
         Boot();
         Play(Console.In, Console.Out);
+        // As the engine does when the application quits, PlayerPrefs are written to disk.
+        PlayerPrefs.Save();
         return 0;
     }
 
