@@ -67,9 +67,6 @@ public class loadSaveManager : MonoBehaviour {
 		Application.targetFrameRate = 60;
 	}
 
-	/// <summary>
-	/// Background colour is saved here, but LoadSettings never reads BgColorSave back.
-	/// </summary>
 	public void SaveSettings(){
 
 		string _languageSave = "LanguageSave";
@@ -112,7 +109,7 @@ public class loadSaveManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Every key is optional. Missing music and sfx keep their current values, while missing bar
-	/// colour and effect reset to 0.
+	/// colour, effect and background skin reset to 0.
 	/// </summary>
 	public void LoadSettings(){
 		string _languageSave = "LanguageSave";
@@ -163,6 +160,7 @@ public class loadSaveManager : MonoBehaviour {
 		{
 			_gm._bar._currentParticleMaterial = 0;
 		}
+		_sm.ApplySkin(PlayerPrefs.GetInt("BgColorSave"));
 	}
 	
 	/// <summary>

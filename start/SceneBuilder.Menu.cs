@@ -26,6 +26,7 @@ public static partial class SceneBuilder
         Btn("GoToCustomization", menu, gm, "GoToCustomization");
         Btn("OpenDebugConsole", menu, gm, "OpenDebugConsole");
         gm._challengeProperButton = Btn("GoToStatiLevels", menu, gm, "GoToStatiLevels");
+        gm._challengeProperButton.SetActive(false);
         gm._challengeLockedButton = Btn("ChallengesLocked", menu, lsm, "ChallengesLocked");
         gm._connectedButtons = new[] { Btn("ShowAchievements", menu, am, "ShowAchievements"), Btn("ShowLeaderboardsAll", menu, am, "ShowLeaderboardsAll") };
         gm._notConnectedButtons = new[] { Btn("SignIn", menu, am, "ShowAchievements") };
@@ -39,9 +40,10 @@ public static partial class SceneBuilder
 
         GameObject buttons = gm.buttonContainer = O("buttonContainer", bottom, 0, -400);
         gm.backButton = Btn("BackToMenu", buttons, gm, "BackToMenu");
-        gm.backButton_upgrades = Btn("backButton_upgrades", buttons, gm, "BackToMenu");
+        gm.backButton_upgrades = Btn("HidePanel2", buttons, shop, "HidePanel2");
         gm.backButton_levels = Btn("BackToLevels", buttons, gm, "BackToLevels");
         gm.playButton_levels = Btn("StartGamePartTwo", buttons, gm, "StartGamePartTwo");
+        foreach (GameObject b in new[] { gm.backButton_upgrades, gm.backButton_levels, gm.playButton_levels }) b.SetActive(false);
 
         GameObject options = O("_optionsPanel", ui, 0, -2400);
         gm._optionsPanel = options.transform;
@@ -77,27 +79,32 @@ public static partial class SceneBuilder
         Btn("CloseDebugConsole", debug, gm, "CloseDebugConsole");
 
         GameObject custom = gm._customizationPanel = O("_customizationPanel", ui, 0, 2500);
-        gm._colorsView = Picker("_colorsView", custom, bar._barColors.Length, p => p._barColorAutoChange = true, null);
-        gm._effectsView = Picker("_effectsView", custom, bar._particleMaterials.Length, p => p._barEffectAutoChange = true, null);
-        gm._BgColorView = Picker("_BgColorView", custom, 3, p => p._bgColorAutoChange = true, "SkinChoose");
+        gm._colorsView = Picker("_colorsView", custom, 300, bar._barColors.Length, p => p._barColorAutoChange = true, null);
+        gm._effectsView = Picker("_effectsView", custom, 0, bar._particleMaterials.Length, p => p._barEffectAutoChange = true, null);
+        gm._BgColorView = Picker("_BgColorView", custom, -300, 3, p => p._bgColorAutoChange = true, "SkinChoose");
         shop._cameraColors = new[] { Color.black, new Color(0.1f, 0.1f, 0.3f), new Color(0.3f, 0.1f, 0.1f) };
         shop._barSprites = Sprites("skin_", 3);
     }
 
-    /// <summary>A customization picker: children "0".."n-1", each with a lock marker as its first child.</summary>
-    static UIGrid Picker(string name, GameObject parent, int n, System.Action<gridCenterAction> flag, string skinHandler)
+    /// <summary>A customization picker: children "0".."n-1"; a bar picker's child has a lock marker as its first child
+    /// (shown while locked, the first choice always open); a skin picker's child is a SkinChoose button.</summary>
+    static UIGrid Picker(string name, GameObject parent, float y, int n, System.Action<gridCenterAction> flag, string skinHandler)
     {
-        UIGrid grid = O<UIGrid>(name, parent);
+        UIGrid grid = O<UIGrid>(name, parent, 0, y);
         UICenterOnChild center = grid.gameObject.AddComponent<UICenterOnChild>();
         gridCenterAction action = grid.gameObject.AddComponent<gridCenterAction>();
         action._sm = shop;
         flag(action);
         for (int i = 0; i < n; i++)
         {
-            GameObject c = O(i.ToString(), grid.gameObject, i * 200, 0);
-            O("locked", c, 0, 0, i == 0);
+            GameObject c = Spr(i.ToString(), grid.gameObject, name.Substring(1, name.Length - 5) + "_" + i).gameObject;
+            c.transform.localPosition = new Vector3(i * 200, 0, 0);
             if (skinHandler != null) Btn(c, shop, skinHandler);
-            else Btn(c, center, "CenterOn");
+            else
+            {
+                Spr("locked", c, "padlock").gameObject.SetActive(i != 0);
+                Btn(c, center, "CenterOn");
+            }
         }
         return grid;
     }

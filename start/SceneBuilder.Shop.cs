@@ -11,7 +11,7 @@ public static partial class SceneBuilder
         gm.upgradePanel = panel.transform;
         shop._upgradePanel = panel;
         O<UIScrollView>("scrollView", panel);
-        shop.upgradeGrid = O("upgradeGrid", panel);
+        shop.upgradeGrid = O("upgradeGrid", panel, 1080, 0);
         UICenterOnChild center = shop.upgradeGrid.AddComponent<UICenterOnChild>();
         GameObject small = O("items", panel, 0, 300);
         shop.item = Enumerable.Range(0, 14).Select(i =>
@@ -33,15 +33,14 @@ public static partial class SceneBuilder
             foreach (string n in new[] { "aktualneDescription", "aktualneDescription2", "ulepszeniePrice", "coTitle", "Conusmable_owned_count" }) Label(n, t);
             return t.transform;
         }).ToArray();
-        GameObject buy = Btn("BUY", panel, gm, "AreYouSure", 320, -700);
+        GameObject buy = Btn("BUY", ui, shop, "AreYouSure", 320, -1282);
         buy.AddComponent<buyButton>();
         shop._buyButton = buy.AddComponent<UILabel>();
         gm.buyButton = buy;
-        Btn("HidePanel2", panel, shop, "HidePanel2");
-        shop._backButton = Label("shopBack", panel);
-        GameObject sure = gm.areYouSurePanel = shop.areYouSurePanel = O("areYouSurePanel", ui, 0, 2500);
-        Btn("AreYouSureYes", sure, gm, "AreYouSureYes");
-        Btn("AreYouSureNo", sure, gm, "AreYouSureNo");
+        shop._backButton = gm.backButton_upgrades.AddComponent<UILabel>();
+        GameObject sure = gm.areYouSurePanel = shop.areYouSurePanel = O("areYouSurePanel", ui, 0, 0, false);
+        Btn("AreYouSureYes", sure, shop, "AreYouSureYes");
+        Btn("AreYouSureNo", sure, shop, "AreYouSureNo");
         foreach (string n in new[] { "6", "7", "8", "9", "13" }) Btn("buy" + n, panel, tm, "ShowPopupBuyMenu").GetComponent<Button>().argument = shop.item[int.Parse(n)].gameObject;
 
         shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 2500 };

@@ -58,6 +58,14 @@ public static class TextScreen
                 sb.Append("  tile ").Append(t.name).Append(" at (").Append(t.transform.position.x.ToString("F2")).Append(", ")
                   .Append(t.transform.position.y.ToString("F2")).Append(")").Append('\n');
         }
+        GameObject custom = GameObject.Find("_customizationPanel");
+        if (custom != null && OnScreen(custom.transform.position))
+        {
+            Material effect = gm._bar._particleSystem.GetComponent<ParticleSystemRenderer>().sharedMaterial;
+            Sprite skin = gm.smanager._barSprite.sprite;
+            sb.Append("look: background ").Append(Camera.main.backgroundColor).Append(" skin ").Append(skin != null ? skin.name : "none")
+              .Append(", bar ").Append(gm._bar._barLine.color).Append(" effect ").Append(effect != null ? effect.name : "none").Append('\n');
+        }
         return sb.ToString();
     }
 

@@ -10,7 +10,7 @@ public static class NGUITools
     public static void PlaySound(AudioClip clip, float volume = 1f, float pitch = 1f)
     {
         if (clip == null || volume <= 0.01f || soundVolume <= 0.01f) return;
-        Debug.Log(clip.name);
+        Debug.Log("sound: " + clip.name);
     }
 
     // Instantiates prefab as a child of parent, placed at the parent's origin with unit scale.

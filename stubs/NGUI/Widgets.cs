@@ -124,8 +124,14 @@ public class UICenterOnChild : MonoBehaviour
     // The child the picker is centred on (null while nothing is centred).
     public GameObject centeredObject;
 
+    private Vector3 origin;
+    private bool placed;
+
+    // Centring moves the grid so that the child sits where the grid itself first sat (NGUI springs the view there).
     public void CenterOn(Transform target)
     {
         centeredObject = target != null ? target.gameObject : null;
+        if (!placed) { origin = transform.localPosition; placed = true; }
+        if (target != null && target.parent == transform) transform.localPosition = origin - target.localPosition;
     }
 }
