@@ -3627,9 +3627,8 @@ public class gameManager : MonoBehaviour
 
     public void NextStaticLevel()
     {
-        // This works only while the lines are away from their rest x of -9, that is, after a
-        // challenge has run.
-        if(_line1.transform.position.x != -9f)
+        // This works only on the summary, that is, after a challenge has run.
+        if(_onSummaryScreen)
         {
             HideSpecialSlowLevelSelector();
             HideSpecialSpeedLevelSelector();

@@ -14,29 +14,35 @@ public static partial class SceneBuilder
             GameObject t = Btn(i.ToString(), panel, gm, "StartStaticGame");
             Spr("0i", t, "challenge_" + i);
             foreach (string n in new[] { "01", "02", "03", "04" }) Spr(n, t);
-            Label("lockedText", t);
+            Spr("lockedText", t, "padlock");
             return t.transform;
         }).ToArray();
         int[] sums = new int[16];
         gm._staticLevels = Enumerable.Range(0, 16).Select(i =>
         {
             GameObject level = Prefab("challenge" + i);
-            // Two to five columns of tiles above and below the bar, top and bottom equal in sum.
-            int cols = 2 + i % 4, sum = 0;
+            // Two to four columns of tiles (the spawner's columns), each column a pair of equal numbers resting above and below the bar: tapping a
+            // pair in turn balances the totals again.
+            int cols = 2 + i % 3, sum = 0;
             for (int c = 0; c < cols; c++)
             {
                 int v = 1 + (i + c * 3) % 9;
                 sum += 2 * v;
-                StaticTile(level, v.ToString(), -2f + c * 1.33f, 0.45f, 1f);
-                StaticTile(level, (200 + v).ToString(), -2f + c * 1.33f, -0.45f, -1f);
+                StaticTile(level, v.ToString(), -2f + c * 4f / 3f, 0.45f, 1f);
+                StaticTile(level, v.ToString(), -2f + c * 4f / 3f, -0.45f, -1f);
             }
             sums[i] = sum;
             return level;
         }).ToArray();
+        // Stars: one for clearing the field, two and three for points over it from balance hits and the time bonus
+        // (both worth the challenge number per hit or per second left of the first ten).
         lm.staticLevelMaxPoints = sums;
-        lm.staticLevel1StarPoints = sums.Select(s => s / 3).ToArray();
-        lm.staticLevel2StarPoints = sums.Select(s => s * 2 / 3).ToArray();
-        lm.staticLevel3StarPoints = sums;
+        lm.staticLevel1StarPoints = sums;
+        lm.staticLevel2StarPoints = sums.Select((s, i) => s + 3 * (i + 1)).ToArray();
+        lm.staticLevel3StarPoints = sums.Select((s, i) => s + 6 * (i + 1)).ToArray();
+        // The challenge summary's time bonus; the "lost" art of the level summary [0] and of the challenge summary [1].
+        gm._timeBonusLabel = Label("_timeBonusLabel", gm.summaryScreenStatic);
+        gm._spriteLost = new[] { O<UI2DSprite>("_spriteLost", gm.summaryScreen), O<UI2DSprite>("_spriteLostStatic", gm.summaryScreenStatic) };
     }
 
     static void StaticTile(GameObject level, string name, float x, float y, float gravity)

@@ -18,10 +18,17 @@ public static partial class SceneBuilder
         {
             GameObject t = Btn(i.ToString(), small, shop, "SelectUpgrade");
             t.AddComponent<UI2DSprite>();
-            foreach (string n in new[] { "skillStar1", "skillStar2", "skillStar3", "mysterious", "mysteroious" }) O<UI2DSprite>(n, t);
-            O<UI2DSprite>("question", t).gameObject.AddComponent<BoxCollider>();
-            UILabel unlock = Label("unlock_text", t);
-            O("zero", unlock.gameObject, 0, 0, false);
+            if (i > 5 && i < 10 || i > 12)
+            {
+                O("zero", Label("count", t).gameObject, 0, 0, false);
+                return t.transform;
+            }
+            // An upgrade tile: while locked its "mysterious" cover tells which level unlocks it; once open its
+            // "question" mark explains the upgrade.
+            foreach (string n in new[] { "skillStar1", "skillStar2", "skillStar3", "mysteroious" }) O<UI2DSprite>(n, t);
+            Btn(O<UI2DSprite>("mysterious", t).gameObject, lsm, "ItemLocked" + (i < 3 ? 5 : i < 5 ? 20 : i == 5 ? 15 : 25));
+            Btn(O<UI2DSprite>("question", t).gameObject, tm, "ShowPopupSpecialTotorialMenu").GetComponent<Button>().argument = t;
+            Label("unlock_text", t);
             return t.transform;
         }).ToArray();
         shop.itemBig = Enumerable.Range(0, 14).Select(i =>
