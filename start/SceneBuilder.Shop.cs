@@ -50,7 +50,7 @@ public static partial class SceneBuilder
         Btn("AreYouSureNo", sure, shop, "AreYouSureNo");
         foreach (string n in new[] { "6", "7", "8", "9", "13" }) Btn("buy" + n, panel, tm, "ShowPopupBuyMenu").GetComponent<Button>().argument = shop.item[int.Parse(n)].gameObject;
 
-        shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 2500 };
+        shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 1000 };
         shop._itemSprites = Sprites("item_", 22);
         shop._speedLevelSprites = Sprites("speedB_", 4);
         shop._slowLevelSprites = Sprites("slowB_", 4);
