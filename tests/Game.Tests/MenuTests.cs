@@ -173,7 +173,7 @@ namespace Game.Tests
             Assert.Contains("[ChallengesLocked]", screens[1]);
             Assert.DoesNotContain("[GoToStatiLevels]", screens[1]);
             Assert.Contains("[GoToStatiLevels]", screens[2]);                  // opened by the shop's unlock check
-            Assert.Contains("content: \"COMPLETE THE PREVIOUS CHALLENGE FIRST\"", screens[3]);
+            Assert.Contains("content: \"GET 3 STARS IN THE PREVIOUS CHALLENGE FIRST\"", screens[3]);
             Assert.Matches("_timeLabel: \"00:0[0-9]\"", screens[4]);
             Assert.Contains("tile 4 at (-0.67, -0.45)", screens[4]);
             Assert.Contains("summaryLabelStatic: \"LEVEL COMPLETE\"", screens[5]);
