@@ -58,6 +58,7 @@ public static class TextScreen
                 sb.Append("  tile ").Append(t.name).Append(" at (").Append(t.transform.position.x.ToString("F2")).Append(", ")
                   .Append(t.transform.position.y.ToString("F2")).Append(")").Append('\n');
         }
+        // In customization, what the choices look like: the camera's background, the skin, the bar's colour and effect.
         GameObject custom = GameObject.Find("_customizationPanel");
         if (custom != null && OnScreen(custom.transform.position))
         {
