@@ -11,17 +11,24 @@ public static partial class SceneBuilder
         gm.upgradePanel = panel.transform;
         shop._upgradePanel = panel;
         O<UIScrollView>("scrollView", panel);
-        shop.upgradeGrid = O("upgradeGrid", panel);
+        shop.upgradeGrid = O("upgradeGrid", panel, 1080, 0);
         UICenterOnChild center = shop.upgradeGrid.AddComponent<UICenterOnChild>();
         GameObject small = O("items", panel, 0, 300);
         shop.item = Enumerable.Range(0, 14).Select(i =>
         {
             GameObject t = Btn(i.ToString(), small, shop, "SelectUpgrade");
             t.AddComponent<UI2DSprite>();
-            foreach (string n in new[] { "skillStar1", "skillStar2", "skillStar3", "mysterious", "mysteroious" }) O<UI2DSprite>(n, t);
-            O<UI2DSprite>("question", t).gameObject.AddComponent<BoxCollider>();
-            UILabel unlock = Label("unlock_text", t);
-            O("zero", unlock.gameObject, 0, 0, false);
+            if (i > 5 && i < 10 || i > 12)
+            {
+                O("zero", Label("count", t).gameObject, 0, 0, false);
+                return t.transform;
+            }
+            // An upgrade tile: while locked its "mysterious" cover tells which level unlocks it; once open its
+            // "question" mark explains the upgrade.
+            foreach (string n in new[] { "skillStar1", "skillStar2", "skillStar3", "mysteroious" }) O<UI2DSprite>(n, t);
+            Btn(O<UI2DSprite>("mysterious", t).gameObject, lsm, "ItemLocked" + (i < 3 ? 5 : i < 5 ? 20 : i == 5 ? 15 : 25));
+            Btn(O<UI2DSprite>("question", t).gameObject, tm, "ShowPopupSpecialTotorialMenu").GetComponent<Button>().argument = t;
+            Label("unlock_text", t);
             return t.transform;
         }).ToArray();
         shop.itemBig = Enumerable.Range(0, 14).Select(i =>
@@ -33,18 +40,17 @@ public static partial class SceneBuilder
             foreach (string n in new[] { "aktualneDescription", "aktualneDescription2", "ulepszeniePrice", "coTitle", "Conusmable_owned_count" }) Label(n, t);
             return t.transform;
         }).ToArray();
-        GameObject buy = Btn("BUY", panel, gm, "AreYouSure", 320, -700);
+        GameObject buy = Btn("BUY", ui, shop, "AreYouSure", 320, -1282);
         buy.AddComponent<buyButton>();
         shop._buyButton = buy.AddComponent<UILabel>();
         gm.buyButton = buy;
-        Btn("HidePanel2", panel, shop, "HidePanel2");
-        shop._backButton = Label("shopBack", panel);
-        GameObject sure = gm.areYouSurePanel = shop.areYouSurePanel = O("areYouSurePanel", ui, 0, 2500);
-        Btn("AreYouSureYes", sure, gm, "AreYouSureYes");
-        Btn("AreYouSureNo", sure, gm, "AreYouSureNo");
+        shop._backButton = gm.backButton_upgrades.AddComponent<UILabel>();
+        GameObject sure = gm.areYouSurePanel = shop.areYouSurePanel = O("areYouSurePanel", ui, 0, 0, false);
+        Btn("AreYouSureYes", sure, shop, "AreYouSureYes");
+        Btn("AreYouSureNo", sure, shop, "AreYouSureNo");
         foreach (string n in new[] { "6", "7", "8", "9", "13" }) Btn("buy" + n, panel, tm, "ShowPopupBuyMenu").GetComponent<Button>().argument = shop.item[int.Parse(n)].gameObject;
 
-        shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 2500 };
+        shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 1000 };
         shop._itemSprites = Sprites("item_", 22);
         shop._speedLevelSprites = Sprites("speedB_", 4);
         shop._slowLevelSprites = Sprites("slowB_", 4);
