@@ -93,35 +93,48 @@ public static partial class SceneBuilder
 
         // The boosts panel: slots a, b, c; boost icons named by their id; the consumables named by item id.
         GameObject boosts = gm._boostsPanel = O("_boostsPanel", ui, 1080, 0);
-        Btn("SetRandomBoosts", boosts, sp, "SetRandomBoosts");
-        Btn("SetLastUsedBoosts", boosts, sp, "SetLastUsedBoosts");
+        sp._lastUsedContainer = O("_lastUsedContainer", boosts);
+        sp._lastUsedContainerRandom = Btn("SetRandomBoosts", sp._lastUsedContainer, sp, "SetRandomBoosts");
+        sp._lastUsedContainerLast = Btn("SetLastUsedBoosts", sp._lastUsedContainer, sp, "SetLastUsedBoosts");
         sp._slots = new[] { "a", "b", "c" }.Select(n =>
         {
             GameObject s = Btn(n, boosts, sp, "OpenSlot");
             s.AddComponent<UISprite>();
-            O("child0", s);
-            O("earn", s, 0, 0, false);
-            O("new", s, 0, 0, false);
+            O("frame", s);
+            Spr("earn", s, "slot_earn_marker").gameObject.SetActive(false);
+            Spr("new", s, "new_badge").gameObject.SetActive(false);
             return s;
         }).ToArray();
+        // The slot sprites are the slots' own; an empty open slot shows the shop's item sprite 12, which is the base art.
+        sp._boostSlotA = sp._slots[0].GetComponent<UISprite>();
+        sp._boostSlotB = sp._slots[1].GetComponent<UISprite>();
+        sp._boostSlotC = sp._slots[2].GetComponent<UISprite>();
+        sp._boostBaseSprite = S("item_12");
+        sp._boostOpenSprite = S("slot_open");
+        sp._randomButtonSprite = S("slot_random");
+        sp._namesContainer = O("_namesContainer", boosts);
+        sp._slotAname = Label("_slotAname", sp._namesContainer);
+        sp._slotBname = Label("_slotBname", sp._namesContainer);
+        sp._slotCname = Label("_slotCname", sp._namesContainer);
         GameObject icons = sp._boostsContainer = O("_boostsContainer", boosts);
         sp._boosts = Enumerable.Range(1, 15).Select(i =>
         {
             GameObject b = Btn(i.ToString(), icons, sp, "SetBoost");
-            b.AddComponent<UISprite>();
-            O("lock", b, 0, 0, false);
-            O("new", b, 0, 0, false);
+            b.AddComponent<UISprite>().spriteName = i == 7 ? "item_12" : "";
+            Spr(i == 7 ? "clear" : "lock", b, i == 7 ? "clear_slot" : "padlock").gameObject.SetActive(false);
+            Spr("new", b, "new_badge").gameObject.SetActive(false);
             return b;
         }).ToArray();
         sp._boostsGO = new[] { O("0", icons, 0, 0, false) }.Concat(sp._boosts).ToArray();
         gm.ConsumableCountOnBoosts = new[] { "6", "7", "8", "9", "13" }.Select(n =>
         {
             GameObject c = Btn(n, boosts, gm, "ResolveClickOnConsumable");
+            c.AddComponent<UISprite>().spriteName = "item_" + n;
             GameObject mark = O("button", c);
-            O("checkmark", mark, 0, 0, false);
+            Spr("inUse", mark, "checkmark").gameObject.SetActive(false);
             UILabel count = Label("count" + n, c);
-            O("zero", count.gameObject, 0, 0, false);
-            O("owned", count.gameObject, 0, 0, false);
+            O("countBg", count.gameObject, 0, 0, false);
+            Spr("noneOwned", count.gameObject, "buy_plus").gameObject.SetActive(false);
             return count;
         }).ToArray();
         sp._stateRunes = new GameObject[9];

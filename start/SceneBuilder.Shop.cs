@@ -46,6 +46,7 @@ public static partial class SceneBuilder
 
         shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 2500 };
         shop._itemSprites = Sprites("item_", 22);
+        shop._itemSprites[21] = S("hidden_v4_foreground"); // the locked boost slot's art, known by this name to SetLastUsedBoosts
         shop._speedLevelSprites = Sprites("speedB_", 4);
         shop._slowLevelSprites = Sprites("slowB_", 4);
         shop._hintLevelSprites = Sprites("lightBulb_", 4);
