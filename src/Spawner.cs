@@ -4484,6 +4484,8 @@ public class Spawner : MonoBehaviour
     /// </summary>
     public void SetRandomBoosts()
     {
+        // A re-roll first drops the column boosts of the previous roll, else SetBoost's safeguard turns the new one off.
+        _boost_4 = _boost_5 = _boost_6 = false;
         List<int> _null = new List<int>();
 
         if (lmanager.levelStatus[4] > 2)
