@@ -16,12 +16,14 @@ public static partial class SceneBuilder
         foreach (string n in new[] { "6", "7", "8", "9", "13" })
         {
             GameObject v = O("view" + n, views);
+            Spr("icon", v, "item_" + n);
             Label("ulepszeniePrice", v);
             Label("Conusmable_owned_count", v);
         }
         tm.PopupPanelBuyButtonBuy = Btn("ResolveClickBuy", buy, gm, "ResolveClickBuy");
         tm.PopupPanelBuyButtonBack = Btn("HidePopupBuy", buy, tm, "HidePopupBuy");
         gm._consumableBuyButton = tm.PopupPanelBuyButtonBuy.AddComponent<UILabel>();
+        gm._consumableBuyButton.text = "BUY";
 
         tm.PopupPanelModTutorial = O("PopupPanelModTutorial", ui, 1500, 0);
         tm.PopupPanelModTutorial.AddComponent<mod_tut>();
