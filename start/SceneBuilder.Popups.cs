@@ -13,6 +13,7 @@ public static partial class SceneBuilder
         Btn("HidePopupNew", tm.PopupPanelNew, tm, "HidePopupNew");
         GameObject buy = tm.PopupPanelBuy = O("PopupPanelBuy", ui, 1500, 0);
         GameObject views = O("views", buy);
+        Btn("BuyPopupBackground", buy, tm, "HidePopupBuy"); // tapping beside the window closes it, the view-only lifebuoy window too
         foreach (string n in new[] { "6", "7", "8", "9", "13" })
         {
             GameObject v = O("view" + n, views);
