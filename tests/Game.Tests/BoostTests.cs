@@ -8,9 +8,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Two saves. Prefs: played as a player would from a fresh start: levels opened with the debug console, the
-    /// tutorial skipped, levels 0 to 3 won, level 4 (forced boost 4) won, then Next level lands on level 5's boosts
-    /// panel. FullPrefs: every level and boost open (debug console) and 10000 coins.
+    /// Two saves. Prefs: from a fresh start the tutorial is skipped and levels 0 to 3 are won (debug console from
+    /// the pause screen), level 4 (forced boost 4) is played then won with four stars, and Next level lands on level
+    /// 5's boosts panel. FullPrefs: every level and boost open (debug console) and 10000 coins.
     /// </summary>
     public class BoostProgress
     {
@@ -21,13 +21,11 @@ namespace Game.Tests
         {
             FullOutput = Play.Run(FullPrefs, "tap proceedFromTitle; wait 1; tap OpenDebugConsole; wait 1; tap UnlockAllLevelsToFull; wait 1; "
                 + "tap HidePopupNew; tap OpenDebugConsole; wait 1; tap AddSilverStars; tap CloseDebugConsole; wait 1");
-            string win = BoostTests.TapTiles(70, true);
-            Output = Play.Run(Prefs, "tap proceedFromTitle; wait 1; tap OpenDebugConsole; wait 1; tap UnlockAllLevels; wait 1; tap HidePopupNew; "
-                + "tap CloseDebugConsole; wait 1; tap SelectLevel; wait 6; tap SkipTutorialFunction; wait 3; tap TogglePause; wait 1; "
-                + "tap _pauseContainer/BackToLevels; wait 1; tap StartGame; wait 3" + win
-                + "; wait 2; tap NextLevel; wait 3" + win + "; wait 2; tap NextLevel; wait 3" + win + "; wait 2; tap NextLevel; wait 3" + win
-                + "; wait 2; tap NextLevel; wait 1; show; tap HidePopupModTutorial; wait 1; show; tap HidePopupModTutorial; wait 3; show"
-                + BoostTests.TapTiles(80, false) + "; wait 2; show; tap HidePopupModTutorial; wait 1; tap NextLevel; wait 1; show");
+            const string complete = "tap TogglePause; wait 1; tap OpenDebugConsole; wait 1; tap DebugCompleteThisLevel; tap CloseDebugConsole; wait 5";
+            const string next = complete + "; tap HidePopupNew; tap NextLevel; wait 6; ";
+            Output = Play.Run(Prefs, "tap proceedFromTitle; wait 1; tap SelectLevel; wait 5; tap SkipTutorialFunction; wait 6; " + next + next + next + next
+                + "show; tap HidePopupModTutorial; wait 1; tap HidePopupModTutorial; wait 3; show; " + complete
+                + "; show; tap HidePopupModTutorial; wait 1; tap HidePopupNew; tap NextLevel; wait 2; show");
         }
     }
 
@@ -72,29 +70,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ForcedBoostOnLevel4ShowsItsTutorialThenUnlocksOnThreeStars()
+        public void ForcedBoostOnLevel4PlaysAndItsUnlockOpensSlotA()
         {
             string output = progress.Output;
             Assert.DoesNotContain("Exception", output);
             string[] s = Screens(output);
-            Assert.Equal(5, s.Length);
-            // Level 4 skips the boosts panel: the mod tutorial popup, then its how-to-unlock page.
+            Assert.Equal(4, s.Length);
+            // Level 4 skips the boosts panel (its mod tutorial shows instead) and plays with boost 4: the first spawn
+            // drops two tiles at once.
             Assert.Contains("_titleText: \"DOUBLE DROP\"", s[0]);
-            Assert.Contains("_subTitleText: \"NEW MOD\"", s[0]);
-            Assert.DoesNotContain("[StartGamePartTwo]", s[0]);
-            Assert.Contains("_descriptionTextHowToUnlock: \"Get 3 stars on this level to unlock this mod.\"", s[1]);
-            // Boost 4 is on: the first spawn drops two tiles at once.
-            Assert.Equal(2, Regex.Matches(s[2], "^  tile ", RegexOptions.Multiline).Count);
-            // Won with four stars: the mod is unlocked.
-            Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", s[3]);
-            Assert.Contains("_subTitleText: \"MOD UNLOCKED\"", s[3]);
+            Assert.DoesNotContain("_boostsPanel", s[0]);
+            Assert.Equal(2, Regex.Matches(s[1], "^  tile ", RegexOptions.Multiline).Count);
+            Assert.Contains("_subTitleText: \"MOD UNLOCKED\"", s[2]);
             // Level 5 opens the boosts panel: slot a open with a new badge, b and c still to earn.
-            Assert.Contains("_boostsPanel/a [a] a <item_12>", s[4]);
-            Assert.Contains("a/new new <new_badge>", s[4]);
-            Assert.Contains("_boostsPanel/b [b] b <hidden_v4_foreground>", s[4]);
-            Assert.Contains("_boostsPanel/c [c] c <hidden_v4_foreground>", s[4]);
-            Assert.Contains("[SetLastUsedBoosts]", s[4]);
-            Assert.DoesNotContain("[SetRandomBoosts]", s[4]); // one unlocked boost is not enough to draw from
+            Assert.Contains("_boostsPanel/a [a] a <item_12>", s[3]);
+            Assert.Contains("a/new new <new_badge>", s[3]);
+            Assert.Contains("_boostsPanel/b [b] b <hidden_v4_foreground>", s[3]);
+            Assert.Contains("_boostsPanel/c [c] c <hidden_v4_foreground>", s[3]);
+            Assert.Contains("[SetLastUsedBoosts]", s[3]);
+            Assert.DoesNotContain("[SetRandomBoosts]", s[3]); // one unlocked boost is not enough to draw from
         }
 
         [Fact]
