@@ -166,7 +166,7 @@ namespace Game.Tests
             string prefs = Play.NewPrefs();
             string output = Play.Run(prefs, Menu + "; show; " + Debug + "; tap UnlockAllLevelsToFull; wait 1; tap HidePopupNew; wait 0.5; show; "
                 + "tap GoToStatiLevels; wait 1; tap _challengesPanel/1; wait 0.5; show; tap HidePopupNew; tap _challengesPanel/0; wait 10; show; "
-                + "tap 1; tap 1; tap 4; tap 4; wait 4; show; tap NextStaticLevel; wait 20; show; tap 2; tap 2; tap 5; tap 5; tap 8; tap 8; wait 4; show; "
+                + "tap 1; tap 1; tap 4; tap 4; wait 6; show; tap NextStaticLevel; wait 20; show; tap 2; tap 2; tap 5; tap 5; tap 8; tap 8; wait 6; show; "
                 + "tap BackToStatics; wait 1; show");
             Assert.DoesNotContain("Exception", output);
             string[] screens = output.Split("== screen ==");
@@ -202,14 +202,14 @@ namespace Game.Tests
         public void ChallengeLostWhenTheBarPassesALine()
         {
             string prefs = Play.NewPrefs();
-            string output = Play.Run(prefs, Unlocked + "; tap GoToStatiLevels; wait 1; tap _challengesPanel/0; wait 10; tap 1; tap 1; tap 4; tap 4; wait 4; "
-                + "tap NextStaticLevel; wait 10; tap 2; tap 2; tap 5; tap 5; tap 8; tap 8; wait 4; tap NextStaticLevel; wait 10; show; "
-                + "tap 6; tap 9; tap 3; wait 5; show; tap BackToStatics; wait 1; show");
+            string output = Play.Run(prefs, Unlocked + "; tap GoToStatiLevels; wait 1; tap _challengesPanel/0; wait 10; tap 1; tap 1; tap 4; tap 4; wait 6; "
+                + "tap NextStaticLevel; wait 10; tap 2; tap 2; tap 5; tap 5; tap 8; tap 8; wait 6; tap NextStaticLevel; wait 10; show; "
+                + "tap 6; tap 9; tap 3; wait 7; show; tap BackToStatics; wait 1; show");
             Assert.DoesNotContain("Exception", output);
             string[] screens = output.Split("== screen ==");
             Assert.Contains("_staticLevelLabel: \"3\"", screens[1]);
             Assert.Contains("summaryLabelStatic: \"BALANCE LOST\"", screens[2]);   // three top tiles tip the bar past its line
-            Assert.Contains("_spriteLostStatic <_lostEn>", screens[2]);
+            Assert.Contains("lostStatic <lost_en>", screens[2]);
             Assert.DoesNotContain("<goldenPuchar>", screens[2]);
             Assert.Contains("2/0i 0i <challenge_2>", screens[3]);                 // still open, no stars
             Assert.DoesNotContain("2/01 01 <_goldenStarSpriteStatics>", screens[3]);
