@@ -13,15 +13,18 @@ public static partial class SceneBuilder
         Btn("HidePopupNew", tm.PopupPanelNew, tm, "HidePopupNew");
         GameObject buy = tm.PopupPanelBuy = O("PopupPanelBuy", ui, 1500, 0);
         GameObject views = O("views", buy);
+        Btn("BuyPopupBackground", buy, tm, "HidePopupBuy"); // tapping beside the window closes it, the view-only lifebuoy window too
         foreach (string n in new[] { "6", "7", "8", "9", "13" })
         {
             GameObject v = O("view" + n, views);
+            Spr("icon", v, "item_" + n);
             Label("ulepszeniePrice", v);
             Label("Conusmable_owned_count", v);
         }
         tm.PopupPanelBuyButtonBuy = Btn("ResolveClickBuy", buy, gm, "ResolveClickBuy");
         tm.PopupPanelBuyButtonBack = Btn("HidePopupBuy", buy, tm, "HidePopupBuy");
         gm._consumableBuyButton = tm.PopupPanelBuyButtonBuy.AddComponent<UILabel>();
+        gm._consumableBuyButton.text = "BUY";
 
         tm.PopupPanelModTutorial = O("PopupPanelModTutorial", ui, 1500, 0);
         tm.PopupPanelModTutorial.AddComponent<mod_tut>();
@@ -38,10 +41,15 @@ public static partial class SceneBuilder
         bt._okButton = Btn("HideBasicTutorialPopup", tut, tm, "HideBasicTutorialPopup");
         bt._skipButton = Btn("SkipTutorialFunction", tut, tm, "SkipTutorialFunction");
         bt._okButtonLastTut = Btn("HideBasicTutorialPopupLast", tut, tm, "HideBasicTutorialPopup");
+        bt._okButtonLastTut.SetActive(false);
         Btn("UnpauseTutorial", tut, sp, "UnpauseTutorial");
-        GameObject specials = O("specials", gm._menuPanel.gameObject);
-        foreach (string n in new[] { "104", "102", "106", "107", "112", "113", "116", "117", "118", "119" })
-            Btn("special" + n, specials, tm, "ShowPopupSpecialTotorialMenu").GetComponent<Button>().argument = O(n, ui, 0, 0, false);
+        // The shop's "?" on each upgrade tile (ids 0-5, 10-12, the icons ShowPopupSpecialTotorialMenu knows) opens
+        // that special tile's tutorial; the handler reads the id from the tile's name. UpdateShop switches the
+        // "?" collider on once the upgrade is unlocked.
+        foreach (int i in new[] { 0, 1, 2, 3, 4, 5, 10, 11, 12 })
+            Btn(shop.item[i].Find("question").gameObject, tm, "ShowPopupSpecialTotorialMenu").GetComponent<Button>().argument = shop.item[i].gameObject;
+        // The debug console opens from the pause screen too: DebugCompleteThisLevel unpauses the running level.
+        Btn("OpenDebugConsole", gm._pauseContainer, gm, "OpenDebugConsole");
     }
 
     /// <summary>A popup whose first two children are its caption and content labels.</summary>

@@ -18,10 +18,17 @@ public static partial class SceneBuilder
         {
             GameObject t = Btn(i.ToString(), small, shop, "SelectUpgrade");
             t.AddComponent<UI2DSprite>();
-            foreach (string n in new[] { "skillStar1", "skillStar2", "skillStar3", "mysterious", "mysteroious" }) O<UI2DSprite>(n, t);
-            O<UI2DSprite>("question", t).gameObject.AddComponent<BoxCollider>();
-            UILabel unlock = Label("unlock_text", t);
-            O("zero", unlock.gameObject, 0, 0, false);
+            if (i > 5 && i < 10 || i > 12)
+            {
+                O("zero", Label("count", t).gameObject, 0, 0, false);
+                return t.transform;
+            }
+            // An upgrade tile: while locked its "mysterious" cover tells which level unlocks it; once open its
+            // "question" mark explains the upgrade.
+            foreach (string n in new[] { "skillStar1", "skillStar2", "skillStar3", "mysteroious" }) O<UI2DSprite>(n, t);
+            Btn(O<UI2DSprite>("mysterious", t).gameObject, lsm, "ItemLocked" + (i < 3 ? 5 : i < 5 ? 20 : i == 5 ? 15 : 25));
+            Btn(O<UI2DSprite>("question", t).gameObject, tm, "ShowPopupSpecialTotorialMenu").GetComponent<Button>().argument = t;
+            Label("unlock_text", t);
             return t.transform;
         }).ToArray();
         shop.itemBig = Enumerable.Range(0, 14).Select(i =>
@@ -43,8 +50,9 @@ public static partial class SceneBuilder
         Btn("AreYouSureNo", sure, shop, "AreYouSureNo");
         foreach (string n in new[] { "6", "7", "8", "9", "13" }) Btn("buy" + n, panel, tm, "ShowPopupBuyMenu").GetComponent<Button>().argument = shop.item[int.Parse(n)].gameObject;
 
-        shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 2500 };
+        shop.consumablePrices = new[] { 2000, 3000, 1000, 2000, 1000 };
         shop._itemSprites = Sprites("item_", 22);
+        shop._itemSprites[21] = S("hidden_v4_foreground"); // the locked boost slot's art, known by this name to SetLastUsedBoosts
         shop._speedLevelSprites = Sprites("speedB_", 4);
         shop._slowLevelSprites = Sprites("slowB_", 4);
         shop._hintLevelSprites = Sprites("lightBulb_", 4);
