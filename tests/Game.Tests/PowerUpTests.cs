@@ -75,8 +75,8 @@ namespace Game.Tests
         public void BoughtTiersOpenTheSelectorAndBothUpgradedPopupsShow()
         {
             string prefs = Unlocked("; tap OpenDebugConsole; wait 0.5; tap UnlockAllUpgrades; wait 0.5; tap HidePopupNew; tap AddSilverStars; tap CloseDebugConsole; wait 1");
-            string buy = "tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; tap backButton_upgrades; wait 1; "
-                + "tap GoToShop; wait 1; tap items/1; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show";
+            string buy = "tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; tap HidePanel2; wait 1; "
+                + "tap items/1; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show";
             string output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 14; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 8; show; "
                 + "tap HidePopupSpecialTutorial; wait 0.3; tap TogglePause; wait 1; tap BackToLevels; wait 1; tap BackToMenu; wait 1; " + buy);
             string[] s = Screens(output);
