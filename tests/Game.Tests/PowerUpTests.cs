@@ -117,5 +117,94 @@ namespace Game.Tests
             Assert.Contains("_gridBuffs/_shakeBuffIcon", s[3]);                      // 10.7 s after the first, 9.2 s after the second
             Assert.DoesNotContain("_gridBuffs/_shakeBuffIcon", s[4]);
         }
+
+        // Shield 116: while it runs the bar stays between the lines (no unbalance) even when a tap pushes it past one.
+        // A second shield tapped while the first runs starts its own 5 s: the first one's end must not cut it short.
+        [Fact]
+        public void ShieldHoldsTheBarAndASecondShieldRunsItsFullTime()
+        {
+            string output = Run(Unlocked(), 40, Title + "; " + Level(45) + "; wait 10.5; tap HidePopupSpecialTutorial; wait 4.3; tap HidePopupSpecialTutorial; "
+                + "wait 13.3; tap 116; wait 0.5; tap HidePopupSpecialTutorial; wait 0.8; tap 116; wait 3; tap 116; wait 0.1; tap 221; wait 1; show; "
+                + "tap 216; wait 2; show; wait 2.5; show");
+            string[] s = Screens(output);
+            Assert.Contains("_gridBuffs/_shieldBuffIcon _shieldBuffIcon <upgradable10_0>", s[0]);
+            Assert.Contains("bar y=-1.55 top=0 bottom=21", s[0]);                   // the -21 would take it to -2.10
+            Assert.DoesNotContain("summaryLabel", s[0]);
+            Assert.Contains("_gridBuffs/_shieldBuffIcon", s[1]);                      // 6.2 s after the first, 3.2 s after the second
+            Assert.Contains("bar y=-0.50 top=16 bottom=21", s[1]);
+            Assert.DoesNotContain("_gridBuffs/_shieldBuffIcon", s[2]);
+        }
+
+        // Freeze 107: no tile drops while it runs and every tile on the field wears ice; both end together.
+        [Fact]
+        public void FreezeStopsTheDropUnderIce()
+        {
+            string output = Run(Unlocked(), 1, Title + "; " + Level(45) + "; wait 10; tap HidePopupSpecialTutorial; wait 0.3; tap 107; wait 0.1; show; wait 4; show; wait 1.5; show");
+            string[] s = Screens(output);
+            Assert.Contains("_gridBuffs/_freezeBuffIcon _freezeBuffIcon <freezeB_0>", s[0]);
+            Assert.Contains("label label: \"FREEZE\"", s[0]);
+            Assert.NotEmpty(Tiles(s[0]));
+            Assert.All(Tiles(s[0]), t => Assert.EndsWith("[ice]", t));
+            Assert.Equal(Tiles(s[0]).Length, Tiles(s[1]).Length);                    // nothing new dropped in 4 s
+            Assert.DoesNotContain("[ice]", s[2]);
+            Assert.DoesNotContain("_gridBuffs/_freezeBuffIcon", s[2]);
+        }
+
+        static string[] Tiles(string screen)
+        {
+            return screen.Split('\n').Where(l => l.StartsWith("  tile ")).ToArray();
+        }
+
+        // Light 106: while it runs, with the totals apart, only the tiles that would even them stay lit (a bottom 4 for a
+        // top total of 4); the others are dimmed.
+        [Fact]
+        public void LightDimsTheTilesThatWouldNotEvenTheTotals()
+        {
+            string output = Run(Unlocked(), 8, Title + "; " + Level(20) + "; wait 10; tap HidePopupSpecialTutorial; wait 10; tap HidePopupSpecialTutorial; wait 0.3; "
+                + "tap 4; wait 0.1; tap 106; wait 0.2; show");
+            string s = Screens(output)[0];
+            Assert.Contains("_gridBuffs/_lightBuffIcon _lightBuffIcon <lightBulb_0>", s);
+            Assert.Contains("label label: \"HINT\"", s);
+            Assert.Contains("top=4 bottom=0", s);
+            Assert.Matches("tile 4 at \\(-?[0-9.]+, -[0-9.]+\\)\\n", s);           // the bottom 4: lit
+            Assert.Matches("tile 18 at [^\\n]* dim", s);
+            Assert.Matches("tile 14 at [^\\n]* dim", s);
+        }
+
+        // Extend 112: the lines move out while it runs (5 s at the base tier) and come back after.
+        [Fact]
+        public void ExtendMovesTheLinesOutAndBack()
+        {
+            string output = Run(Unlocked(), 7, Title + "; " + Level(20) + "; wait 12; tap HidePopupSpecialTutorial; wait 10; tap HidePopupSpecialTutorial; wait 0.3; "
+                + "tap 112; wait 0.1; show; wait 3; show; wait 6; show");
+            string[] s = Screens(output);
+            Assert.Contains("_gridBuffs/_extendBuffIcon _extendBuffIcon <enlarge_0>", s[0]);
+            Assert.Contains("label label: \"WIDER ZONE\"", s[0]);
+            Assert.Contains("lines top=3.55 bottom=-3.55", s[1]);
+            Assert.Contains("lines top=1.55 bottom=-1.55", s[2]);
+            Assert.DoesNotContain("_extendBuffIcon", s[2]);
+        }
+
+        // Pet 118: a share of the number tiles on the field (a quarter at the base tier, rounded) is cleared, each with
+        // its cleanup sound, and their points come off the dropped totals.
+        [Fact]
+        public void PetClearsAShareOfTheTiles()
+        {
+            string output = Run(Unlocked(), 12, Title + "; " + Level(45) + "; wait 9; tap HidePopupSpecialTutorial; wait 0.3; tap 117; wait 6; "
+                + "tap HidePopupSpecialTutorial; wait 0.3; show; tap 118; wait 0.05; show");
+            string[] s = Screens(output);
+            string[] before = Tiles(s[0]).Where(t => !t.StartsWith("  tile 118 ")).ToArray(), after = Tiles(s[1]);
+            Assert.Contains(Tiles(s[0]), t => t.StartsWith("  tile 118 at"));
+            Assert.Equal(6, before.Length);
+            Assert.Contains("label label: \"CLEANER\"", s[1]);
+            Assert.Equal(4, after.Length);                                          // 6 x 0.25 = 1.5, rounded to 2
+            Assert.Contains("Removing 1.5 out of 6 runes.", output);
+            Assert.Equal(2, Count(output, "sound: sound_21"));
+        }
+
+        static int Count(string text, string part)
+        {
+            return Regex.Matches(text, Regex.Escape(part)).Count;
+        }
     }
 }
