@@ -12,6 +12,7 @@ namespace Game.Tests
     public class PowerUpTests
     {
         const string Title = "tap proceedFromTitle; wait 1";
+        const string Upgrades = "; tap OpenDebugConsole; wait 0.5; tap UnlockAllUpgrades; wait 0.5; tap HidePopupNew; tap AddSilverStars; tap CloseDebugConsole; wait 1";
 
         /// <summary>A save with every level open (debug console), so the tests can start the later levels.</summary>
         static string Unlocked(string more = "")
@@ -74,7 +75,7 @@ namespace Game.Tests
         [Fact]
         public void BoughtTiersOpenTheSelectorAndBothUpgradedPopupsShow()
         {
-            string prefs = Unlocked("; tap OpenDebugConsole; wait 0.5; tap UnlockAllUpgrades; wait 0.5; tap HidePopupNew; tap AddSilverStars; tap CloseDebugConsole; wait 1");
+            string prefs = Unlocked(Upgrades);
             string buy = "tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; tap HidePanel2; wait 1; "
                 + "tap items/1; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show";
             string output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 14; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 8; show; "
@@ -205,6 +206,49 @@ namespace Game.Tests
         static int Count(string text, string part)
         {
             return Regex.Matches(text, Regex.Escape(part)).Count;
+        }
+
+        // Boosts that change the tiles: hidden numbers (the first tap only uncovers a tile), the lottery (a new tile
+        // shuffles its look for 3 s under the lotto effect, then shows its own again) and mystery weights (the 108 shows
+        // its weight, 3 here, and takes that many taps before the one that clears it).
+        [Fact]
+        public void HiddenLottoAndMysteryTiles()
+        {
+            string boosts = "tap a; wait 0.5; tap _boostsContainer/1; wait 0.5; tap b; wait 0.5; tap _boostsContainer/13; wait 0.5; tap c; wait 0.5; "
+                + "tap _boostsContainer/12; wait 0.5; show; ";
+            string output = Run(Unlocked(), 3, Title + "; " + Level(20, boosts) + "; wait 4; show; wait 2; show; tap 108; show; tap 108; show; tap 108; tap 108; show; "
+                + "tap 108; wait 0.1; show; wait 2; show");
+            string[] s = Screens(output);
+            Assert.Contains("_slotAname: \"HIDDEN NUMBERS\"", s[0]);
+            Assert.Contains("_slotBname: \"LOTTERY\"", s[0]);
+            Assert.Contains("_slotCname: \"MYSTERY WEIGHTS\"", s[0]);
+            Assert.Contains("tile 108 at (-0.66, 1.00) <number_7> [loteriaEffect] [hidden]", s[1]);   // shuffling, covered
+            Assert.Contains("tile 108 at (-0.66, 0.45) <waga_3> [hidden]", s[2]);                      // the lottery is over
+            Assert.Contains("tile 108 at (-0.66, 0.45) <waga_3>\n", s[3]);                            // uncovered, weight kept
+            Assert.Contains("tile 108 at (-0.66, 0.45) <waga_2>\n", s[4]);
+            Assert.Contains("tile 108 at (-0.66, 0.45) <waga_0>\n", s[5]);
+            Assert.DoesNotContain("tile 108", s[6]);
+            Assert.Contains("tile 1 at (0.66, -0.45) [hidden]\n", s[7]);                              // its own look again
+        }
+
+        // Presents (item 6 bought and switched on in the boosts panel): every second special comes wrapped; the first tap
+        // only opens it, with the first-time popup of what was inside; the next tap uses it (shrink 113: the lines
+        // move in).
+        [Fact]
+        public void PresentOpensFirstThenItsTileWorks()
+        {
+            string item6 = "tap _boostsPanel/6; wait 1; tap ResolveClickBuy; wait 1; tap HidePopupBuy; wait 0.5; tap _boostsPanel/6; wait 0.5; ";
+            string output = Run(Unlocked(Upgrades), 13, Title + "; " + Level(25, item6) + "; wait 10; tap HidePopupSpecialTutorial; wait 5; show; tap 113; wait 1.5; show; "
+                + "tap HidePopupSpecialTutorial; wait 0.3; tap 113; wait 0.1; show; wait 3; show");
+            string[] s = Screens(output);
+            Assert.Contains("consumablesGrid/hudItem6 hudItem6 <item_6>", s[0]);
+            Assert.Contains("tile 113 at (2.00, -0.45) <shrink_0> unseen [present]", s[0]);
+            Assert.Contains("tile 113 at (2.00, -0.45) <shrink_0>\n", s[1]);
+            Assert.Contains("_titleText: \"NARROW ZONE\"", s[1]);
+            Assert.Contains("lines top=1.55 bottom=-1.55", s[1]);
+            Assert.Contains("_gridBuffs/_shrinkBuffIcon _shrinkBuffIcon <shrink_0>", s[2]);
+            Assert.DoesNotContain("tile 113", s[2]);
+            Assert.Contains("lines top=0.55 bottom=-0.55", s[3]);
         }
     }
 }
