@@ -91,6 +91,7 @@ namespace Game.Tests
             Assert.Contains("3 can't be tapped now", output);
             s = Screens(output);
             Assert.Contains("_titleText: \"UPGRADED SPEED UP\"", s[0]);
+            Assert.Contains("tile 104 at (-0.66, -1.15) <speedB_1>", s[0]);         // the tile shows the bought tier
             Assert.Contains("_SpecialLevelSelector_Speed/1 [1]", s[1]);
             Assert.Contains("_SpecialLevelSelector_Speed/2 [2 (off)]", s[1]);
             Assert.Contains("_SpecialLevelSelector_Speed/timer timer <timer>", s[1]);
@@ -249,6 +250,33 @@ namespace Game.Tests
             Assert.Contains("_gridBuffs/_shrinkBuffIcon _shrinkBuffIcon <shrink_0>", s[2]);
             Assert.DoesNotContain("tile 113", s[2]);
             Assert.Contains("lines top=0.55 bottom=-0.55", s[3]);
+        }
+
+        // A tile pushed off the field (the endless level, nothing tapped) turns red and greyscale before the level is
+        // lost.
+        [Fact]
+        public void TileThatFellOffTurnsRedAndGrey()
+        {
+            string play = string.Concat(Enumerable.Repeat("; wait 3; tap HidePopupSpecialTutorial; show", 25));
+            string output = Run(Unlocked(), 7, Title + "; " + Level(51) + play);
+            string[] s = Screens(output);
+            int lost = Array.FindIndex(s, x => x.Contains("summaryLabel: \"A TILE FELL OFF\""));
+            Assert.True(lost > 0, "the level is lost");
+            Assert.Matches("  tile \\d+ at [^\\n]* \\(GreyScale\\) red", s[lost - 1]);
+        }
+
+        // The lottery on a power-up tile: while it shuffles, the tile shows number sprites; when it ends
+        // (upgradableNumber.CorrectSpriteAfterLotto) it shows the tier bought in the shop, here speed at tier 1.
+        [Fact]
+        public void LottoEndsOnTheBoughtTierSprite()
+        {
+            string prefs = Unlocked(Upgrades);
+            Assert.Contains("currencyLabel: \"7000\"", Play.LastScreen(Run(prefs, 7, Title + "; tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show")));
+            string output = Run(prefs, 1, Title + "; " + Level(45, "tap a; wait 0.5; tap _boostsContainer/13; wait 0.5; ") + "; wait 12; tap HidePopupSpecialTutorial; wait 5; show; wait 3.5; show");
+            string[] s = Screens(output);
+            Assert.Matches("tile 104 at [^\\n]* <number_\\d+> \\[loteriaEffect\\]", s[0]);
+            Assert.Contains("tile 104 at (-0.66, -0.45) <speedB_1>\n", s[1]);
+            Assert.Contains("tile 116 at (2.00, 0.45) <upgradable10_0>\n", s[1]);                      // shield: no tier bought
         }
     }
 }
