@@ -278,5 +278,24 @@ namespace Game.Tests
             Assert.Contains("tile 104 at (-0.66, -0.45) <speedB_1>\n", s[1]);
             Assert.Contains("tile 116 at (2.00, 0.45) <upgradable10_0>\n", s[1]);                      // shield: no tier bought
         }
+
+        // Balance pieces: with "more balance tiles" (boost 3) some drops are a 101, which scores nothing and plays the
+        // balance sound when tapped with the totals even; once the whole level has dropped, the closing 111 comes with
+        // its first-time popup, and tapping it shows the balance label.
+        [Fact]
+        public void BalancePiecesScoreNothingAndTheClosingOneShowsItsLabel()
+        {
+            string output = Run(Unlocked(), 3, Title + "; " + Level(5, "tap a; wait 0.5; tap _boostsContainer/3; wait 0.5; ")
+                + "; wait 20; tap HidePopupSpecialTutorial; wait 0.3; show; tap 101; wait 0.1; show; wait 15; show; tap HidePopupSpecialTutorial; wait 0.3; tap 111; wait 0.1; show");
+            string[] s = Screens(output);
+            Assert.Contains("tile 101 at (-2.00, -1.15)", s[0]);
+            Assert.DoesNotContain("tile 101 at (-2.00, -1.15)", s[1]);
+            Assert.Contains("top=0 bottom=0 score=0", s[1]);
+            Assert.Equal(2, Count(output, "sound: sound_1\n"));                     // the 101 with even totals, then the 111
+            Assert.Contains("_titleText: \"BALANCE\"", s[2]);
+            Assert.Contains("tile 111 at", s[2]);
+            Assert.Contains("label label: \"BALANCE\"", s[3]);
+            Assert.DoesNotContain("tile 111 at", s[3]);
+        }
     }
 }
