@@ -31,6 +31,14 @@ public static partial class SceneBuilder
                 StaticTile(level, v.ToString(), -2f + c * 4f / 3f, 0.45f, 1f);
                 StaticTile(level, v.ToString(), -2f + c * 4f / 3f, -0.45f, -1f);
             }
+            // Challenge 3 also holds a star (110) and a pair of bombs in its free columns; the bombs, one above and one
+            // below the bar, go off together and push the bar both ways.
+            if (i == 3)
+            {
+                StaticTile(level, "110", 2f / 3f, 0.45f, 1f);
+                StaticTile(level, "103", 2f, 0.45f, 1f);
+                StaticTile(level, "114", 2f, -0.45f, -1f);
+            }
             sums[i] = sum;
             return level;
         }).ToArray();
@@ -46,7 +54,7 @@ public static partial class SceneBuilder
 
     static void StaticTile(GameObject level, string name, float x, float y, float gravity)
     {
-        Transform prefab = sp.Numbers.First(n => n.name == name);
+        Transform prefab = sp.Numbers.Concat(sp.SpecialNumbers).Concat(bombs.Values).First(n => n.name == name);
         GameObject t = Object.Instantiate(prefab.gameObject);
         t.name = name;
         t.transform.SetParent(level.transform, false);

@@ -297,5 +297,30 @@ namespace Game.Tests
             Assert.Contains("label label: \"BALANCE\"", s[3]);
             Assert.DoesNotContain("tile 111 at", s[3]);
         }
+
+        // Challenge 3 (reached with three stars on challenges 0-2) holds a star 110 and a pair of bombs. The star, tapped,
+        // shows its +1 label; each bomb ticks three times, goes off and pushes the bar, the two of them both ways, so
+        // the bar comes back and the challenge can still be won.
+        [Fact]
+        public void StarAndBombsInAChallenge()
+        {
+            string reach = "tap GoToStatiLevels; wait 1; tap _challengesPanel/0; wait 10; tap 1; tap 1; tap 4; tap 4; wait 6; tap NextStaticLevel; wait 10; "
+                + "tap 2; tap 2; tap 5; tap 5; tap 8; tap 8; wait 6; tap NextStaticLevel; wait 10; tap 3; tap 3; tap 6; tap 6; tap 9; tap 9; tap 3; tap 3; wait 6; tap NextStaticLevel";
+            string output = Run(Unlocked(), 7, Title + "; " + reach + string.Concat(Enumerable.Repeat("; wait 0.25; show", 56))
+                + "; tap 110; wait 0.1; show; tap 4; tap 4; tap 7; tap 7; wait 6; show");
+            string[] s = Screens(output);
+            int laid = Array.FindIndex(s, x => x.Contains("tile 103 at (2.00, 0.45)") && x.Contains("tile 114 at (2.00, -0.45)"));
+            Assert.True(laid >= 0, "the bombs are laid out");
+            int gone = Array.FindIndex(s, laid, x => !x.Contains("tile 103") && !x.Contains("tile 114"));
+            Assert.True(gone > laid, "then go off");
+            Assert.Contains("_staticLevelLabel: \"4\"", s[laid]);
+            Assert.Equal(6, Count(output, "sound: sound_13\n"));                    // three ticks each
+            Assert.Equal(2, Count(output, "sound: sound_12\n"));                    // two explosions
+            Assert.True(BarY(s[gone]) < -0.3f, "the bar is pushed");
+            Assert.True(Math.Abs(BarY(s[55])) < 0.01f, "and comes back");
+            Assert.Contains("label label: \"GWIAZDKA +1\"", s[56]);
+            Assert.DoesNotContain("tile 110", s[56]);
+            Assert.Contains("summaryLabelStatic: \"LEVEL COMPLETE\"", s[57]);
+        }
     }
 }
