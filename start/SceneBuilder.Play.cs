@@ -83,6 +83,9 @@ public static partial class SceneBuilder
         gm._summaryNextLevelButtonStatic = Btn("NextStaticLevel", gm._summaryContainerStatic, gm, "NextStaticLevel");
         Btn("BackToStatics", gm._summaryContainerStatic, gm, "BackToStatics");
         gm._starsStaticSummary = Stars(summaryStatic, new[] { "star1s", "star2s", "star3s" }, false);
+        gm._spriteLost = new[] { O<UI2DSprite>("lost", summary), O<UI2DSprite>("lostStatic", summaryStatic) };
+        gm._lostEn = S("lost_en");
+        gm._lostPl = S("lost_pl");
 
         gm._SpecialLevelSelector_Speed = Selector("_SpecialLevelSelector_Speed", "StartSpeedBonus");
         gm._SpecialLevelSelector_Slow = Selector("_SpecialLevelSelector_Slow", "StartSlowBonus");
