@@ -21,7 +21,7 @@ public static partial class SceneBuilder
             locked.gameObject.tag = "starDecount";
             Spr("0i", t, "level_" + i);
             foreach (string n in new[] { "01", "02", "03", "04", "m01", "m02", "m03", "specialText", "leaderboardsButton" }) Spr(n, t);
-            Label("new_level_label", t);
+            Label("new_level_label", t, "NEW");
             Label("LevelBestScoreCount", t);
             return t.transform;
         }).ToArray();
@@ -32,6 +32,9 @@ public static partial class SceneBuilder
         gm.startButton = Btn("StartGame", panel, gm, "StartGame", 0, -600).transform;
         gm.startButton.gameObject.AddComponent<UILabel>().text = "PLAY";
         lm._newLabelColor = Color.white;
+        gm.backButton_levels.SetActive(false);   // the boosts panel's back and play buttons: StartGame shows them
+        gm.playButton_levels.SetActive(false);
+        gm.backButton_upgrades.SetActive(false);   // the shop shows its own back button
 
         // The level tables: a level drops 20 + 4 per level of points on each side's share; stars come at
         // quarters of that total, the master stars above it.

@@ -127,5 +127,9 @@ public class UICenterOnChild : MonoBehaviour
     public void CenterOn(Transform target)
     {
         centeredObject = target != null ? target.gameObject : null;
+        // As NGUI springs the scroll view: the grid moves so the target sits at the centre of the view.
+        if (target == null || target == transform || !target.IsChildOf(transform)) return;
+        Vector3 centre = transform.parent != null ? transform.parent.position : Vector3.zero;
+        transform.position += new Vector3(centre.x - target.position.x, centre.y - target.position.y, 0f);
     }
 }
