@@ -36,11 +36,13 @@ public static partial class SceneBuilder
         gm.playButton_levels.SetActive(false);
         gm.backButton_upgrades.SetActive(false);   // the shop shows its own back button
 
-        // The level tables: a level drops 20 + 4 per level of points on each side's share; stars come at
-        // quarters of that total, the master stars above it.
+        // The level tables: a level drops 36 + 4 per level of points (half on each side), so tapping one
+        // side alone can push the bar past a line (1.55) even on level 0; level 50 drops 400, so its four
+        // 30s and two 50s (scheme 11) fit in each side's share. Stars come at quarters of the total, the
+        // master stars above it.
         lm.levelStatus = new int[100];
-        lm.levelDrop = Table(52, i => 20 + 4 * i);
-        lm.levelSpecialDrop = Table(52, i => i < 2 || i == 51 ? 0 : i == 50 ? 10 : System.Math.Min(1 + (i - 2) / 6, 8));
+        lm.levelDrop = Table(52, i => i == 50 ? 400 : 36 + 4 * i);
+        lm.levelSpecialDrop = Table(52, i => i < 2 || i == 51 ? 0 : i == 50 ? 11 : System.Math.Min(1 + (i - 2) / 6, 8));
         lm.levelSpecialDropCurrent = (int[])lm.levelSpecialDrop.Clone();
         lm.levelMaxPoints = Table(52, i => lm.levelDrop[i] * 2);
         lm.level1StarPoints = Table(52, i => lm.levelDrop[i] / 4);

@@ -77,8 +77,12 @@ namespace UnityEngine
             List<Collider2D> moving = all.Where(c => c.GetComponent<Rigidbody2D>() is Rigidbody2D rb && !rb.isKinematic && rb.simulated)
                 .OrderBy(c => Mathf.Abs(c.transform.position.y)).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            // Bodies are moved from the centre out; a body not moved yet this step yields to the one pushed into
+            // it (it is pushed in its own turn), so a push goes along a whole stack.
+            HashSet<Collider2D> pending = new HashSet<Collider2D>(moving);
             foreach (Collider2D c in moving)
             {
+                pending.Remove(c);
                 Rigidbody2D rb = c.GetComponent<Rigidbody2D>();
                 rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y + gravity.y * rb.gravityScale * dt);
                 float dy = rb.velocity.y * dt;
@@ -87,7 +91,7 @@ namespace UnityEngine
                 a = (a.x0, a.x1, a.y0 + dy, a.y1 + dy);
                 foreach (Collider2D o in all)
                 {
-                    if (o == c) continue;
+                    if (o == c || pending.Contains(o)) continue;
                     var b = boxes[o];
                     if (a.x1 <= b.x0 + Skin || a.x0 >= b.x1 - Skin) continue;
                     if (a.y1 < b.y0 - Skin || a.y0 > b.y1 + Skin) continue;
