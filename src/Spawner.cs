@@ -201,7 +201,7 @@ public class Spawner : MonoBehaviour
     public GameObject _gridUnusedBuffs;
 
     float _multiplayerCurrentValue = 1f;
-    float _globalSpeedMultiplayer = 1f;
+    float _globalSpeedMultiplayer = 1f, _globalSpeedBase = 1f;
 
     /// <summary>
     /// Assigned in Restart but never read by this class.
@@ -288,7 +288,7 @@ public class Spawner : MonoBehaviour
 
     public float SetGlobalSpeedMultiplayer(float _f)
     {
-        _globalSpeedMultiplayer = _f;
+        _globalSpeedMultiplayer = _globalSpeedBase = _f;
 
         return _globalSpeedMultiplayer;
     }
@@ -610,7 +610,7 @@ public class Spawner : MonoBehaviour
             // because it is applied last.
             if (!_boost_14 && !_boost_15)
             {
-                _globalSpeedMultiplayer = 1f;
+                _globalSpeedMultiplayer = _globalSpeedBase;
             }
 
             if (_boost_14)

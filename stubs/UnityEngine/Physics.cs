@@ -75,10 +75,11 @@ namespace UnityEngine
             List<Collider2D> all = Engine.frameColliders.Where(c => !c.m_destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
             Dictionary<Collider2D, (float x0, float x1, float y0, float y1)> boxes = all.ToDictionary(c => c, c => c.Box);
             List<Collider2D> moving = all.Where(c => c.GetComponent<Rigidbody2D>() is Rigidbody2D rb && !rb.isKinematic && rb.simulated)
-                .OrderBy(c => Mathf.Abs(c.transform.position.y)).ToList();
+                .OrderBy(c => c.transform.position.y * (c.GetComponent<Rigidbody2D>().gravityScale < 0f ? -1f : 1f)).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
-            // Bodies are moved from the centre out; a body not moved yet this step yields to the one pushed into
-            // it (it is pushed in its own turn), so a push goes along a whole stack.
+            // Bodies are moved in the order they fall onto each other (lowest first for a positive gravity scale,
+            // highest first for a negative one); a body not moved yet this step yields to the one pushed into it
+            // (it is pushed in its own turn), so a push goes along a whole stack.
             HashSet<Collider2D> pending = new HashSet<Collider2D>(moving);
             foreach (Collider2D c in moving)
             {
