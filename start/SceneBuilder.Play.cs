@@ -32,6 +32,7 @@ public static partial class SceneBuilder
         gm.startButton = Btn("StartGame", panel, gm, "StartGame", 0, -600).transform;
         gm.startButton.gameObject.AddComponent<UILabel>().text = "PLAY";
         lm._newLabelColor = Color.white;
+        gm._MasterMode = true;   // master stars 5-7: the HUD, the summary, the silver-star counter and mission 25 show them
         gm.backButton_levels.SetActive(false);   // the boosts panel's back and play buttons: StartGame shows them
         gm.playButton_levels.SetActive(false);
         gm.backButton_upgrades.SetActive(false);   // the shop shows its own back button
