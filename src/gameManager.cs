@@ -700,6 +700,7 @@ public class gameManager : MonoBehaviour
 
     public void GameOverYes()
     {
+        spawnr._koloPaused = false;
         _tm.HidePopupKolo();
         GameOverContent(_gameOverReason);
     }
