@@ -72,9 +72,11 @@ public static partial class SceneBuilder
         gm._starsStaticHud = Stars(gm._hudContainerStatic, new[] { "star1s", "star2s", "star3s" }, false);
 
         GameObject pause = gm.pauseScreen = O("pauseScreen", ui, 0, -2400);
+        Spr("pauseTitle", pause, "pause_title");
         gm._pauseContainer = O("_pauseContainer", bottom, 0, -400);
         Btn("RestartLevel", gm._pauseContainer, gm, "RestartLevel");
         Btn("BackToLevels", gm._pauseContainer, gm, "BackToLevels");
+        Btn("OpenDebugConsole", pause, gm, "OpenDebugConsole");   // DebugCompleteThisLevel unpauses and completes the level
 
         GameObject summary = gm.summaryScreen = O("summaryScreen", ui, 0, -2400);
         gm._summaryContainer = O("_summaryContainer", bottom, 0, -400);
