@@ -13,6 +13,7 @@ public static partial class SceneBuilder
         gm.levelsScroller = gm.levelsScrollView;
         gm.grid = O("grid", gm.levelsScrollView.gameObject);
         UICenterOnChild center = gm.grid.AddComponent<UICenterOnChild>();
+        center.enabled = false;   // as BackToMenu leaves it: SelectLevel enables it when the grid shows
         lm.level = Enumerable.Range(0, 52).Select(i =>
         {
             GameObject t = O(i.ToString(), gm.grid, i * 400, 0);
