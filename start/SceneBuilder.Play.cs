@@ -22,7 +22,7 @@ public static partial class SceneBuilder
             locked.gameObject.tag = "starDecount";
             Spr("0i", t, "level_" + i);
             foreach (string n in new[] { "01", "02", "03", "04", "m01", "m02", "m03", "specialText", "leaderboardsButton" }) Spr(n, t);
-            Label("new_level_label", t);
+            Label("new_level_label", t, "NEW");
             Label("LevelBestScoreCount", t);
             return t.transform;
         }).ToArray();
@@ -33,12 +33,18 @@ public static partial class SceneBuilder
         gm.startButton = Btn("StartGame", panel, gm, "StartGame", 0, -600).transform;
         gm.startButton.gameObject.AddComponent<UILabel>().text = "PLAY";
         lm._newLabelColor = Color.white;
+        gm._MasterMode = true;   // master stars 5-7: the HUD, the summary, the silver-star counter and mission 25 show them
+        gm.backButton_levels.SetActive(false);   // the boosts panel's back and play buttons: StartGame shows them
+        gm.playButton_levels.SetActive(false);
+        gm.backButton_upgrades.SetActive(false);   // the shop shows its own back button
 
-        // The level tables: a level drops 20 + 4 per level of points on each side's share; stars come at
-        // quarters of that total, the master stars above it.
+        // The level tables: a level drops 36 + 4 per level of points (half on each side), so tapping one
+        // side alone can push the bar past a line (1.55) even on level 0; level 50 drops 400, so its four
+        // 30s and two 50s (scheme 11) fit in each side's share. Stars come at quarters of the total, the
+        // master stars above it.
         lm.levelStatus = new int[100];
-        lm.levelDrop = Table(52, i => 20 + 4 * i);
-        lm.levelSpecialDrop = Table(52, i => i < 2 || i == 51 ? 0 : i == 50 ? 10 : System.Math.Min(1 + (i - 2) / 6, 8));
+        lm.levelDrop = Table(52, i => i == 50 ? 400 : 36 + 4 * i);
+        lm.levelSpecialDrop = Table(52, i => i < 2 || i == 51 ? 0 : i == 50 ? 11 : System.Math.Min(1 + (i - 2) / 6, 8));
         lm.levelSpecialDropCurrent = (int[])lm.levelSpecialDrop.Clone();
         lm.levelMaxPoints = Table(52, i => lm.levelDrop[i] * 2);
         lm.level1StarPoints = Table(52, i => lm.levelDrop[i] / 4);
@@ -67,9 +73,11 @@ public static partial class SceneBuilder
         gm._starsStaticHud = Stars(gm._hudContainerStatic, new[] { "star1s", "star2s", "star3s" }, false);
 
         GameObject pause = gm.pauseScreen = O("pauseScreen", ui, 0, -2400);
+        Spr("pauseTitle", pause, "pause_title");
         gm._pauseContainer = O("_pauseContainer", bottom, 0, -400);
         Btn("RestartLevel", gm._pauseContainer, gm, "RestartLevel");
         Btn("BackToLevels", gm._pauseContainer, gm, "BackToLevels");
+        Btn("OpenDebugConsole", pause, gm, "OpenDebugConsole");   // DebugCompleteThisLevel unpauses and completes the level
 
         GameObject summary = gm.summaryScreen = O("summaryScreen", ui, 0, -2400);
         gm._summaryContainer = O("_summaryContainer", bottom, 0, -400);
