@@ -1090,7 +1090,7 @@ public class gameManager : MonoBehaviour
                             _NextStarCount.text = lmanager.level4StarPoints[currentLevelInt] + "";
 
                         }
-                        if (_starsFound == 4 || (_starsFound > 4 && !_MasterMode))
+                        if (_starsFound == 4)
                         {
                             status = 4;
                             _NextStarContainer.SetActive(true);
