@@ -124,14 +124,12 @@ public class UICenterOnChild : MonoBehaviour
     // The child the picker is centred on (null while nothing is centred).
     public GameObject centeredObject;
 
-    private Vector3 origin;
-    private bool placed;
-
-    // Centring moves the grid so that the child sits where the grid itself first sat (NGUI springs the view there).
     public void CenterOn(Transform target)
     {
         centeredObject = target != null ? target.gameObject : null;
-        if (!placed) { origin = transform.localPosition; placed = true; }
-        if (target != null && target.parent == transform) transform.localPosition = origin - target.localPosition;
+        // As NGUI springs the scroll view: the grid moves so the target sits at the centre of the view.
+        if (target == null || target == transform || !target.IsChildOf(transform)) return;
+        Vector3 centre = transform.parent != null ? transform.parent.position : Vector3.zero;
+        transform.position += new Vector3(centre.x - target.position.x, centre.y - target.position.y, 0f);
     }
 }
