@@ -108,9 +108,8 @@ namespace Game.Tests
         [Fact]
         public void ShakeJittersTheBarAndASecondShakeRunsItsFullTime()
         {
-            string output = Run(Unlocked(), 10, Title + "; " + Level(45) + "; wait 7.5; tap HidePopupSpecialTutorial; wait 11.8; tap HidePopupSpecialTutorial; "
-                + "wait 7.3; tap 117; wait 0.5; tap HidePopupSpecialTutorial; wait 0.8; tap 117; wait 0.05; show; wait 0.05; show; wait 1.4; tap 117; wait 0.1; show; "
-                + "wait 9.1; show; wait 1.2; show");
+            string output = Run(Unlocked(), 43, Title + "; " + Level(45) + "; wait 8.5; tap 117; wait 0.5; tap HidePopupSpecialTutorial; "
+                + "wait 0.8; tap 117; wait 0.05; show; wait 0.05; show; wait 1.4; tap 117; wait 0.1; show; wait 9.1; show; wait 1.2; show");
             string[] s = Screens(output);
             Assert.Contains("_gridBuffs/_shakeBuffIcon _shakeBuffIcon <upgradable11_0>", s[0]);
             Assert.Contains("label label: \"EARTHQUAKE\"", s[1]);
@@ -125,15 +124,15 @@ namespace Game.Tests
         [Fact]
         public void ShieldHoldsTheBarAndASecondShieldRunsItsFullTime()
         {
-            string output = Run(Unlocked(), 40, Title + "; " + Level(45) + "; wait 10.5; tap HidePopupSpecialTutorial; wait 4.3; tap HidePopupSpecialTutorial; "
-                + "wait 13.3; tap 116; wait 0.5; tap HidePopupSpecialTutorial; wait 0.8; tap 116; wait 3; tap 116; wait 0.1; tap 221; wait 1; show; "
-                + "tap 216; wait 2; show; wait 2.5; show");
+            string output = Run(Unlocked(), 7, Title + "; " + Level(45) + "; wait 7.5; tap HidePopupSpecialTutorial; wait 11.8; tap HidePopupSpecialTutorial; "
+                + "wait 2.8; tap 116; wait 0.5; tap HidePopupSpecialTutorial; wait 0.8; tap 116; wait 3; tap 116; wait 0.1; tap 217; wait 1; show; "
+                + "tap 218; wait 2; show; wait 2.5; show");
             string[] s = Screens(output);
             Assert.Contains("_gridBuffs/_shieldBuffIcon _shieldBuffIcon <upgradable10_0>", s[0]);
-            Assert.Contains("bar y=-1.55 top=0 bottom=21", s[0]);                   // the -21 would take it to -2.10
+            Assert.Contains("bar y=-1.55 top=0 bottom=17", s[0]);                   // the -17 would take it to -1.70
             Assert.DoesNotContain("summaryLabel", s[0]);
-            Assert.Contains("_gridBuffs/_shieldBuffIcon", s[1]);                      // 6.2 s after the first, 3.2 s after the second
-            Assert.Contains("bar y=-0.50 top=16 bottom=21", s[1]);
+            Assert.Contains("_gridBuffs/_shieldBuffIcon", s[1]);                      // 6.1 s after the first, 3.1 s after the second
+            Assert.Contains("bar y=0.10 top=18 bottom=17", s[1]);
             Assert.DoesNotContain("_gridBuffs/_shieldBuffIcon", s[2]);
         }
 
