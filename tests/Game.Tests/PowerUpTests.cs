@@ -156,27 +156,28 @@ namespace Game.Tests
             return screen.Split('\n').Where(l => l.StartsWith("  tile ")).ToArray();
         }
 
-        // Light 106: while it runs, with the totals apart, only the tiles that would even them stay lit (a bottom 4 for a
-        // top total of 4); the others are dimmed.
+        // Light 106: while it runs, with the totals apart, only the tiles that would even them stay lit (a top 4 for a
+        // bottom total 4 over the top one); the others, specials too, are dimmed.
         [Fact]
         public void LightDimsTheTilesThatWouldNotEvenTheTotals()
         {
-            string output = Run(Unlocked(), 8, Title + "; " + Level(20) + "; wait 10; tap HidePopupSpecialTutorial; wait 10; tap HidePopupSpecialTutorial; wait 0.3; "
-                + "tap 4; wait 0.1; tap 106; wait 0.2; show");
+            string output = Run(Unlocked(), 8, Title + "; " + Level(20) + "; wait 9; tap HidePopupSpecialTutorial; wait 6; tap HidePopupSpecialTutorial; wait 0.3; "
+                + "tap 14; tap 18; tap 106; wait 0.2; show");
             string s = Screens(output)[0];
             Assert.Contains("_gridBuffs/_lightBuffIcon _lightBuffIcon <lightBulb_0>", s);
             Assert.Contains("label label: \"HINT\"", s);
-            Assert.Contains("top=4 bottom=0", s);
-            Assert.Matches("tile 4 at \\(-?[0-9.]+, -[0-9.]+\\)\\n", s);           // the bottom 4: lit
-            Assert.Matches("tile 18 at [^\\n]* dim", s);
-            Assert.Matches("tile 14 at [^\\n]* dim", s);
+            Assert.Contains("top=14 bottom=18", s);
+            Assert.Matches("tile 4 at \\([0-9.]+, [0-9.]+\\)\\n", s);              // the top 4: lit
+            Assert.Matches("tile 10 at [^\\n]* dim", s);
+            Assert.Matches("tile 19 at [^\\n]* dim", s);
+            Assert.Matches("tile 104 at [^\\n]* dim", s);
         }
 
         // Extend 112: the lines move out while it runs (5 s at the base tier) and come back after.
         [Fact]
         public void ExtendMovesTheLinesOutAndBack()
         {
-            string output = Run(Unlocked(), 7, Title + "; " + Level(20) + "; wait 12; tap HidePopupSpecialTutorial; wait 10; tap HidePopupSpecialTutorial; wait 0.3; "
+            string output = Run(Unlocked(), 1, Title + "; " + Level(20) + "; wait 9; tap HidePopupSpecialTutorial; wait 3; tap HidePopupSpecialTutorial; wait 0.3; "
                 + "tap 112; wait 0.1; show; wait 3; show; wait 6; show");
             string[] s = Screens(output);
             Assert.Contains("_gridBuffs/_extendBuffIcon _extendBuffIcon <enlarge_0>", s[0]);
