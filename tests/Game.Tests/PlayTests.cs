@@ -129,9 +129,10 @@ namespace Game.Tests
         public void LosingShowsTheLossOnTheSummary(string how, string label)
         {
             // Unbalance: every top tile in turn lifts the bar past its line. Overflow: three top tiles beside the tall
-            // pile (the closing balance tile on top) lift the bar, which pushes that pile past y 4.9.
+            // pile (the closing balance tile on top) lift the bar, which pushes that pile past y 4.9. The summary comes
+            // 1.5 s after the loss, once the interstitial (shown then, closed a second later) has closed.
             string taps = how == "unbalance" ? TapTops(18) : "tap 1#2; tap 1#3; tap 1#4";
-            string output = Play.Run(Play.NewPrefs(), Level0 + "; " + Level0Landed + "; " + taps + "; wait 4; show");
+            string output = Play.Run(Play.NewPrefs(), Level0 + "; " + Level0Landed + "; " + taps + "; wait 6; show");
             Assert.DoesNotContain("Exception", output);
             string summary = Play.LastScreen(output);
             Assert.Contains("summaryLabel: \"" + label + "\"", summary);
@@ -151,7 +152,7 @@ namespace Game.Tests
                 + "tap NextLevel; wait 1; tap StartGamePartTwo; wait 5; "
                 + "tap TogglePause; wait 1; tap OpenDebugConsole; wait 1; tap DebugCompleteThisLevel; wait 5; tap CloseDebugConsole; "
                 + "tap BackToLevels; wait 1; tap BackToMenu; wait 1; tap GoToMissions; wait 1; tap 000; wait 1; show");
-            Assert.Contains("_newGuardsPopup/child1 child1: \"+1\"", Play.LastScreen(setup));
+            Assert.Contains("_newGuardsPopup/label label: \"+1\"", Play.LastScreen(setup));
             string declinePrefs = Play.NewPrefs();
             File.Copy(prefs, declinePrefs);
             string lose = "tap proceedFromTitle; wait 1; tap SelectLevel; wait 2; tap ScrollLeft; wait 1; tap StartGame; wait 1; tap StartGamePartTwo; wait 1; "
@@ -181,8 +182,9 @@ namespace Game.Tests
         [Fact]
         public void PauseStopsTheGameAndBackToLevelsQuitsWithoutASummary()
         {
+            // Quitting from pause ends the run (GameOver 666) once the interstitial shown 1.5 s later has closed (2.5 s).
             string output = Play.Run(Play.NewPrefs(), Level0 + "; wait 4; tap TogglePause; wait 0.5; show; wait 3; tap 1; show; "
-                + "tap TogglePause; wait 2; show; tap TogglePause; wait 0.5; tap BackToLevels; wait 2; show; tap StartGame; wait 5; show");
+                + "tap TogglePause; wait 2; show; tap TogglePause; wait 0.5; tap BackToLevels; wait 3; show; tap StartGame; wait 5; show");
             Assert.DoesNotContain("Exception", output);
             string[] s = Screens(output);
             Assert.Contains("pauseScreen/pauseTitle pauseTitle <pause_title>", s[0]);
