@@ -10,8 +10,8 @@ public static partial class SceneBuilder
         GameObject panel = O("upgradePanel", ui, 0, 2500);
         gm.upgradePanel = panel.transform;
         shop._upgradePanel = panel;
-        O<UIScrollView>("scrollView", panel);
-        shop.upgradeGrid = O("upgradeGrid", panel, 1080, 0);
+        // The grid sits in its scroll view, whose centre is where CenterOn brings the chosen item.
+        shop.upgradeGrid = O("upgradeGrid", O<UIScrollView>("scrollView", panel, 1080, 0).gameObject);
         UICenterOnChild center = shop.upgradeGrid.AddComponent<UICenterOnChild>();
         GameObject small = O("items", panel, 0, 300);
         shop.item = Enumerable.Range(0, 14).Select(i =>

@@ -46,12 +46,13 @@ namespace Game.Tests
             Assert.DoesNotContain("sound:", output);
         }
 
-        /// <summary>Plays level n from level select to its summary, tapping the numbers as they land.</summary>
+        /// <summary>Plays level n from level select to its summary, tapping the numbers as they land (level 0, 36 points
+        /// of ones, takes longest).</summary>
         static string WinLevel(int n, string taps)
         {
             string start = n == 0 ? "tap SelectLevel; wait 5; tap SkipTutorialFunction; wait 4"
                 : "tap SelectLevel; wait 1; tap grid/" + n + "; tap StartGame; wait 1; tap StartGamePartTwo; wait 5";
-            return Menu + "; " + start + "; " + Repeat(30, "wait 1; tap HidePopupSpecialTutorial; " + taps) + "; tap 111; wait 8; show";
+            return Menu + "; " + start + "; " + Repeat(n == 0 ? 38 : 30, "wait 1; tap HidePopupSpecialTutorial; " + taps) + "; tap 111; wait 8; show";
         }
 
         [Fact]
