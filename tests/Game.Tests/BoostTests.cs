@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", output);
             string[] s = Screens(output);
             Assert.Contains("content: \"COMPLETE LEVEL 15 TO UNLOCK THIS\"", s[0]);
-            Assert.Contains("content: \"GET 3 STARS ON LEVEL 10 TO UNLOCK THIS\"", s[1]);
+            Assert.Contains("content: \"GET 4 STARS ON LEVEL 10 TO UNLOCK THIS\"", s[1]);
             Assert.Contains("8/lock lock <padlock>", s[1]);
             Assert.Contains("_boostsPanel/a [a] a <slot_open>", s[1]);
             Assert.Contains("_boostsPanel/a [a] a <item_9>", s[2]);
@@ -139,10 +139,10 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("4", 2, "20")]
-        [InlineData("5", 3, "20")]
-        [InlineData("6", 4, "20")]
-        [InlineData("11", 1, "30 ([73a149]+10[ffffff])")]
+        [InlineData("4", 2, "36")]
+        [InlineData("5", 3, "36")]
+        [InlineData("6", 4, "36")]
+        [InlineData("11", 1, "54 ([73a149]+18[ffffff])")]
         public void BoostsChangeHowLevelZeroDrops(string boost, int firstSpawn, string total)
         {
             string prefs = FullUnlock();
@@ -173,7 +173,7 @@ namespace Game.Tests
         {
             string prefs = FullUnlock();
             string output = Play.Run(prefs, ToBoosts + "tap _boostsPanel/6; wait 0.5; show; tap ResolveClickBuy; tap ResolveClickBuy; wait 2; show; "
-                + "tap HidePopupBuy; wait 0.5; tap _boostsPanel/13; wait 0.5; tap ResolveClickBuy; tap ResolveClickBuy; tap ResolveClickBuy; wait 2; show; "
+                + "tap HidePopupBuy; wait 0.5; tap _boostsPanel/13; wait 0.5; " + string.Concat(Enumerable.Repeat("tap ResolveClickBuy; ", 7)) + "wait 2; show; "
                 + "tap HidePopupBuy; wait 0.5; tap _boostsPanel/7; wait 0.5; show; tap BuyPopupBackground; wait 0.5; "
                 + "tap _boostsPanel/6; tap _boostsPanel/6; tap _boostsPanel/6; wait 0.5; show; tap StartGamePartTwo; wait 3; show");
             Assert.DoesNotContain("Exception", output);
@@ -183,23 +183,23 @@ namespace Game.Tests
             Assert.Equal(10000, Label(s[0], "currencyLabel"));
             Assert.Contains("view6/Conusmable_owned_count Conusmable_owned_count: \"2\"", s[1]);
             Assert.Equal(6000, Label(s[1], "currencyLabel"));
-            // Item 13 costs 2500: two are bought, the third is refused at 1000 coins.
-            Assert.Contains("view13/Conusmable_owned_count Conusmable_owned_count: \"2\"", s[2]);
-            Assert.Equal(1000, Label(s[2], "currencyLabel"));
+            // Item 13 costs 1000: six are bought, the seventh is refused at 0 coins.
+            Assert.Contains("view13/Conusmable_owned_count Conusmable_owned_count: \"6\"", s[2]);
+            Assert.Equal(0, Label(s[2], "currencyLabel"));
             // The lifebuoy's window only shows it: no buy button.
             Assert.Contains("view7/icon", s[3]);
             Assert.DoesNotContain("[ResolveClickBuy]", s[3]);
             // Three taps: on, off, on. Only item 6 is in use.
             Assert.Equal(1, Regex.Matches(s[4], "button/inUse inUse <checkmark>").Count);
             Assert.Equal(2, Label(s[4], "count6"));
-            Assert.Equal(2, Label(s[4], "count13"));
+            Assert.Equal(6, Label(s[4], "count13"));
             Assert.Contains("consumablesGrid/hudItem6 hudItem6 <item_6>", s[5]);
             Assert.DoesNotContain("hudItem13", s[5]);
 
             // Charged when the level started, and saved.
             string again = Play.Run(prefs, ToBoosts + "show");
             Assert.Equal(1, Label(Play.LastScreen(again), "count6"));
-            Assert.Equal(2, Label(Play.LastScreen(again), "count13"));
+            Assert.Equal(6, Label(Play.LastScreen(again), "count13"));
         }
 
         [Fact]
@@ -207,7 +207,7 @@ namespace Game.Tests
         {
             string prefs = FullUnlock();
             string plainPrefs = Copy(prefs);
-            string play = "tap StartGamePartTwo; wait 3" + TapTiles(70, false) + "; wait 2; show";
+            string play = "tap StartGamePartTwo; wait 3" + TapTiles(100, false) + "; wait 2; show";
             string plain = Play.Run(plainPrefs, ToBoosts + play);
             string both = Play.Run(prefs, ToBoosts + "tap _boostsPanel/8; wait 0.5; tap ResolveClickBuy; tap HidePopupBuy; wait 0.5; tap _boostsPanel/9; wait 0.5; "
                 + "tap ResolveClickBuy; tap HidePopupBuy; wait 0.5; tap _boostsPanel/8; tap _boostsPanel/9; " + play);
