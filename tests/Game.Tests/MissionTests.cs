@@ -13,7 +13,7 @@ namespace Game.Tests
     /// </summary>
     public class MissionStates
     {
-        public static readonly string PlayLevel0 = string.Concat(Enumerable.Repeat("tap 1; tap 111; tap HidePopupSpecialTutorial; wait 0.5; ", 40)) + "wait 6; ";
+        public static readonly string PlayLevel0 = string.Concat(Enumerable.Repeat("tap 1; tap 111; tap HidePopupSpecialTutorial; wait 0.5; ", 72)) + "wait 5; ";
         public const string Replay0 = "tap SelectLevel; wait 1; tap ScrollLeft; wait 1; tap StartGame; wait 2; ";
         public readonly string Base1 = Play.NewPrefs(), Base2 = Play.NewPrefs();
         public readonly string FirstRun, SecondRun;
@@ -38,6 +38,16 @@ namespace Game.Tests
             string prefs = Play.NewPrefs();
             File.Copy(basePrefs, prefs);
             return prefs;
+        }
+        static void SetLevelStatus(string prefs, int level, string status)
+        {
+            File.WriteAllLines(prefs, File.ReadAllLines(prefs).Select(l =>
+            {
+                if (!l.StartsWith("LevelSave\t")) return l;
+                string[] s = Uri.UnescapeDataString(l.Substring(10)).Substring(1).Split(',');
+                s[level] = status;
+                return "LevelSave\t" + Uri.EscapeDataString("s" + string.Join(",", s));
+            }).ToArray());
         }
         static int Count(string text, string what) { return Regex.Matches(text, Regex.Escape(what)).Count; }
         static string Log(string output) { return output.Substring(output.IndexOf("--- log ---", StringComparison.Ordinal)); }
@@ -73,7 +83,7 @@ namespace Game.Tests
             Assert.Contains("_newCoinsPopup/label label: \"+500\"", Play.LastScreen(claim));
             string again = Play.Run(prefs, "tap proceedFromTitle; wait 3; tap GoToMissions; wait 1; show");
             string screen = Play.LastScreen(again);
-            Assert.Contains("currencyLabel: \"530\"", screen);
+            Assert.Contains("currencyLabel: \"554\"", screen);
             Assert.DoesNotContain("[000]", screen);
             Assert.DoesNotContain("Mission41", screen);
             Assert.Contains("_missionsGrid/Mission00 [Mission00]", screen);
@@ -89,15 +99,16 @@ namespace Game.Tests
             string screen = Play.LastScreen(second);
             Assert.Contains("Mission08/progress progress: \"1/3\"", screen);
             Assert.Contains("Mission12/progress progress: \"4/10\"", screen);
-            Assert.Contains("000/progress progress: \"10/10\"", screen);
+            Assert.Contains("000/progress progress: \"18/10\"", screen);   // level 0: 18 balance hits, the count is not clamped
             Assert.Contains("000/progress progress: \"5/5\"", screen);
             Assert.Contains("000/description description: \"TAP 5 TIMES THE TILE 1\"", screen);
         }
 
         // Job 21: ResolveClickOnMission goes where the mission names; choosing a bar colour completes mission 10 with
-        // its popup (CompleteMissionWithAutoPopup).
+        // its popup (CompleteMissionWithAutoPopup): a locked colour (its level not won) is refused, an unlocked one
+        // (level 2 given a star in the save) completes it.
         [Theory]
-        [InlineData("Mission09", "upgradePanel/BUY [BUY]")]
+        [InlineData("Mission09", "upgradePanel/buy6 [buy6]")]
         [InlineData("Mission10", "_colorsView/1 [1]")]
         [InlineData("Mission36", "_challengesPanel/0 [0]")]
         [InlineData("Mission12", "levelsPanel/StartGame [StartGame]")]
@@ -105,11 +116,17 @@ namespace Game.Tests
         [InlineData("Mission40", "open url: market://")]
         public void MissionTapGoesWhereItNames(string row, string expected)
         {
-            string extra = row == "Mission10" ? "tap _colorsView/2; wait 1; show; " : "";
-            string output = Play.Run(From(states.Base2), "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; tap " + row + "; wait 2; show; " + extra);
+            string prefs = From(states.Base2);
+            if (row == "Mission10") SetLevelStatus(prefs, 1, "1");
+            string extra = row == "Mission10" ? "tap _colorsView/2; wait 1; show; tap _colorsView/1; wait 1; show; " : "";
+            string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; tap " + row + "; wait 2; show; " + extra);
             Assert.DoesNotContain("Exception", output);
             Assert.Contains(expected, output);
-            if (row == "Mission10") Assert.Contains("_missionCompletedPopup/label label: \"MISSION COMPLETED\"", Play.LastScreen(output));
+            if (row != "Mission10") return;
+            string[] screens = Screens(output).Split("== screen ==");
+            Assert.Contains("2/locked locked <padlock>", screens[2]);
+            Assert.DoesNotContain("MISSION COMPLETED", screens[2]);
+            Assert.Contains("_missionCompletedPopup/label label: \"MISSION COMPLETED\"", screens[3]);
         }
 
         // Jobs 21 and 24: a claimed daily mission goes on cooldown with its countdown; the rewarded video from the
@@ -170,14 +187,8 @@ namespace Game.Tests
             Assert.Contains("description: \"TAP 5 TIMES THE TILE 1\"", Play.LastScreen(output));
 
             // Level 5 with 3 stars unlocks one boost; missions 31 and 32 draw their details anew.
-            string[] lines = File.ReadAllLines(prefs).Where(l => !l.StartsWith("random_")).Select(l =>
-            {
-                if (!l.StartsWith("LevelSave\t")) return l;
-                string[] s = Uri.UnescapeDataString(l.Substring(10)).Substring(1).Split(',');
-                s[4] = "3";
-                return "LevelSave\t" + Uri.EscapeDataString("s" + string.Join(",", s));
-            }).ToArray();
-            File.WriteAllLines(prefs, lines);
+            File.WriteAllLines(prefs, File.ReadAllLines(prefs).Where(l => !l.StartsWith("random_")));
+            SetLevelStatus(prefs, 4, "3");
             string drawn = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; show");
             Assert.DoesNotContain("Exception", drawn);
             Assert.Contains("Mission31/description description: \"PLAY LEVEL", Play.LastScreen(drawn));
@@ -202,9 +213,9 @@ namespace Game.Tests
             Assert.Equal(1, Count(output, "ad: interstitial shown"));
             Assert.Equal(1, Count(output, "ad: interstitial closed"));
             Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", screens[1]);
-            Assert.Equal(2, Count(output, "leaderboard LEADERBOARD_ID_01: #1 local_player 30"));
+            Assert.Equal(2, Count(output, "leaderboard LEADERBOARD_ID_01: #1 local_player 54"));
             Assert.Contains("achievement ACHIEVEMENT_ID_01: 100", output);
-            Assert.Contains("achievement ACHIEVEMENT_ID_30: 30", output);
+            Assert.Contains("achievement ACHIEVEMENT_ID_30: 54", output);
             Assert.Contains("achievement ACHIEVEMENT_ID_31: 1", output);
             Assert.StartsWith("s1,", Pref(prefs, "positionSave"));
 
