@@ -46,23 +46,25 @@ namespace Game.Tests
             Assert.Contains("[HideBasicTutorialPopupLast]", step4);
             string level0 = Play.LastScreen(output);
             Assert.Contains("_levelNumberLabel: \"1\"", level0);
-            Assert.Contains("_sumaLiczbLabel: \"20\"", level0);
+            Assert.Contains("_sumaLiczbLabel: \"36\"", level0);
             Assert.DoesNotContain("TUTORIAL", level0);
         }
 
         [Fact]
-        public void SkipAndDebugCompleteWinLevel0WithFourStarsAndTheTutorialDoesNotReturn()
+        public void SkipAndDebugCompleteWinLevel0WithAllStarsAndTheTutorialDoesNotReturn()
         {
             string prefs = Play.NewPrefs();
             string output = Play.Run(prefs, Menu + "; " + Skip + "; show; " + Complete + "; show; tap BackToLevels; wait 2; show");
             Assert.DoesNotContain("Exception", output);
-            Assert.Contains("_sumaLiczbLabel: \"20\"", Screen(output, 0));
+            Assert.Contains("_sumaLiczbLabel: \"36\"", Screen(output, 0));
             string summary = Screen(output, 1);
             Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", summary);
             Assert.Equal(4, Regex.Matches(summary, @"summaryScreen/star\d star\d <goldenStar>").Count);
             string grid = Play.LastScreen(output);
             Assert.Contains("goldStar: \"4/208\"", grid);
             Assert.Equal(4, Regex.Matches(grid, @"0/0\d 0\d <goldenStar>").Count);
+            Assert.Contains("silverStar: \"3/156\"", grid);   // master mode: DebugCompleteThisLevel's 7 stars = 4 gold + 3 master
+            Assert.Equal(3, Regex.Matches(grid, @"0/m0\d m0\d <masterGreenStar>").Count);
 
             string again = Play.Run(prefs, Menu + "; tap SelectLevel; wait 5; show");
             Assert.DoesNotContain("TUTORIAL", Play.LastScreen(again));
