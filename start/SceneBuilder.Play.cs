@@ -41,10 +41,11 @@ public static partial class SceneBuilder
         // The level tables: a level drops 36 + 4 per level of points (half on each side), so tapping one
         // side alone can push the bar past a line (1.55) even on level 0; level 50 drops 400, so its four
         // 30s and two 50s (scheme 11) fit in each side's share. Stars come at quarters of the total, the
-        // master stars above it.
+        // master stars above it. Levels 2-49 take special-drop schemes 1-5, ten levels each (42-49 scheme 5):
+        // item 6 doubles the scheme, and only 2, 4, 6, 8 and 10 (not under _level30) are schemes of a regular level.
         lm.levelStatus = new int[100];
         lm.levelDrop = Table(52, i => i == 50 ? 400 : 36 + 4 * i);
-        lm.levelSpecialDrop = Table(52, i => i < 2 || i == 51 ? 0 : i == 50 ? 11 : System.Math.Min(1 + (i - 2) / 6, 8));
+        lm.levelSpecialDrop = Table(52, i => i < 2 || i == 51 ? 0 : i == 50 ? 11 : 1 + (i - 2) / 10);
         lm.levelSpecialDropCurrent = (int[])lm.levelSpecialDrop.Clone();
         lm.levelMaxPoints = Table(52, i => lm.levelDrop[i] * 2);
         lm.level1StarPoints = Table(52, i => lm.levelDrop[i] / 4);
