@@ -7,7 +7,9 @@ namespace Game.Tests
 {
     /// <summary>
     /// Job 13: the power-up tiles (names 100-119) in levels started from the start. Which special drops when is fixed by
-    /// the level's drop scheme and the seed, so each test names the level and seed that bring its tile.
+    /// the level's drop scheme and the seed, so each test names the level and seed that bring its tile: level 45 (scheme 5:
+    /// a random special at 15 %, speed at 30 %, random ones at 45, 60 and 75 %), level 35 (scheme 4: speed at 20 %, then
+    /// random ones of the first six kinds; with item 6 scheme 8: random ones from 8 %, every second one wrapped).
     /// </summary>
     public class PowerUpTests
     {
@@ -54,8 +56,8 @@ namespace Game.Tests
         [Fact]
         public void SpeedAndSlowWithoutATierApplyAtOnce()
         {
-            string output = Run(Unlocked(), 13, Title + "; " + Level(45) + "; wait 14; show; tap 104; wait 0.1; show; tap HidePopupSpecialTutorial; wait 0.5; "
-                + "tap 104; wait 0.1; show; wait 6; tap HidePopupSpecialTutorial; wait 0.5; tap 102; wait 0.1; show");
+            string output = Run(Unlocked(), 13, Title + "; " + Level(45) + "; wait 22; tap HidePopupSpecialTutorial; wait 4.5; show; tap 104; wait 0.1; show; "
+                + "tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 0.1; show; wait 4; tap HidePopupSpecialTutorial; wait 0.3; show; tap 102; wait 0.1; show");
             string[] s = Screens(output);
             Assert.Contains("_titleText: \"SPEED UP\"", s[0]);
             Assert.Contains("tile 104 at", s[1]);                                   // tapped under the popup: still there
@@ -64,9 +66,10 @@ namespace Game.Tests
             Assert.Contains("label label: \"SPEED UP\"", s[2]);
             Assert.Contains("_gridBuffs/_speedBuffIcon _speedBuffIcon <speedB_0>", s[2]);
             Assert.DoesNotContain("_SpecialLevelSelector_Speed/0", s[2]);           // no tier bought: no selector
-            Assert.Contains("label label: \"SLOW DOWN\"", s[3]);
-            Assert.Contains("_gridBuffs/_slowBuffIcon _slowBuffIcon <slowB_0>", s[3]);
-            Assert.DoesNotContain("_gridBuffs/_speedBuffIcon", s[3]);
+            Assert.Contains("_gridBuffs/_speedBuffIcon", s[3]);                       // speed still runs when the slow comes
+            Assert.Contains("label label: \"SLOW DOWN\"", s[4]);
+            Assert.Contains("_gridBuffs/_slowBuffIcon _slowBuffIcon <slowB_0>", s[4]);
+            Assert.DoesNotContain("_gridBuffs/_speedBuffIcon", s[4]);
         }
 
         // Bought tiers (shop, after the first speed and slow tiles were seen): each tile's "upgraded" popup shows once,
@@ -78,20 +81,20 @@ namespace Game.Tests
             string prefs = Unlocked(Upgrades);
             string buy = "tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; tap HidePanel2; wait 1; "
                 + "tap items/1; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show";
-            string output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 14; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 8; show; "
+            string output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 22; tap HidePopupSpecialTutorial; wait 4.5; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 4; show; "
                 + "tap HidePopupSpecialTutorial; wait 0.3; tap TogglePause; wait 1; tap BackToLevels; wait 1; tap BackToMenu; wait 1; " + buy);
             string[] s = Screens(output);
             Assert.Contains("_titleText: \"SPEED UP\"", s[0]);
             Assert.Contains("_titleText: \"SLOW DOWN\"", s[1]);
             Assert.Contains("currencyLabel: \"4000\"", s[2]);                      // two tiers at 3000 each
 
-            output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 14; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 1.2; show; "
+            output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 23; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 1.2; show; "
                 + "tap _SpecialLevelSelector_Speed/3; tap _SpecialLevelSelector_Speed/1; wait 0.3; show; wait 7; show; tap HidePopupSpecialTutorial; wait 0.3; "
                 + "tap 102; wait 1.2; show; wait 4; show");
             Assert.Contains("3 can't be tapped now", output);
             s = Screens(output);
             Assert.Contains("_titleText: \"UPGRADED SPEED UP\"", s[0]);
-            Assert.Contains("tile 104 at (-0.66, -1.15) <speedB_1>", s[0]);         // the tile shows the bought tier
+            Assert.Contains("tile 104 at (0.66, 1.15) <speedB_1>", s[0]);         // the tile shows the bought tier
             Assert.Contains("_SpecialLevelSelector_Speed/1 [1]", s[1]);
             Assert.Contains("_SpecialLevelSelector_Speed/2 [2 (off)]", s[1]);
             Assert.Contains("_SpecialLevelSelector_Speed/timer timer <timer>", s[1]);
@@ -108,8 +111,9 @@ namespace Game.Tests
         [Fact]
         public void ShakeJittersTheBarAndASecondShakeRunsItsFullTime()
         {
-            string output = Run(Unlocked(), 43, Title + "; " + Level(45) + "; wait 8.5; tap 117; wait 0.5; tap HidePopupSpecialTutorial; "
-                + "wait 0.8; tap 117; wait 0.05; show; wait 0.05; show; wait 1.4; tap 117; wait 0.1; show; wait 9.1; show; wait 1.2; show");
+            string output = Run(Unlocked(), 146, Title + "; " + Level(45) + "; wait 8.5; tap HidePopupSpecialTutorial; wait 7.3; tap HidePopupSpecialTutorial; "
+                + "wait 5.8; tap HidePopupSpecialTutorial; wait 5.8; tap 117; wait 0.04; show; wait 0.04; show; wait 1.42; tap 117; wait 0.1; show; wait 9.1; show; "
+                + "wait 1.3; show");
             string[] s = Screens(output);
             Assert.Contains("_gridBuffs/_shakeBuffIcon _shakeBuffIcon <upgradable11_0>", s[0]);
             Assert.Contains("label label: \"EARTHQUAKE\"", s[1]);
@@ -124,15 +128,14 @@ namespace Game.Tests
         [Fact]
         public void ShieldHoldsTheBarAndASecondShieldRunsItsFullTime()
         {
-            string output = Run(Unlocked(), 7, Title + "; " + Level(45) + "; wait 7.5; tap HidePopupSpecialTutorial; wait 11.8; tap HidePopupSpecialTutorial; "
-                + "wait 2.8; tap 116; wait 0.5; tap HidePopupSpecialTutorial; wait 0.8; tap 116; wait 3; tap 116; wait 0.1; tap 217; wait 1; show; "
-                + "tap 218; wait 2; show; wait 2.5; show");
+            string output = Run(Unlocked(), 39, Title + "; " + Level(45) + "; wait 11.5; tap HidePopupSpecialTutorial; wait 7.3; tap HidePopupSpecialTutorial; "
+                + "wait 2.3; tap 116; wait 3; tap 116; wait 0.1; tap 221; wait 1; show; tap 214; wait 2; show; wait 2.5; show");
             string[] s = Screens(output);
             Assert.Contains("_gridBuffs/_shieldBuffIcon _shieldBuffIcon <upgradable10_0>", s[0]);
-            Assert.Contains("bar y=-1.55 top=0 bottom=17", s[0]);                   // the -17 would take it to -1.70
+            Assert.Contains("bar y=1.55 top=21 bottom=0", s[0]);                    // the bottom -21 (21 to the top) would take it to 2.10
             Assert.DoesNotContain("summaryLabel", s[0]);
             Assert.Contains("_gridBuffs/_shieldBuffIcon", s[1]);                      // 6.1 s after the first, 3.1 s after the second
-            Assert.Contains("bar y=0.10 top=18 bottom=17", s[1]);
+            Assert.Contains("bar y=0.70 top=21 bottom=14", s[1]);
             Assert.DoesNotContain("_gridBuffs/_shieldBuffIcon", s[2]);
         }
 
@@ -140,7 +143,7 @@ namespace Game.Tests
         [Fact]
         public void FreezeStopsTheDropUnderIce()
         {
-            string output = Run(Unlocked(), 1, Title + "; " + Level(45) + "; wait 10; tap HidePopupSpecialTutorial; wait 0.3; tap 107; wait 0.1; show; wait 4; show; wait 1.5; show");
+            string output = Run(Unlocked(), 5, Title + "; " + Level(45) + "; wait 10; tap HidePopupSpecialTutorial; wait 0.3; tap 107; wait 0.1; show; wait 4; show; wait 1.5; show");
             string[] s = Screens(output);
             Assert.Contains("_gridBuffs/_freezeBuffIcon _freezeBuffIcon <freezeB_0>", s[0]);
             Assert.Contains("label label: \"FREEZE\"", s[0]);
@@ -156,20 +159,20 @@ namespace Game.Tests
             return screen.Split('\n').Where(l => l.StartsWith("  tile ")).ToArray();
         }
 
-        // Light 106: while it runs, with the totals apart, only the tiles that would even them stay lit (a top 4 for a
-        // bottom total 4 over the top one); the others, specials too, are dimmed.
+        // Light 106: while it runs, with the totals apart, only the tiles that would even them stay lit (a bottom 10 for a
+        // top total 10 over the bottom one); the others, specials too, are dimmed.
         [Fact]
         public void LightDimsTheTilesThatWouldNotEvenTheTotals()
         {
-            string output = Run(Unlocked(), 8, Title + "; " + Level(20) + "; wait 9; tap HidePopupSpecialTutorial; wait 6; tap HidePopupSpecialTutorial; wait 0.3; "
-                + "tap 14; tap 18; tap 106; wait 0.2; show");
+            string output = Run(Unlocked(), 14, Title + "; " + Level(35) + "; wait 14.5; tap HidePopupSpecialTutorial; wait 4.3; tap HidePopupSpecialTutorial; wait 0.3; "
+                + "tap 201; tap 11; tap 106; wait 0.2; show");
             string s = Screens(output)[0];
             Assert.Contains("_gridBuffs/_lightBuffIcon _lightBuffIcon <lightBulb_0>", s);
             Assert.Contains("label label: \"HINT\"", s);
-            Assert.Contains("top=14 bottom=18", s);
-            Assert.Matches("tile 4 at \\([0-9.]+, [0-9.]+\\)\\n", s);              // the top 4: lit
-            Assert.Matches("tile 10 at [^\\n]* dim", s);
-            Assert.Matches("tile 19 at [^\\n]* dim", s);
+            Assert.Contains("top=11 bottom=1", s);
+            Assert.Matches("tile 10 at \\(-?[0-9.]+, -[0-9.]+\\)\\n", s);            // the bottom 10: lit
+            Assert.Matches("tile 13 at [^\\n]* dim", s);
+            Assert.Matches("tile 14 at [^\\n]* dim", s);
             Assert.Matches("tile 104 at [^\\n]* dim", s);
         }
 
@@ -177,7 +180,7 @@ namespace Game.Tests
         [Fact]
         public void ExtendMovesTheLinesOutAndBack()
         {
-            string output = Run(Unlocked(), 1, Title + "; " + Level(20) + "; wait 9; tap HidePopupSpecialTutorial; wait 3; tap HidePopupSpecialTutorial; wait 0.3; "
+            string output = Run(Unlocked(), 3, Title + "; " + Level(35) + "; wait 14.5; tap HidePopupSpecialTutorial; wait 10.3; tap HidePopupSpecialTutorial; wait 0.3; "
                 + "tap 112; wait 0.1; show; wait 3; show; wait 6; show");
             string[] s = Screens(output);
             Assert.Contains("_gridBuffs/_extendBuffIcon _extendBuffIcon <enlarge_0>", s[0]);
@@ -192,8 +195,7 @@ namespace Game.Tests
         [Fact]
         public void PetClearsAShareOfTheTiles()
         {
-            string output = Run(Unlocked(), 12, Title + "; " + Level(45) + "; wait 9; tap HidePopupSpecialTutorial; wait 0.3; tap 117; wait 6; "
-                + "tap HidePopupSpecialTutorial; wait 0.3; show; tap 118; wait 0.05; show");
+            string output = Run(Unlocked(), 22, Title + "; " + Level(45) + "; wait 8.2; tap HidePopupSpecialTutorial; wait 3.9; show; tap 118; wait 0.05; show");
             string[] s = Screens(output);
             string[] before = Tiles(s[0]).Where(t => !t.StartsWith("  tile 118 ")).ToArray(), after = Tiles(s[1]);
             Assert.Contains(Tiles(s[0]), t => t.StartsWith("  tile 118 at"));
@@ -239,12 +241,12 @@ namespace Game.Tests
         public void PresentOpensFirstThenItsTileWorks()
         {
             string item6 = "tap _boostsPanel/6; wait 1; tap ResolveClickBuy; wait 1; tap HidePopupBuy; wait 0.5; tap _boostsPanel/6; wait 0.5; ";
-            string output = Run(Unlocked(Upgrades), 13, Title + "; " + Level(25, item6) + "; wait 10; tap HidePopupSpecialTutorial; wait 5; show; tap 113; wait 1.5; show; "
+            string output = Run(Unlocked(Upgrades), 36, Title + "; " + Level(35, item6) + "; wait 7; tap HidePopupSpecialTutorial; wait 6; show; tap 113; wait 1.5; show; "
                 + "tap HidePopupSpecialTutorial; wait 0.3; tap 113; wait 0.1; show; wait 3; show");
             string[] s = Screens(output);
             Assert.Contains("consumablesGrid/hudItem6 hudItem6 <item_6>", s[0]);
-            Assert.Contains("tile 113 at (2.00, -0.45) <shrink_0> unseen [present]", s[0]);
-            Assert.Contains("tile 113 at (2.00, -0.45) <shrink_0>\n", s[1]);
+            Assert.Contains("tile 113 at (0.66, -0.45) <shrink_0> unseen [present]", s[0]);
+            Assert.Contains("tile 113 at (0.66, -0.45) <shrink_0>\n", s[1]);
             Assert.Contains("_titleText: \"NARROW ZONE\"", s[1]);
             Assert.Contains("lines top=1.55 bottom=-1.55", s[1]);
             Assert.Contains("_gridBuffs/_shrinkBuffIcon _shrinkBuffIcon <shrink_0>", s[2]);
@@ -272,11 +274,11 @@ namespace Game.Tests
         {
             string prefs = Unlocked(Upgrades);
             Assert.Contains("currencyLabel: \"7000\"", Play.LastScreen(Run(prefs, 7, Title + "; tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show")));
-            string output = Run(prefs, 1, Title + "; " + Level(45, "tap a; wait 0.5; tap _boostsContainer/13; wait 0.5; ") + "; wait 12; tap HidePopupSpecialTutorial; wait 5; show; wait 3.5; show");
+            string output = Run(prefs, 20, Title + "; " + Level(45, "tap a; wait 0.5; tap _boostsContainer/13; wait 0.5; ") + "; wait 9; tap HidePopupSpecialTutorial; wait 6; show; wait 3.5; show");
             string[] s = Screens(output);
             Assert.Matches("tile 104 at [^\\n]* <number_\\d+> \\[loteriaEffect\\]", s[0]);
-            Assert.Contains("tile 104 at (-0.66, -0.45) <speedB_1>\n", s[1]);
-            Assert.Contains("tile 116 at (2.00, 0.45) <upgradable10_0>\n", s[1]);                      // shield: no tier bought
+            Assert.Contains("tile 104 at (-2.00, -1.15) <speedB_1>\n", s[1]);
+            Assert.Contains("tile 116 at (2.00, -0.45) <upgradable10_0>\n", s[1]);                      // shield: no tier bought
         }
 
         // Balance pieces: with "more balance tiles" (boost 3) some drops are a 101, which scores nothing and plays the
