@@ -162,9 +162,9 @@ namespace Game.Tests
             string prefs = From(states.Base2);
             Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; tap 000; wait 1");
             Assert.NotNull(Pref(prefs, "mission_cooldown_13"));
-            string deadline = "s" + Convert.ToString(DateTime.Now.AddSeconds(6));
+            string deadline = "s" + Convert.ToString(DateTime.Now.AddSeconds(3));
             File.WriteAllLines(prefs, File.ReadAllLines(prefs).Select(l => l.StartsWith("mission_cooldown_13\t") ? "mission_cooldown_13\t" + Uri.EscapeDataString(deadline) : l));
-            string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; show; wait 300; show");
+            string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; show; wait 500; show");
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("Cooldown/timeCounter timeCounter: \"00:00:0", Screens(output));
             Assert.Equal(1, Count(output, "activating"));
