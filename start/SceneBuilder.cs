@@ -78,7 +78,6 @@ public static partial class SceneBuilder
     static Sprite S(string name) { return new Sprite(name); }
     static Sprite[] Sprites(string prefix, int n) { return Enumerable.Range(0, n).Select(i => S(prefix + i)).ToArray(); }
     static int[] Table(int n, Func<int, int> f) { return Enumerable.Range(0, n).Select(f).ToArray(); }
-    static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o); }
 
     // ---- the scene -----------------------------------------------------------------------------------------
     public static void Build()

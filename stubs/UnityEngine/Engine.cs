@@ -103,7 +103,7 @@ namespace UnityEngine
         {
             if (m == null || mb.m_destroyed) return;
             try { m.Invoke(mb, null); }
-            catch (TargetInvocationException e) { Guard(() => { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); return null; }); }
+            catch (TargetInvocationException e) { Report(e.InnerException); }
         }
         internal static void Call(MonoBehaviour mb, string name)
         {
@@ -118,11 +118,14 @@ namespace UnityEngine
             try { return f(); }
             catch (Exception e)
             {
-                if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                exceptions.Add(e);
-                Console.Error.WriteLine("Exception: " + e);
+                Report(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
                 return null;
             }
+        }
+        static void Report(Exception e)
+        {
+            exceptions.Add(e);
+            Console.Error.WriteLine("Exception: " + e);
         }
 
         static void Wake(MonoBehaviour mb)
@@ -156,10 +159,16 @@ namespace UnityEngine
         public static void EndLoad()
         {
             loading = false;
-            foreach (GameObject g in AllObjects().ToList())
-                if (g.activeInHierarchy)
-                    foreach (Component c in g.components.ToList())
-                        if (c is MonoBehaviour mb && g.activeInHierarchy) Wake(mb);
+            foreach (GameObject r in Roots()) WakeTree(r);
+        }
+        /// <summary>Awake and OnEnable for the behaviours of an active tree, in tree order.</summary>
+        static void WakeTree(GameObject root)
+        {
+            List<GameObject> tree = new List<GameObject>();
+            AddTree(root, tree, true);
+            foreach (GameObject g in tree)
+                foreach (Component c in g.components.ToList())
+                    if (c is MonoBehaviour mb && g.activeInHierarchy) Wake(mb);
         }
 
         internal static void AddInvoke(MonoBehaviour mb, string method, float t) { invokes.Add((mb, method, Time.time + t)); }
@@ -330,14 +339,7 @@ namespace UnityEngine
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             loading = wasLoading;
-            if (!loading && copy.activeInHierarchy)
-            {
-                List<GameObject> tree = new List<GameObject>();
-                AddTree(copy, tree, true);
-                foreach (GameObject g in tree)
-                    foreach (Component c in g.components.ToList())
-                        if (c is MonoBehaviour mb) Wake(mb);
-            }
+            if (!loading && copy.activeInHierarchy) WakeTree(copy);
             return original is Component ? map[original] : copy;
         }
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
@@ -404,8 +406,7 @@ namespace UnityEngine
         internal void ResetForClone()
         {
             awoken = started = false;
-            typeof(MonoBehaviour).GetField("routines", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(this, new List<Engine.Routine>());
+            routines = new List<Engine.Routine>();
         }
     }
 

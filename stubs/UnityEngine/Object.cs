@@ -200,7 +200,7 @@ namespace UnityEngine
     public partial class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        internal readonly List<Engine.Routine> routines = new List<Engine.Routine>();
+        internal List<Engine.Routine> routines = new List<Engine.Routine>();
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }

@@ -74,17 +74,17 @@ namespace UnityEngine
         {
             List<Collider2D> all = Engine.frameColliders.Where(c => !c.m_destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
             Dictionary<Collider2D, (float x0, float x1, float y0, float y1)> boxes = all.ToDictionary(c => c, c => c.Box);
-            List<Collider2D> moving = all.Where(c => c.GetComponent<Rigidbody2D>() is Rigidbody2D rb && !rb.isKinematic && rb.simulated)
-                .OrderBy(c => c.transform.position.y * (c.GetComponent<Rigidbody2D>().gravityScale < 0f ? -1f : 1f)).ToList();
+            List<(Collider2D c, Rigidbody2D rb)> moving = all.Select(c => (c, rb: c.GetComponent<Rigidbody2D>()))
+                .Where(b => b.rb != null && !b.rb.isKinematic && b.rb.simulated)
+                .OrderBy(b => b.c.transform.position.y * (b.rb.gravityScale < 0f ? -1f : 1f)).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             // Bodies are moved in the order they fall onto each other (lowest first for a positive gravity scale,
             // highest first for a negative one); a body not moved yet this step yields to the one pushed into it
             // (it is pushed in its own turn), so a push goes along a whole stack.
-            HashSet<Collider2D> pending = new HashSet<Collider2D>(moving);
-            foreach (Collider2D c in moving)
+            HashSet<Collider2D> pending = new HashSet<Collider2D>(moving.Select(b => b.c));
+            foreach ((Collider2D c, Rigidbody2D rb) in moving)
             {
                 pending.Remove(c);
-                Rigidbody2D rb = c.GetComponent<Rigidbody2D>();
                 rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y + gravity.y * rb.gravityScale * dt);
                 float dy = rb.velocity.y * dt;
                 var a = boxes[c];

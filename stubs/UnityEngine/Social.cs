@@ -57,7 +57,7 @@ namespace UnityEngine.SocialPlatforms
 
     /// <summary>
     /// A platform with no server: what is reported stays in memory. A board holds the local player's best
-    /// score and the other players' scores a test adds with AddOtherScore; rank = 1 + entries scoring higher.
+    /// score and the other players' scores GAME_OTHER_SCORES lists; rank = 1 + entries scoring higher.
     /// </summary>
     public class Local : ISocialPlatform
     {
@@ -86,10 +86,6 @@ namespace UnityEngine.SocialPlatforms
         protected readonly SortedDictionary<string, double> achievements = new SortedDictionary<string, double>(StringComparer.Ordinal);
         readonly SortedDictionary<string, long> best = new SortedDictionary<string, long>(StringComparer.Ordinal);
         readonly Dictionary<string, List<long>> others = new Dictionary<string, List<long>>();
-        readonly List<Action> heldScores = new List<Action>();
-
-        /// <summary>Test hook: while true, LoadScores answers only when ReleaseScores is called.</summary>
-        public bool holdScores;
 
         public ILocalUser localUser { get { return user; } }
 
@@ -131,8 +127,8 @@ namespace UnityEngine.SocialPlatforms
             if (callback != null) callback(true);
         }
 
-        /// <summary>Test hook: another player's score on a board.</summary>
-        public void AddOtherScore(string board, long score)
+        /// <summary>Another player's score on a board.</summary>
+        void AddOtherScore(string board, long score)
         {
             if (!others.ContainsKey(board)) others[board] = new List<long>();
             others[board].Add(score);
@@ -140,17 +136,7 @@ namespace UnityEngine.SocialPlatforms
 
         public void LoadScores(string leaderboardID, Action<IScore[]> callback)
         {
-            IScore[] scores = user.authenticated ? Entries(leaderboardID) : new IScore[0];
-            if (holdScores) heldScores.Add(() => callback(scores));
-            else callback(scores);
-        }
-
-        /// <summary>Test hook: delivers the LoadScores answers held while holdScores was true.</summary>
-        public void ReleaseScores()
-        {
-            List<Action> answers = new List<Action>(heldScores);
-            heldScores.Clear();
-            foreach (Action a in answers) a();
+            callback(user.authenticated ? Entries(leaderboardID) : new IScore[0]);
         }
 
         IScore[] Entries(string board)
