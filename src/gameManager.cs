@@ -1213,6 +1213,7 @@ public class gameManager : MonoBehaviour
                             lmanager.currencyCount += Mathf.RoundToInt(spawnr.finalScore + _timeBonus);
                             _tm.OnCoinsAddedPopup(Mathf.RoundToInt(spawnr.finalScore + _timeBonus));
                         }
+                        _lsm.SaveStatus();
 
                     }
 

@@ -123,6 +123,18 @@ namespace Game.Tests
             Assert.Contains("currencyLabel: \"54\"", levels);
         }
 
+        [Fact]
+        public void CoinsOfAReplayedWinAreKeptAfterARestart()
+        {
+            // The replay raises no stars; the player leaves without starting another level.
+            string prefs = Play.NewPrefs();
+            string output = Play.Run(prefs, Level0 + "; " + WinLevel0() + "; tap RestartLevel; wait 4; " + WinLevel0() + "; tap BackToLevels; wait 1");
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("summaryScoreCounter: \"54\"", Play.LastScreen(output));
+            string again = Play.Run(prefs, "tap proceedFromTitle; wait 1; show");
+            Assert.Contains("currencyLabel: \"108\"", Play.LastScreen(again));
+        }
+
         [Theory]
         [InlineData("unbalance", "BALANCE LOST")]
         [InlineData("overflow", "A TILE FELL OFF")]
