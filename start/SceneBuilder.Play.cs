@@ -139,10 +139,9 @@ public static partial class SceneBuilder
         {
             GameObject c = Btn(n, boosts, gm, "ResolveClickOnConsumable");
             c.AddComponent<UISprite>().spriteName = "item_" + n;
-            GameObject mark = O("button", c);
-            Spr("inUse", mark, "checkmark").gameObject.SetActive(false);
+            // The count label is the button's child 0; its children are the in-use mark (0) and the none-owned sign (1).
             UILabel count = Label("count" + n, c);
-            O("countBg", count.gameObject, 0, 0, false);
+            Spr("inUse", count.gameObject, "checkmark").gameObject.SetActive(false);
             Spr("noneOwned", count.gameObject, "buy_plus").gameObject.SetActive(false);
             return count;
         }).ToArray();

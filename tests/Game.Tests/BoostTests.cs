@@ -175,7 +175,7 @@ namespace Game.Tests
             string output = Play.Run(prefs, ToBoosts + "tap _boostsPanel/6; wait 0.5; show; tap ResolveClickBuy; tap ResolveClickBuy; wait 2; show; "
                 + "tap HidePopupBuy; wait 0.5; tap _boostsPanel/13; wait 0.5; " + string.Concat(Enumerable.Repeat("tap ResolveClickBuy; ", 7)) + "wait 2; show; "
                 + "tap HidePopupBuy; wait 0.5; tap _boostsPanel/7; wait 0.5; show; tap BuyPopupBackground; wait 0.5; "
-                + "tap _boostsPanel/6; tap _boostsPanel/6; tap _boostsPanel/6; wait 0.5; show; tap StartGamePartTwo; wait 3; show");
+                + "tap _boostsPanel/6; tap buttonContainer/BackToLevels; wait 1; tap StartGame; wait 1; tap _boostsPanel/6; tap _boostsPanel/6; tap _boostsPanel/6; wait 0.5; show; tap StartGamePartTwo; wait 3; show");
             Assert.DoesNotContain("Exception", output);
             string[] s = Screens(output);
             Assert.Contains("view6/ulepszeniePrice ulepszeniePrice: \"2 000\"", s[0]);
@@ -189,8 +189,9 @@ namespace Game.Tests
             // The lifebuoy's window only shows it: no buy button.
             Assert.Contains("view7/icon", s[3]);
             Assert.DoesNotContain("[ResolveClickBuy]", s[3]);
-            // Three taps: on, off, on. Only item 6 is in use.
-            Assert.Equal(1, Regex.Matches(s[4], "button/inUse inUse <checkmark>").Count);
+            // Turned on, then off by backing out of the panel; three taps: on, off, on. Only item 6 is in use.
+            Assert.Equal(1, Regex.Matches(s[4], "inUse inUse <checkmark>").Count);
+            Assert.Contains("count6/inUse", s[4]);
             Assert.Equal(2, Label(s[4], "count6"));
             Assert.Equal(6, Label(s[4], "count13"));
             Assert.Contains("consumablesGrid/hudItem6 hudItem6 <item_6>", s[5]);
