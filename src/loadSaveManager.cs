@@ -183,6 +183,7 @@ public class loadSaveManager : MonoBehaviour {
 
 		string _special_0_dropped_save = "Special0dropped";
 		string _special_0_dropped_upgraded_save = "Special0droppedUpgraded";
+		string _special_1_dropped_upgraded_save = "Special1droppedUpgraded";
 		string _special_1_dropped_save = "Special1dropped";
 		string _special_2_dropped_save = "Special2dropped";
 		string _special_3_dropped_save = "Special3dropped";
@@ -314,7 +315,7 @@ public class loadSaveManager : MonoBehaviour {
 			PlayerPrefs.SetString (_boostUnlockSave, spawnr._boostUnlockStatusString);
 			PlayerPrefs.SetInt(_special_0_dropped_save, _special_0_ever_dropped);
 			PlayerPrefs.SetInt(_special_0_dropped_upgraded_save, _special_0_ever_dropped_upgraded);
-			PlayerPrefs.SetInt("Special1droppedUpgraded", _special_1_ever_dropped_upgraded);
+			PlayerPrefs.SetInt(_special_1_dropped_upgraded_save, _special_1_ever_dropped_upgraded);
 			PlayerPrefs.SetInt(_special_1_dropped_save, _special_1_ever_dropped);
 			PlayerPrefs.SetInt(_special_2_dropped_save, _special_2_ever_dropped);
 			PlayerPrefs.SetInt(_special_3_dropped_save, _special_3_ever_dropped);
@@ -416,7 +417,7 @@ public class loadSaveManager : MonoBehaviour {
 			
 			PlayerPrefs.SetInt(_special_0_dropped_save, 0);
 			PlayerPrefs.SetInt(_special_0_dropped_upgraded_save, 0);
-			PlayerPrefs.SetInt("Special1droppedUpgraded", 0);
+			PlayerPrefs.SetInt(_special_1_dropped_upgraded_save, 0);
 			PlayerPrefs.SetInt(_special_1_dropped_save, 0);
 			PlayerPrefs.SetInt(_special_2_dropped_save, 0);
 			PlayerPrefs.SetInt(_special_3_dropped_save, 0);
@@ -476,6 +477,7 @@ public class loadSaveManager : MonoBehaviour {
 
 		string _special_0_dropped_save = "Special0dropped";
 		string _special_0_dropped_upgraded_save = "Special0droppedUpgraded";
+		string _special_1_dropped_upgraded_save = "Special1droppedUpgraded";
 		string _special_1_dropped_save = "Special1dropped";
 		string _special_2_dropped_save = "Special2dropped";
 		string _special_3_dropped_save = "Special3dropped";
@@ -498,7 +500,7 @@ public class loadSaveManager : MonoBehaviour {
 			{
 				_special_0_ever_dropped = PlayerPrefs.GetInt(_special_0_dropped_save);
 				_special_0_ever_dropped_upgraded = PlayerPrefs.GetInt(_special_0_dropped_upgraded_save);
-				_special_1_ever_dropped_upgraded = PlayerPrefs.GetInt("Special1droppedUpgraded");
+				_special_1_ever_dropped_upgraded = PlayerPrefs.GetInt(_special_1_dropped_upgraded_save);
 				_special_1_ever_dropped = PlayerPrefs.GetInt(_special_1_dropped_save);
 				_special_2_ever_dropped = PlayerPrefs.GetInt(_special_2_dropped_save);
 				_special_3_ever_dropped = PlayerPrefs.GetInt(_special_3_dropped_save);

@@ -224,7 +224,6 @@ public class timedMission : MonoBehaviour
             _zaslonaBg.SetActive(false);
             SetCooldownOnThisMission();
         }
-        PlayerPrefs.Save();
         StartCoroutine("CooldownAnimationNewDetails");
     }
 

@@ -11,7 +11,6 @@ public class Button : MonoBehaviour
     public string method;
     /// <summary>The GameObject handed to a handler that takes one; the button itself when null.</summary>
     public GameObject argument;
-    public int intArgument;
 }
 
 public static class Hand
@@ -43,8 +42,6 @@ public static class Hand
         MethodInfo m = b.target.GetType().GetMethod(b.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         ParameterInfo[] ps = m.GetParameters();
         object[] args = ps.Length == 0 ? null
-            : ps[0].ParameterType == typeof(int) ? new object[] { b.intArgument }
-            : ps[0].ParameterType == typeof(float) ? new object[] { (float)b.intArgument }
             : ps[0].ParameterType == typeof(Transform) ? new object[] { go.transform }
             : new object[] { b.argument != null ? b.argument : go };
         Engine.Guard(() => m.Invoke(b.target, args));

@@ -43,13 +43,6 @@ public static partial class SceneBuilder
         bt._okButtonLastTut = Btn("HideBasicTutorialPopupLast", tut, tm, "HideBasicTutorialPopup");
         bt._okButtonLastTut.SetActive(false);
         Btn("UnpauseTutorial", tut, sp, "UnpauseTutorial");
-        // The shop's "?" on each upgrade tile (ids 0-5, 10-12, the icons ShowPopupSpecialTotorialMenu knows) opens
-        // that special tile's tutorial; the handler reads the id from the tile's name. UpdateShop switches the
-        // "?" collider on once the upgrade is unlocked.
-        foreach (int i in new[] { 0, 1, 2, 3, 4, 5, 10, 11, 12 })
-            Btn(shop.item[i].Find("question").gameObject, tm, "ShowPopupSpecialTotorialMenu").GetComponent<Button>().argument = shop.item[i].gameObject;
-        // The debug console opens from the pause screen too: DebugCompleteThisLevel unpauses the running level.
-        Btn("OpenDebugConsole", gm._pauseContainer, gm, "OpenDebugConsole");
     }
 
     /// <summary>A popup whose first two children are its caption and content labels.</summary>

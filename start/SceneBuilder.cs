@@ -287,7 +287,7 @@ public static partial class SceneBuilder
                 for (Type k = mb.GetType(); k != typeof(MonoBehaviour); k = k.BaseType)
                     foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                        if (f.IsInitOnly || !f.IsPublic) continue;
                         object v = f.GetValue(mb);
                         Type t = f.FieldType;
                         if (t == typeof(string) && v == null) f.SetValue(mb, "");
@@ -304,7 +304,7 @@ public static partial class SceneBuilder
         var p = new Dictionary<string, (GameObject, float, float)>();
         void At(GameObject parent, float x, float y, params string[] names) { foreach (string n in names) p[n] = (parent, x, y); }
         At(gm._hudContainer, 0, 0, "scoreCounter", "balanceCounter", "_sumaLiczbLabel", "_levelNumberLabel", "_gridBuffs", "_bhitsLabel", "_bshitsLabel");
-        At(gm._hudContainerStatic, 0, 0, "_staticScoreLabel", "_staticLevelLabel", "_timeLabel", "_timeBonusLabel");
+        At(gm._hudContainerStatic, 0, 0, "_staticScoreLabel", "_staticLevelLabel", "_timeLabel");
         At(unused, 0, 0, "_debugTitle");
         At(gm._boostsPanel, 0, 0, "_currentBoostMultiplayerLabel", "_boostSlotA", "_boostSlotB", "_boostSlotC", "_namesContainer", "_slotAname", "_slotBname", "_slotCname",
             "_lastUsedContainer", "_lastUsedContainerRandom", "_lastUsedContainerLast");

@@ -11,14 +11,7 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        /// <summary>Starts an ad session. A new game in the same process gets a new rewarded-video singleton, so
-        /// handlers left on the last game's one do not run.</summary>
-        public static void Initialize(string appId)
-        {
-            RewardBasedVideoAd.instance = null;
-            AdService.Clear();
-            Debug.Log("ads: initialized " + appId);
-        }
+        public static void Initialize(string appId) { Debug.Log("ads: initialized " + appId); }
     }
 
     /// <summary>The service's side: what it answers later, run by the player loop on a later frame.</summary>
@@ -33,8 +26,6 @@ namespace GoogleMobileAds.Api
             if (!runner) runner = new GameObject("ad service").AddComponent<AdService>();
             runner.pending.Add((Time.realtimeSinceStartup + seconds, action));
         }
-
-        public static void Clear() { if (runner) runner.pending.Clear(); }
 
         void Update()
         {
@@ -60,11 +51,7 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs { public string Message; }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class BannerView
     {
@@ -76,22 +63,19 @@ namespace GoogleMobileAds.Api
         public void Destroy() { Debug.Log("ad: banner removed (" + adUnitId + ")"); }
     }
 
-    public class InterstitialAd
+    /// <summary>What the interstitial and the rewarded video share: a load answered later, and Show once loaded.</summary>
+    public abstract class Ad
     {
-        readonly string adUnitId;
-        bool loaded, destroyed;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        protected string adUnitId;
+        protected bool destroyed;
+        bool loaded;
+        readonly string kind;
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
 
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+        protected Ad(string kind) { this.kind = kind; }
 
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
-            if (destroyed)
-            {
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "destroyed" });
-                return;
-            }
             AdService.Later(AdService.LoadSeconds, () =>
             {
                 if (destroyed) return;
@@ -106,54 +90,56 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Debug.Log("ad: interstitial shown (" + adUnitId + ")");
+            Debug.Log("ad: " + kind + " shown (" + adUnitId + ")");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             AdService.Later(AdService.ShowSeconds, () =>
             {
-                Debug.Log("ad: interstitial closed (" + adUnitId + ")");
+                Played();
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
 
-        public void Destroy() { loaded = false; destroyed = true; }
+        /// <summary>The ad has played to its end, just before it closes.</summary>
+        protected abstract void Played();
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : Ad
     {
-        internal static RewardBasedVideoAd instance;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public InterstitialAd(string adUnitId) : base("interstitial") { this.adUnitId = adUnitId; }
+
+        public void LoadAd(AdRequest request)
+        {
+            if (destroyed) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "destroyed" });
+            else Load();
+        }
+
+        protected override void Played() { Debug.Log("ad: interstitial closed (" + adUnitId + ")"); }
+
+        public void Destroy() { destroyed = true; }
+    }
+
+    public class RewardBasedVideoAd : Ad
+    {
+        static RewardBasedVideoAd instance;
         public static RewardBasedVideoAd Instance { get { if (instance == null) instance = new RewardBasedVideoAd(); return instance; } }
 
-        bool loaded;
-        string adUnitId;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
         public event EventHandler<Reward> OnAdRewarded;
 
-        RewardBasedVideoAd() { }
+        RewardBasedVideoAd() : base("rewarded video") { }
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            AdService.Later(AdService.LoadSeconds, () =>
-            {
-                loaded = true;
-                OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            });
+            Load();
         }
 
-        public bool IsLoaded() { return loaded; }
-
-        public void Show()
+        protected override void Played()
         {
-            if (!loaded) return;
-            loaded = false;
-            Debug.Log("ad: rewarded video shown (" + adUnitId + ")");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            AdService.Later(AdService.ShowSeconds, () =>
-            {
-                Debug.Log("ad: rewarded video watched (" + adUnitId + ")");
-                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            });
+            Debug.Log("ad: rewarded video watched (" + adUnitId + ")");
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }

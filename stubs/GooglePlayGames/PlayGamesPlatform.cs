@@ -26,8 +26,7 @@ namespace GooglePlayGames
             get { if (instance == null) InitializeInstance(new PlayGamesClientConfiguration.Builder().Build()); return instance; }
         }
 
-        /// <summary>Starts a client session with nothing signed in or reported; a new game in the same
-        /// process starts from a clean one.</summary>
+        /// <summary>Starts a client session with nothing signed in or reported.</summary>
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
             instance = new PlayGamesPlatform();

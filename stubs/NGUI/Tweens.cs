@@ -1,22 +1,18 @@
 // Stand-in for NGUI (UI toolkit): UITweener and the position/scale/rotation/alpha tweens.
-// Each tween is a MonoBehaviour stepped by the engine loop's Update, over game time
-// (Time.deltaTime) or, with ignoreTimeScale (on by default, as in NGUI), over Time.unscaledDeltaTime.
+// Each tween is a MonoBehaviour stepped by the engine loop's Update over Time.unscaledDeltaTime
+// (NGUI's tweens ignore the time scale by default, and the scripts never change that).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-    public enum Style { Once, Loop, PingPong }
 
     public Method method = Method.Linear;
-    public Style style = Style.Once;
-    public AnimationCurve animationCurve;   // optional extra shaping of the eased factor
-    public bool ignoreTimeScale = true;
+    public AnimationCurve animationCurve;   // copied by the scripts, never evaluated
     public float delay;
     public float duration = 1f;
 
     private float mFactor;      // progress 0..1
-    private int mDir = 1;       // +1 towards `to`, -1 towards `from` (PingPong)
     private bool mStarted;      // false until the first Update after a (re)start
     private float mWait;        // delay still to wait
 
@@ -25,7 +21,7 @@ public abstract class UITweener : MonoBehaviour
 
     private void Update()
     {
-        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        float dt = Time.unscaledDeltaTime;
         if (!mStarted) { mStarted = true; mWait = delay; }
         if (mWait > 0f)
         {
@@ -34,25 +30,11 @@ public abstract class UITweener : MonoBehaviour
             dt = -mWait;
             mWait = 0f;
         }
-        mFactor += duration > 0f ? mDir * dt / duration : mDir;
-        if (style == Style.Once)
+        mFactor += duration > 0f ? dt / duration : 1f;
+        if (mFactor >= 1f)
         {
-            if (mDir > 0 ? mFactor >= 1f : mFactor <= 0f)
-            {
-                mFactor = Mathf.Clamp01(mFactor);
-                Sample(mFactor);
-                enabled = false;
-                return;
-            }
-        }
-        else if (style == Style.Loop)
-        {
-            mFactor -= Mathf.Floor(mFactor);
-        }
-        else
-        {
-            if (mFactor > 1f) { mFactor = Mathf.Max(0f, 2f - mFactor); mDir = -1; }
-            else if (mFactor < 0f) { mFactor = Mathf.Min(1f, -mFactor); mDir = 1; }
+            mFactor = 1f;
+            enabled = false;
         }
         Sample(mFactor);
     }
@@ -67,14 +49,12 @@ public abstract class UITweener : MonoBehaviour
             case Method.EaseInOut: t = f < 0.5f ? 2f * f * f : 1f - 2f * (1f - f) * (1f - f); break;
             default: t = f; break;
         }
-        if (animationCurve != null) t = animationCurve.Evaluate(t);
         Apply(t);
     }
 
     // Plays towards `to` from the current factor; the delay counts again.
     public void PlayForward()
     {
-        mDir = 1;
         mStarted = false;
         enabled = true;
     }
@@ -82,7 +62,6 @@ public abstract class UITweener : MonoBehaviour
     // Puts the tween back at its start (`from`) and applies that value.
     public void ResetToBeginning()
     {
-        mDir = 1;
         mStarted = false;
         mFactor = 0f;
         Sample(0f);
@@ -95,11 +74,8 @@ public abstract class UITweener : MonoBehaviour
         if (tw == null) tw = go.AddComponent<T>();
         tw.duration = duration;
         tw.delay = 0f;
-        tw.style = Style.Once;
         tw.method = Method.Linear;
-        tw.animationCurve = null;
         tw.mFactor = 0f;
-        tw.mDir = 1;
         tw.mStarted = false;
         tw.enabled = true;
         return tw;

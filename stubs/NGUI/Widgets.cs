@@ -6,9 +6,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color = new Color(1f, 1f, 1f, 1f);
-    // Set by SetAnchor: the object this widget is anchored to, and the four edge offsets.
-    public Transform anchorTarget;
-    public int anchorLeft, anchorBottom, anchorRight, anchorTop;
 
     public float alpha
     {
@@ -16,10 +13,9 @@ public class UIWidget : MonoBehaviour
         set { Color c = color; c.a = value; color = c; }
     }
 
+    // Anchoring is not modelled: nothing is drawn, and nothing reads where a widget is anchored.
     public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
     {
-        anchorTarget = go != null ? go.transform : null;
-        anchorLeft = left; anchorBottom = bottom; anchorRight = right; anchorTop = top;
     }
 }
 
@@ -90,15 +86,13 @@ public class UIGrid : MonoBehaviour
     public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    // Items per row (Horizontal) or column (Vertical); 0 = all on one line.
-    public int maxPerLine;
 
     public Transform GetChild(int index)
     {
         return transform.GetChild(index);
     }
 
-    // Lays the active children out in order: along x then down (Horizontal), or down then along x.
+    // Lays the active children out in order on one line: along x (Horizontal) or down (Vertical).
     public void Reposition()
     {
         var items = new List<Transform>();
@@ -109,10 +103,8 @@ public class UIGrid : MonoBehaviour
         }
         for (int i = 0; i < items.Count; i++)
         {
-            int along = maxPerLine > 0 ? i % maxPerLine : i;
-            int line = maxPerLine > 0 ? i / maxPerLine : 0;
-            int x = arrangement == Arrangement.Horizontal ? along : line;
-            int y = arrangement == Arrangement.Horizontal ? line : along;
+            int x = arrangement == Arrangement.Horizontal ? i : 0;
+            int y = arrangement == Arrangement.Horizontal ? 0 : i;
             float z = items[i].localPosition.z;
             items[i].localPosition = new Vector3(x * cellWidth, -y * cellHeight, z);
         }

@@ -19,19 +19,14 @@ namespace UnityEngine
         static float fixedAccumulator;
         /// <summary>While true (the start building a scene), Awake waits for EndLoad.</summary>
         public static bool loading;
-        /// <summary>Exceptions thrown by the game's callbacks; each is logged, and play goes on as in Unity.</summary>
-        public static readonly List<Exception> exceptions = new List<Exception>();
         internal static Action pendingSceneLoad;
 
         public class Routine
         {
             public MonoBehaviour owner;
             public IEnumerator root;
-            public string methodName;
-            public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public bool stopped, done;
-            public float resumeAt = float.MinValue, resumeAtRealtime = float.MinValue;
-            public Routine waitFor;
+            public float resumeAt = float.MinValue;
             public int resumeFrame;
         }
         static readonly List<Routine> routines = new List<Routine>();
@@ -76,7 +71,7 @@ namespace UnityEngine
                     if (l.update != null) frameUpdates.Add(mb);
                     if (l.lateUpdate != null) frameLate.Add(mb);
                 }
-                else if (c is Collider2D col && col.enabled && !col.isTrigger && !col.m_destroyed) frameColliders.Add(col);
+                else if (c is Collider2D col && col.enabled && !col.m_destroyed) frameColliders.Add(col);
             }
             List<Transform> ch = g.transform.children;
             for (int i = 0; i < ch.Count; i++) Visit(ch[i].gameObject);
@@ -109,8 +104,7 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
             if (m == null) return;
-            object r = Guard(() => m.Invoke(mb, null));
-            if (r is IEnumerator e && (name == "Start")) StartRoutine(mb, e, name);
+            Guard(() => m.Invoke(mb, null));
         }
         /// <summary>Calls a handler as Unity does: an exception is logged and play goes on.</summary>
         public static object Guard(Func<object> f)
@@ -122,9 +116,9 @@ namespace UnityEngine
                 return null;
             }
         }
+        /// <summary>An exception thrown by the game's callbacks is logged, and play goes on as in Unity.</summary>
         static void Report(Exception e)
         {
-            exceptions.Add(e);
             Console.Error.WriteLine("Exception: " + e);
         }
 
@@ -176,9 +170,8 @@ namespace UnityEngine
         {
             invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Any(i => i.mb == mb && i.method == method); }
 
-        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator e, string methodName)
+        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator e)
         {
             if (e == null) return null;
             if (!mb.gameObject.activeInHierarchy)
@@ -186,8 +179,7 @@ namespace UnityEngine
                 Console.Error.WriteLine("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Routine r = new Routine { owner = mb, root = e, methodName = methodName };
-            r.stack.Push(e);
+            Routine r = new Routine { owner = mb, root = e };
             mb.routines.Add(r);
             routines.Add(r);
             Advance(r);
@@ -195,31 +187,19 @@ namespace UnityEngine
         }
         static void Advance(Routine r)
         {
-            while (!r.stopped && r.stack.Count > 0)
-            {
-                IEnumerator top = r.stack.Peek();
-                object moved = Guard(() => top.MoveNext());
-                if (!(moved is bool more)) { r.stopped = true; break; }
-                if (!more) { r.stack.Pop(); continue; }
-                object cur = top.Current;
-                if (cur is WaitForSeconds w) r.resumeAt = Time.time + w.seconds;
-                else if (cur is WaitForSecondsRealtime wr) r.resumeAtRealtime = Time.realtimeSinceStartup + wr.seconds;
-                else if (cur is Coroutine c) r.waitFor = c.routine;
-                else if (cur is IEnumerator nested) { r.stack.Push(nested); continue; }
-                r.resumeFrame = Time.frameCount + 1;
-                return;
-            }
-            r.done = true;
+            object moved = Guard(() => r.root.MoveNext());
+            if (!(moved is bool more)) { r.stopped = true; return; }
+            if (!more) { r.done = true; return; }
+            if (r.root.Current is WaitForSeconds w) r.resumeAt = Time.time + w.seconds;
+            r.resumeFrame = Time.frameCount + 1;
         }
         static void RunRoutines()
         {
             foreach (Routine r in routines.ToList())
             {
                 if (r.stopped || r.done || r.owner.m_destroyed) continue;
-                if (Time.frameCount < r.resumeFrame || Time.time < r.resumeAt || Time.realtimeSinceStartup < r.resumeAtRealtime) continue;
-                if (r.waitFor != null && !r.waitFor.done && !r.waitFor.stopped) continue;
-                r.resumeAt = r.resumeAtRealtime = float.MinValue;
-                r.waitFor = null;
+                if (Time.frameCount < r.resumeFrame || Time.time < r.resumeAt) continue;
+                r.resumeAt = float.MinValue;
                 Advance(r);
             }
             routines.RemoveAll(r => r.stopped || r.done || r.owner.m_destroyed);
@@ -269,7 +249,6 @@ namespace UnityEngine
         public static void Step()
         {
             Time.unscaledDeltaTime = FrameTime;
-            Time.unscaledTime += FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             float dt = FrameTime * Time.timeScale;
             TakeFrame();
@@ -282,7 +261,6 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 foreach (MonoBehaviour mb in frameFixed.ToArray()) if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) CallLoop(mb, Loop(mb.GetType()).fixedUpdate);
                 Physics2D.Simulate(Time.fixedDeltaTime);
             }
@@ -344,7 +322,7 @@ namespace UnityEngine
         }
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            GameObject g = new GameObject(src.name) { tag = src.tag, layer = src.layer, isAsset = src.isAsset };
+            GameObject g = new GameObject(src.name) { tag = src.tag, isAsset = src.isAsset };
             if (!src.activeSelf) g.SetActive(false);
             map[src] = g;
             Transform st = src.transform, t = g.transform;
@@ -413,11 +391,10 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction { internal Engine.Routine routine; }
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { public float seconds; public WaitForSeconds(float s) { seconds = s; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { public float seconds; public WaitForSecondsRealtime(float s) { seconds = s; } }
 
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime, unscaledDeltaTime, realtimeSinceStartup, fixedTime;
+        public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup;
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not rebuilt): assets (Sprite, Material as names), renderers, sound (a clip that
+// Stand-in for the Unity engine (not rebuilt): assets (Sprite, Material as names), renderers, sound (a source that
 // plays is written to the log by name), camera, particles, PlayerPrefs (kept in a file), Debug, Application,
 // Screen, the inspector attributes and SceneManager.
 using System;
@@ -10,8 +10,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public partial class Sprite : Object { public Sprite() { } public Sprite(string name) { this.name = name; } }
-    public partial class Texture2D : Object { }
-    public partial class Shader : Object { public static Shader Find(string n) { return new Shader { name = n }; } }
     public partial class Material : Object
     {
         public Color color = Color.white;
@@ -44,52 +42,35 @@ namespace UnityEngine
             }
         }
         public Material sharedMaterial { get { return shared; } set { shared = value; instance = null; } }
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
     public partial class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
     public partial class ParticleSystemRenderer : Renderer { }
     public partial class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; Debug.Log("particles: " + name); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { Debug.Log("particles: " + name); }
     }
 
     public partial class AudioClip : Object { }
     public partial class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool loop, mute;
+        public float volume = 1f;
         public bool isPlaying;
-        public void Play() { isPlaying = true; if (volume > 0f && !mute) Debug.Log("sound: " + (clip != null ? clip.name : name)); }
+        public void Play() { isPlaying = true; if (volume > 0f) Debug.Log("sound: " + name); }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-        public void PlayOneShot(AudioClip c, float scale) { if (volume * scale > 0f && !mute && c != null) Debug.Log("sound: " + c.name); }
     }
 
     public partial class Camera : Behaviour
     {
         public Color backgroundColor;
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public static Camera main
         {
             get { return Engine.AllObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
         }
-    }
-    public partial class Animation : Behaviour
-    {
-        public bool isPlaying;
-        public bool Play() { isPlaying = true; return true; }
-        public bool Play(string n) { return Play(); }
-        public void Stop() { isPlaying = false; }
     }
 
     public enum SystemLanguage { Polish, English, Unknown }
@@ -98,23 +79,16 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static string identifier = "com.example.game";
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static bool isPlaying = true;
         public static void OpenURL(string url) { Debug.Log("open url: " + url); }
-        public static void Quit() { Debug.Log("quit"); }
     }
     public static partial class Screen
     {
         public static int width = 1080, height = 1920;
-        public static bool fullScreen = true;
-        public static int sleepTimeout;
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static partial class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
     /// <summary>Kept in a file: GAME_PREFS names it, else "game.prefs" in the working folder.</summary>
@@ -137,26 +111,21 @@ namespace UnityEngine
                 return values;
             }
         }
-        /// <summary>Forgets what was read, so the file is read again (a restart of the program).</summary>
-        public static void Reload() { values = null; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void DeleteKey(string key) { Values.Remove(key); }
         public static void SetInt(string key, int v) { Values[key] = "i" + v.ToString(CultureInfo.InvariantCulture); }
         public static void SetFloat(string key, float v) { Values[key] = "f" + v.ToString("R", CultureInfo.InvariantCulture); }
         public static void SetString(string key, string v) { Values[key] = "s" + v; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int d)
+        public static int GetInt(string key)
         {
-            return Values.TryGetValue(key, out string v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : d;
+            return Values.TryGetValue(key, out string v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : 0;
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float d)
+        public static float GetFloat(string key)
         {
-            return Values.TryGetValue(key, out string v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : d;
+            return Values.TryGetValue(key, out string v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : 0f;
         }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string d) { return Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : d; }
+        public static string GetString(string key) { return Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : ""; }
         public static void Save()
         {
             File.WriteAllLines(FilePath, Values.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value)));
@@ -167,15 +136,11 @@ namespace UnityEngine
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute { }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public class AsyncOperation { public bool isDone; public float progress; public bool allowSceneActivation = true; }
+    public class AsyncOperation { }
     public static partial class SceneManager
     {
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -184,10 +149,8 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads the scene at the end of this frame, in place of the objects there now.</summary>
         public static AsyncOperation LoadSceneAsync(string name)
         {
-            AsyncOperation op = new AsyncOperation();
-            Action build = scenes[name];
-            Engine.pendingSceneLoad = () => { build(); op.isDone = true; op.progress = 1f; };
-            return op;
+            Engine.pendingSceneLoad = scenes[name];
+            return new AsyncOperation();
         }
     }
 }

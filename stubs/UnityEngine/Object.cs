@@ -34,7 +34,6 @@ namespace UnityEngine
             if (obj is null || obj.m_destroyed) return;
             Engine.ScheduleDestroy(obj, t);
         }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -51,7 +50,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool m_active = true;
         public string tag = "Untagged";
-        public int layer;
         /// <summary>An asset (prefab) lives outside the scene: it is not found, updated or simulated.</summary>
         public bool isAsset;
         /// <summary>Set by the start on its blank scene objects; called when a component is asked for and missing.</summary>
@@ -76,7 +74,6 @@ namespace UnityEngine
                 return m_active && (p == null ? !isAsset : p.gameObject.activeInHierarchy);
             }
         }
-        internal bool inScene { get { Transform t = transform; while (t.parent != null) t = t.parent; return !t.gameObject.isAsset; } }
 
         public void SetActive(bool value)
         {
@@ -87,7 +84,6 @@ namespace UnityEngine
             if (was != now) Engine.ActivationChanged(this, now);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -159,7 +155,6 @@ namespace UnityEngine
         {
             return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
     }
 
     public partial class Component : Object
@@ -169,7 +164,6 @@ namespace UnityEngine
         public Transform transform { get { return m_gameObject.transform; } }
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
         public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_gameObject.tag == t; }
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
@@ -194,7 +188,6 @@ namespace UnityEngine
                     Engine.Call(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
     }
 
     public partial class MonoBehaviour : Behaviour
@@ -203,21 +196,16 @@ namespace UnityEngine
         internal List<Engine.Routine> routines = new List<Engine.Routine>();
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            return Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            return Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, null));
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.routine.stopped = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Engine.Routine r in routines) if (r.root == routine) r.stopped = true; }
-        public void StopCoroutine(string methodName) { foreach (Engine.Routine r in routines) if (r.methodName == methodName) r.stopped = true; }
         public void StopAllCoroutines() { foreach (Engine.Routine r in routines) r.stopped = true; }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public partial class Transform : Component, IEnumerable
@@ -269,8 +257,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.children.IndexOf(this); }
-        public void SetAsLastSibling() { if (m_parent != null) { m_parent.children.Remove(this); m_parent.children.Add(this); } }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public Vector3 lossyScale
@@ -287,8 +273,6 @@ namespace UnityEngine
             get { return m_parent == null ? localPosition : m_parent.TransformPoint(localPosition); }
             set { localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
@@ -296,6 +280,5 @@ namespace UnityEngine
             Vector3 s = lossyScale;
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
-        public void Translate(Vector3 d) { position += d; }
     }
 }

@@ -11,19 +11,13 @@ namespace UnityEngine
     {
         public float gravityScale = 1f;
         public bool isKinematic;
-        public bool simulated = true;
         public Vector2 velocity;
-        public float mass = 1f;
-        public float angularVelocity;
     }
 
     public partial class Collider2D : Behaviour
     {
-        public bool isTrigger;
-        public Vector2 offset;
         internal virtual Vector2 LocalSize { get { return Vector2.one; } }
-        internal virtual Vector2 LocalCenter { get { return offset; } }
-        public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
+        internal virtual Vector2 LocalCenter { get { return new Vector2(0f, 0f); } }
         /// <summary>World box: x min, x max, y min, y max.</summary>
         internal (float x0, float x1, float y0, float y1) Box
         {
@@ -50,19 +44,13 @@ namespace UnityEngine
         }
         internal override Vector2 LocalCenter
         {
-            get { return offset + new Vector2((points.Max(p => p.x) + points.Min(p => p.x)) / 2f, (points.Max(p => p.y) + points.Min(p => p.y)) / 2f); }
+            get { return new Vector2((points.Max(p => p.x) + points.Min(p => p.x)) / 2f, (points.Max(p => p.y) + points.Min(p => p.y)) / 2f); }
         }
     }
-    public partial class BoxCollider : Behaviour { public Vector3 size = Vector3.one; public Vector3 center; }
+    public partial class BoxCollider : Behaviour { }
 
-    public partial class Collision2D
-    {
-        public Collider2D collider;
-        public Collider2D otherCollider;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-    }
+    /// <summary>What a contact hands to OnCollisionEnter2D; the game reads nothing of it.</summary>
+    public partial class Collision2D { }
 
     public static partial class Physics2D
     {
@@ -75,7 +63,7 @@ namespace UnityEngine
             List<Collider2D> all = Engine.frameColliders.Where(c => !c.m_destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
             Dictionary<Collider2D, (float x0, float x1, float y0, float y1)> boxes = all.ToDictionary(c => c, c => c.Box);
             List<(Collider2D c, Rigidbody2D rb)> moving = all.Select(c => (c, rb: c.GetComponent<Rigidbody2D>()))
-                .Where(b => b.rb != null && !b.rb.isKinematic && b.rb.simulated)
+                .Where(b => b.rb != null && !b.rb.isKinematic)
                 .OrderBy(b => b.c.transform.position.y * (b.rb.gravityScale < 0f ? -1f : 1f)).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             // Bodies are moved in the order they fall onto each other (lowest first for a positive gravity scale,
@@ -112,15 +100,15 @@ namespace UnityEngine
             foreach ((Collider2D a, Collider2D b) in now)
                 if (!contacts.Contains((a, b)))
                 {
-                    Collide(a, b);
-                    Collide(b, a);
+                    Collide(a);
+                    Collide(b);
                 }
             contacts = now;
         }
-        static void Collide(Collider2D self, Collider2D other)
+        static void Collide(Collider2D self)
         {
             if (self.m_destroyed || !self.gameObject.activeInHierarchy) return;
-            Collision2D col = new Collision2D { collider = other, otherCollider = self };
+            Collision2D col = new Collision2D();
             foreach (Component comp in self.gameObject.components.ToList())
                 if (comp is MonoBehaviour mb && mb.enabled)
                 {

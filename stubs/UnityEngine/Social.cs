@@ -33,13 +33,11 @@ namespace UnityEngine.SocialPlatforms
     {
         bool authenticated { get; }
         string id { get; }
-        string userName { get; }
         void Authenticate(Action<bool> callback);
     }
 
     public interface IScore
     {
-        string leaderboardID { get; }
         string userID { get; }
         long value { get; }
         int rank { get; }
@@ -65,18 +63,16 @@ namespace UnityEngine.SocialPlatforms
         {
             public bool authenticated { get; set; }
             public string id { get { return "local_player"; } }
-            public string userName { get { return "Player"; } }
             public void Authenticate(Action<bool> callback)
             {
                 authenticated = Environment.GetEnvironmentVariable("GAME_SIGNIN_REFUSE") != "1";
-                Debug.Log(authenticated ? "sign-in: signed in as " + userName : "sign-in: refused");
+                Debug.Log(authenticated ? "sign-in: signed in as " + id : "sign-in: refused");
                 if (callback != null) callback(authenticated);
             }
         }
 
         class Score : IScore
         {
-            public string leaderboardID { get; set; }
             public string userID { get; set; }
             public long value { get; set; }
             public int rank { get; set; }
@@ -147,11 +143,7 @@ namespace UnityEngine.SocialPlatforms
             List<long> theirs;
             if (others.TryGetValue(board, out theirs))
                 for (int i = 0; i < theirs.Count; i++) list.Add(new Score { userID = "other_player_" + (i + 1), value = theirs[i] });
-            foreach (Score s in list)
-            {
-                s.leaderboardID = board;
-                s.rank = 1 + list.Count(o => o.value > s.value);
-            }
+            foreach (Score s in list) s.rank = 1 + list.Count(o => o.value > s.value);
             return list.OrderBy(s => s.rank).ToArray();
         }
 
