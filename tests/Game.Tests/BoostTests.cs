@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -43,24 +41,11 @@ namespace Game.Tests
             return sb.ToString();
         }
 
-        static string[] Screens(string output)
-        {
-            string o = output.Substring(0, output.IndexOf("--- log ---", StringComparison.Ordinal));
-            return o.Split("== screen ==").Skip(1).ToArray();
-        }
-
-        static string Copy(string prefs)
-        {
-            string p = Play.NewPrefs();
-            File.Copy(prefs, p);
-            return p;
-        }
-
         /// <summary>A copy of the save with every level and boost open and 10000 coins; ToBoosts opens level 0's boosts panel.</summary>
         string FullUnlock()
         {
             Assert.DoesNotContain("Exception", progress.FullOutput);
-            return Copy(progress.FullPrefs);
+            return Play.Copy(progress.FullPrefs);
         }
         const string ToBoosts = "tap proceedFromTitle; wait 1; tap SelectLevel; wait 1; tap StartGame; wait 1; ";
 
@@ -74,7 +59,7 @@ namespace Game.Tests
         {
             string output = progress.Output;
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Equal(4, s.Length);
             // Level 4 skips the boosts panel (its mod tutorial shows instead) and plays with boost 4: the first spawn
             // drops two tiles at once.
@@ -94,12 +79,12 @@ namespace Game.Tests
         [Fact]
         public void LockedSlotsAndBoostsAreRefusedAndLastUsedBoostComesBack()
         {
-            string prefs = Copy(progress.Prefs);
+            string prefs = Play.Copy(progress.Prefs);
             string output = Play.Run(prefs, ToBoosts + "tap b; wait 0.5; show; tap HidePopupNew; tap a; wait 0.5; tap _boostsContainer/8; wait 0.5; show; "
                 + "tap HidePopupNew; tap _boostsContainer/4; wait 1; show; tap StartGamePartTwo; wait 4; tap TogglePause; wait 0.5; "
                 + "tap _pauseContainer/BackToLevels; wait 1; tap StartGame; wait 1; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("content: \"COMPLETE LEVEL 15 TO UNLOCK THIS\"", s[0]);
             Assert.Contains("content: \"GET 4 STARS ON LEVEL 10 TO UNLOCK THIS\"", s[1]);
             Assert.Contains("8/lock lock <padlock>", s[1]);
@@ -119,7 +104,7 @@ namespace Game.Tests
             string output = Play.Run(prefs, ToBoosts + "tap a; tap _boostsContainer/4; wait 1; tap b; wait 0.5; show; tap _boostsContainer/5; "
                 + "tap _boostsContainer/10; wait 0.5; tap c; wait 0.5; show; tap _boostsContainer/14; tap a; wait 0.5; show; tap _boostsContainer/6; wait 3; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_currentBoostMultiplayerLabel: \"150% ([73a149]+50%[ffffff])\"", s[0]);
             Assert.Contains("[4 (off)]", s[0]);
             Assert.Contains("[5 (off)]", s[0]);
@@ -161,7 +146,7 @@ namespace Game.Tests
             // still drop two tiles at once although boost 6 of the first roll sat in slot b when it was picked.
             string output = Play.Run(prefs, ToBoosts + "tap SetRandomBoosts; wait 0.5; show; tap SetRandomBoosts; tap StartGamePartTwo; wait 3.2; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             foreach (string slot in new[] { "a", "b", "c" }) Assert.Contains("_boostsPanel/" + slot + " [" + slot + "] " + slot + " <slot_random>", s[0]);
             Assert.Contains("_slotAname: \"???\"", s[0]);
             Assert.Contains("_currentBoostMultiplayerLabel: \"???\"", s[0]);
@@ -177,7 +162,7 @@ namespace Game.Tests
                 + "tap HidePopupBuy; wait 0.5; tap _boostsPanel/7; wait 0.5; show; tap BuyPopupBackground; wait 0.5; "
                 + "tap _boostsPanel/6; tap buttonContainer/BackToLevels; wait 1; tap StartGame; wait 1; tap _boostsPanel/6; tap _boostsPanel/6; tap _boostsPanel/6; wait 0.5; show; tap StartGamePartTwo; wait 3; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("view6/ulepszeniePrice ulepszeniePrice: \"2 000\"", s[0]);
             Assert.Contains("view6/Conusmable_owned_count Conusmable_owned_count: \"0\"", s[0]);
             Assert.Equal(10000, Label(s[0], "currencyLabel"));
@@ -207,7 +192,7 @@ namespace Game.Tests
         public void ShamrocksDoubleEveryBalanceAndExtraSpecialsDropWithItemSix()
         {
             string prefs = FullUnlock();
-            string plainPrefs = Copy(prefs);
+            string plainPrefs = Play.Copy(prefs);
             string play = "tap StartGamePartTwo; wait 3" + TapTiles(100, false) + "; wait 2; show";
             string plain = Play.Run(plainPrefs, ToBoosts + play);
             string both = Play.Run(prefs, ToBoosts + "tap _boostsPanel/8; wait 0.5; tap ResolveClickBuy; tap HidePopupBuy; wait 0.5; tap _boostsPanel/9; wait 0.5; "

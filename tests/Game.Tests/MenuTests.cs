@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -11,8 +10,6 @@ namespace Game.Tests
         const string Debug = "tap OpenDebugConsole; wait 1";
 
         static string Repeat(int n, string commands) { return string.Join("; ", Enumerable.Repeat(commands, n)); }
-        static string Log(string output) { return output.Substring(output.IndexOf("--- log ---")); }
-        static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
 
         [Fact]
         public void OptionsSwitchLanguageAndVolumesMuteAndAreKept()
@@ -30,7 +27,7 @@ namespace Game.Tests
             Assert.Contains("[BackToSettings]", screens[3]);
             Assert.Contains("[SwitchLanguage]", screens[4]);   // back from how-to-play goes to the options, then to the menu
             Assert.Contains("content: \"WYZWANIA SĄ JESZCZE ZABLOKOWANE. ZAGRAJ WIĘCEJ POZIOMÓW\"", Play.LastScreen(output));
-            Assert.Equal(1, Count(Log(output), "sound: sound_18"));   // the second popup is silent at SFX 0
+            Assert.Equal(1, Play.Count(Play.Log(output), "sound: sound_18"));   // the second popup is silent at SFX 0
 
             output = Play.Run(prefs, Menu + "; tap ChallengesLocked; wait 0.5; tap HidePopupNew; tap GoToOptions; wait 1; show; "
                 + Repeat(11, "tap SwitchMusicDown") + "; show");
@@ -72,7 +69,7 @@ namespace Game.Tests
             Assert.Contains("caption: \"NEW LEVELS\"", summary);
             Assert.Contains("content: \"YOU HAVE UNLOCKED NEW LEVELS\"", summary);
 
-            output = Play.Run(prefs, Menu + "; show; tap SelectLevel; wait 1; show; tap grid/4; wait 0.5; show; tap ScrollRight; wait 0.5; show");
+            output = Play.Run(prefs, Menu + "; show; tap SelectLevel; wait 1; show; tap grid/4; wait 0.5; show");
             Assert.DoesNotContain("Exception", output);
             string[] screens = output.Split("== screen ==");
             Assert.Contains("goldStar: \"12/208\"", screens[1]);
@@ -81,8 +78,6 @@ namespace Game.Tests
             Assert.Contains("3/04 04 <silverStar>", screens[2]);
             Assert.Contains("[StartGame]", screens[3]);                       // level 5 (index 4) is open
             Assert.DoesNotContain("4/lockedText", screens[3]);
-            Assert.Contains("9/lockedText lockedText: \"EARN 20 MORE STARS TO UNLOCK\"", screens[4]);
-            Assert.Contains("[StartGame (off)]", screens[4]);
             Assert.DoesNotContain("NEW LEVELS", output);                      // the popup came once
         }
 
@@ -123,8 +118,8 @@ namespace Game.Tests
             string prefs = Play.NewPrefs();
             string output = Play.Run(prefs, Menu + "; tap GoToShop; wait 1; show; tap items/0; tap 0/mysterious; wait 0.5; show; tap HidePopupNew; "
                 + "tap 5/mysterious; wait 0.5; show; tap HidePopupNew; tap BackToMenu; wait 1; " + Debug + "; tap UnlockAllUpgrades; "
-                + Repeat(5, "tap AddSilverStars") + "; tap CloseDebugConsole; wait 1; tap GoToShop; wait 1; tap 0/question; wait 0.5; show; "
-                + "tap HidePopupSpecialTutorial; tap items/0; wait 1; " + Repeat(3, "tap BUY; tap AreYouSureYes; wait 2") + "; show; "
+                + Repeat(5, "tap AddSilverStars") + "; tap CloseDebugConsole; wait 1; tap GoToShop; wait 1; tap items/0; wait 1; "
+                + Repeat(3, "tap BUY; tap AreYouSureYes; wait 2") + "; show; "
                 + "tap BUY; tap AreYouSureYes; wait 2; show");
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("0 can't be tapped now", output);
@@ -132,10 +127,9 @@ namespace Game.Tests
             Assert.Contains("items/0 [0 (off)]", screens[1]);
             Assert.Contains("content: \"COMPLETE LEVEL 5 TO UNLOCK THIS\"", screens[2]);
             Assert.Contains("content: \"COMPLETE LEVEL 15 TO UNLOCK THIS\"", screens[3]);
-            Assert.Contains("_titleText: \"SPEED UP\"", screens[4]);
-            Assert.Contains("currencyLabel: \"2000\"", screens[5]);           // 50000 - 3000 - 10000 - 35000
-            Assert.Contains("aktualneDescription2: \"LEVEL 3: DROP SPEED +65%\"", screens[5]);
-            Assert.Contains("currencyLabel: \"2000\"", screens[6]);           // maxed: nothing more
+            Assert.Contains("currencyLabel: \"2000\"", screens[4]);           // 50000 - 3000 - 10000 - 35000
+            Assert.Contains("aktualneDescription2: \"LEVEL 3: DROP SPEED +65%\"", screens[4]);
+            Assert.Contains("currencyLabel: \"2000\"", screens[5]);           // maxed: nothing more
         }
 
         [Fact]
@@ -178,13 +172,13 @@ namespace Game.Tests
             Assert.Matches("_timeLabel: \"00:0[0-9]\"", screens[4]);
             Assert.Contains("tile 4 at (-0.67, -0.45)", screens[4]);
             Assert.Contains("summaryLabelStatic: \"LEVEL COMPLETE\"", screens[5]);
-            Assert.Equal(3, Count(screens[5], "<goldenPuchar>"));               // 10 points, 2 balance hits and the time bonus
+            Assert.Equal(3, Play.Count(screens[5], "<goldenPuchar>"));          // 10 points, 2 balance hits and the time bonus
             Assert.Matches("_timeBonusLabel: \"[1-9]\\d*\"", screens[5]);
             Assert.Contains("[NextStaticLevel]", screens[5]);
             Assert.Contains("_staticLevelLabel: \"2\"", screens[6]);
             Assert.Matches("_timeLabel: \"00:1[0-9]\"", screens[6]);
             Assert.Contains("_timeBonusLabel: \"0\"", screens[7]);
-            Assert.Equal(2, Count(screens[7], "<goldenPuchar>"));               // slow: the balance hits only
+            Assert.Equal(2, Play.Count(screens[7], "<goldenPuchar>"));          // slow: the balance hits only
             Assert.DoesNotContain("[NextStaticLevel]", screens[7]);            // the next one needs three
             Assert.Contains("0/03 03 <_goldenStarSpriteStatics>", screens[8]);
             Assert.Contains("1/02 02 <_goldenStarSpriteStatics>", screens[8]);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -33,12 +32,6 @@ namespace Game.Tests
         readonly MissionStates states;
         public MissionTests(MissionStates states) { this.states = states; }
 
-        string From(string basePrefs)
-        {
-            string prefs = Play.NewPrefs();
-            File.Copy(basePrefs, prefs);
-            return prefs;
-        }
         static void SetLevelStatus(string prefs, int level, string status)
         {
             File.WriteAllLines(prefs, File.ReadAllLines(prefs).Select(l =>
@@ -49,9 +42,6 @@ namespace Game.Tests
                 return "LevelSave\t" + Uri.EscapeDataString("s" + string.Join(",", s));
             }).ToArray());
         }
-        static int Count(string text, string what) { return Regex.Matches(text, Regex.Escape(what)).Count; }
-        static string Log(string output) { return output.Substring(output.IndexOf("--- log ---", StringComparison.Ordinal)); }
-        static string Screens(string output) { return output.Substring(0, output.IndexOf("--- log ---", StringComparison.Ordinal)); }
         static string Pref(string prefs, string key)
         {
             string line = File.ReadAllLines(prefs).FirstOrDefault(l => l.StartsWith(key + "\t"));
@@ -65,18 +55,18 @@ namespace Game.Tests
         {
             string first = states.FirstRun;
             Assert.DoesNotContain("Exception", first);
-            string[] screens = Screens(first).Split("== screen ==");
-            Assert.Contains("_missionsGrid/Mission41 [Mission41]", screens[1]);
-            Assert.Contains("Mission41/progress progress: \"0/1\"", screens[1]);
-            Assert.DoesNotContain("Mission00", screens[1]);
-            Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", screens[2]);
-            Assert.Contains("_newMissionsPopup/label label: \"NEW MISSIONS\"", screens[2]);
-            Assert.Contains("Mission08/progress progress: \"0/3\"", screens[3]);
-            Assert.Contains("Mission00/progress progress: \"0/1\"", screens[3]);
-            Assert.Contains("_missionsGrid/000 [000]", screens[3]);
-            Assert.Contains("000/claim claim <claim_reward>", screens[3]);
+            string[] screens = Play.Screens(first);
+            Assert.Contains("_missionsGrid/Mission41 [Mission41]", screens[0]);
+            Assert.Contains("Mission41/progress progress: \"0/1\"", screens[0]);
+            Assert.DoesNotContain("Mission00", screens[0]);
+            Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", screens[1]);
+            Assert.Contains("_newMissionsPopup/label label: \"NEW MISSIONS\"", screens[1]);
+            Assert.Contains("Mission08/progress progress: \"0/3\"", screens[2]);
+            Assert.Contains("Mission00/progress progress: \"0/1\"", screens[2]);
+            Assert.Contains("_missionsGrid/000 [000]", screens[2]);
+            Assert.Contains("000/claim claim <claim_reward>", screens[2]);
 
-            string prefs = From(states.Base1);
+            string prefs = Play.Copy(states.Base1);
             string claim = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; tap 000; wait 0.3; show; wait 3");
             Assert.DoesNotContain("Exception", claim);
             Assert.Contains("claim reward 41", claim);
@@ -116,17 +106,17 @@ namespace Game.Tests
         [InlineData("Mission40", "open url: market://")]
         public void MissionTapGoesWhereItNames(string row, string expected)
         {
-            string prefs = From(states.Base2);
+            string prefs = Play.Copy(states.Base2);
             if (row == "Mission10") SetLevelStatus(prefs, 1, "1");
             string extra = row == "Mission10" ? "tap _colorsView/2; wait 1; show; tap _colorsView/1; wait 1; show; " : "";
             string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; tap " + row + "; wait 2; show; " + extra);
             Assert.DoesNotContain("Exception", output);
             Assert.Contains(expected, output);
             if (row != "Mission10") return;
-            string[] screens = Screens(output).Split("== screen ==");
-            Assert.Contains("2/locked locked <padlock>", screens[2]);
-            Assert.DoesNotContain("MISSION COMPLETED", screens[2]);
-            Assert.Contains("_missionCompletedPopup/label label: \"MISSION COMPLETED\"", screens[3]);
+            string[] screens = Play.Screens(output);
+            Assert.Contains("2/locked locked <padlock>", screens[1]);
+            Assert.DoesNotContain("MISSION COMPLETED", screens[1]);
+            Assert.Contains("_missionCompletedPopup/label label: \"MISSION COMPLETED\"", screens[2]);
         }
 
         // Jobs 21 and 24: a claimed daily mission goes on cooldown with its countdown; the rewarded video from the
@@ -135,19 +125,19 @@ namespace Game.Tests
         [Fact]
         public void DailyCooldownAndEachVideoPaysOnce()
         {
-            string prefs = From(states.Base2);
+            string prefs = Play.Copy(states.Base2);
             string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; tap 000; wait 0.3; show; tap 000; wait 1; show; "
                 + "tap watchAd13; wait 1.2; tap watchVideo35; wait 5; show");
             Assert.DoesNotContain("Exception", output);
-            string[] screens = Screens(output).Split("== screen ==");
-            Assert.Contains("_newGoldenShamrocksPopup/label label: \"+1\"", screens[1]);
-            Assert.Contains("Cooldown/timeCounter timeCounter: \"23:59:5", screens[2]);
-            Assert.Contains("Cooldown/watchAd13 [watchAd13]", screens[2]);
-            Assert.Contains("Cooldown/watchAd35 [watchAd35]", screens[2]);
-            Assert.Equal(2, Count(output, "ad: rewarded video shown"));
-            Assert.Equal(2, Count(output, "reward given"));
-            Assert.DoesNotContain("Cooldown/", screens[3]);
-            Assert.Contains("_missionsGrid/Mission35 [Mission35]", screens[3]);
+            string[] screens = Play.Screens(output);
+            Assert.Contains("_newGoldenShamrocksPopup/label label: \"+1\"", screens[0]);
+            Assert.Contains("Cooldown/timeCounter timeCounter: \"23:59:5", screens[1]);
+            Assert.Contains("Cooldown/watchAd13 [watchAd13]", screens[1]);
+            Assert.Contains("Cooldown/watchAd35 [watchAd35]", screens[1]);
+            Assert.Equal(2, Play.Count(output, "ad: rewarded video shown"));
+            Assert.Equal(2, Play.Count(output, "reward given"));
+            Assert.DoesNotContain("Cooldown/", screens[2]);
+            Assert.Contains("_missionsGrid/Mission35 [Mission35]", screens[2]);
 
             string again = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; show");
             Assert.DoesNotContain("Cooldown/", Play.LastScreen(again));
@@ -159,15 +149,15 @@ namespace Game.Tests
         [Fact]
         public void DailyMissionRenewsOnceAtExpiry()
         {
-            string prefs = From(states.Base2);
+            string prefs = Play.Copy(states.Base2);
             Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; tap 000; wait 1");
             Assert.NotNull(Pref(prefs, "mission_cooldown_13"));
             string deadline = "s" + Convert.ToString(DateTime.Now.AddSeconds(3));
             File.WriteAllLines(prefs, File.ReadAllLines(prefs).Select(l => l.StartsWith("mission_cooldown_13\t") ? "mission_cooldown_13\t" + Uri.EscapeDataString(deadline) : l));
             string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; show; wait 500; show");
             Assert.DoesNotContain("Exception", output);
-            Assert.Contains("Cooldown/timeCounter timeCounter: \"00:00:0", Screens(output));
-            Assert.Equal(1, Count(output, "activating"));
+            Assert.Contains("Cooldown/timeCounter timeCounter: \"00:00:0", Play.Screens(output)[0]);
+            Assert.Equal(1, Play.Count(output, "activating"));
             Assert.DoesNotContain("Cooldown/", Play.LastScreen(output));
         }
 
@@ -176,7 +166,7 @@ namespace Game.Tests
         [Fact]
         public void RandomMissionsKeepTheirDetails()
         {
-            string prefs = From(states.Base2);
+            string prefs = Play.Copy(states.Base2);
             string before = Play.LastScreen(states.SecondRun);
             string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap GoToMissions; wait 1; show");
             foreach (string row in new[] { "Mission30", "Mission31", "Mission32" })
@@ -202,18 +192,18 @@ namespace Game.Tests
         [Fact]
         public void LeaderboardsRankAndAchievements()
         {
-            string prefs = From(states.Base1);
+            string prefs = Play.Copy(states.Base1);
             string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; " + MissionStates.Replay0 + MissionStates.PlayLevel0
                 + "tap GoToLeaderboardsSummary; wait 0.6; show; tap _leaderboardsSummaryIcon; wait 1; show; tap ShowLeaderboards; "
                 + "tap BackToMenu; wait 1; tap ShowAchievements; tap ShowLeaderboardsAll");
             Assert.DoesNotContain("Exception", output);
-            string[] screens = Screens(output).Split("== screen ==");
-            Assert.Contains("_leaderboardsSummaryIcon <leaderboards_icon>", screens[1]);
-            Assert.Contains("_leaderboardsSummaryPanel/ShowLeaderboards [ShowLeaderboards]", screens[2]);
-            Assert.Equal(1, Count(output, "ad: interstitial shown"));
-            Assert.Equal(1, Count(output, "ad: interstitial closed"));
-            Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", screens[1]);
-            Assert.Equal(2, Count(output, "leaderboard LEADERBOARD_ID_01: #1 local_player 54"));
+            string[] screens = Play.Screens(output);
+            Assert.Contains("_leaderboardsSummaryIcon <leaderboards_icon>", screens[0]);
+            Assert.Contains("_leaderboardsSummaryPanel/ShowLeaderboards [ShowLeaderboards]", screens[1]);
+            Assert.Equal(1, Play.Count(output, "ad: interstitial shown"));
+            Assert.Equal(1, Play.Count(output, "ad: interstitial closed"));
+            Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", screens[0]);
+            Assert.Equal(2, Play.Count(output, "leaderboard LEADERBOARD_ID_01: #1 local_player 54"));
             Assert.Contains("achievement ACHIEVEMENT_ID_01: 100", output);
             Assert.Contains("achievement ACHIEVEMENT_ID_30: 54", output);
             Assert.Contains("achievement ACHIEVEMENT_ID_31: 1", output);
@@ -231,16 +221,16 @@ namespace Game.Tests
         [Fact]
         public void SignedOutSkipsAchievementsAndLeaderboards()
         {
-            string prefs = From(states.Base1);
+            string prefs = Play.Copy(states.Base1);
             string output = Play.Run(prefs, "tap proceedFromTitle; wait 1; show; tap SignIn; " + MissionStates.Replay0 + MissionStates.PlayLevel0
                 + "tap GoToLeaderboardsSummary; wait 0.6; tap GoToLeaderboardsSummary; wait 1; tap ShowLeaderboards", ("GAME_SIGNIN_REFUSE", "1"));
             Assert.DoesNotContain("Exception", output);
-            string menu = Screens(output).Split("== screen ==")[1];
+            string menu = Play.Screens(output)[0];
             Assert.Contains("_menuPanel/SignIn [SignIn]", menu);
             Assert.DoesNotContain("[ShowAchievements]", menu);
-            Assert.Equal(3, Count(output, "sign-in: refused"));
-            Assert.DoesNotContain("leaderboard", Log(output));
-            Assert.DoesNotContain("achievement", Log(output));
+            Assert.Equal(3, Play.Count(output, "sign-in: refused"));
+            Assert.DoesNotContain("leaderboard", Play.Log(output));
+            Assert.DoesNotContain("achievement", Play.Log(output));
             Assert.StartsWith("s0,", Pref(prefs, "positionSave"));
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Game.Tests
 {
@@ -41,6 +42,32 @@ namespace Game.Tests
         {
             string o = output.Substring(0, output.IndexOf("--- log ---", StringComparison.Ordinal));
             return o.Substring(o.LastIndexOf("== screen ==", StringComparison.Ordinal));
+        }
+
+        /// <summary>The screens printed by the "show"s, in order.</summary>
+        public static string[] Screens(string output)
+        {
+            string o = output.Substring(0, output.IndexOf("--- log ---", StringComparison.Ordinal));
+            return o.Split("== screen ==").Skip(1).ToArray();
+        }
+
+        /// <summary>What the program wrote to its log (standard error).</summary>
+        public static string Log(string output)
+        {
+            return output.Substring(output.IndexOf("--- log ---", StringComparison.Ordinal));
+        }
+
+        public static int Count(string text, string part)
+        {
+            return Regex.Matches(text, Regex.Escape(part)).Count;
+        }
+
+        /// <summary>A copy of the save, so that a run on it leaves the save as it was.</summary>
+        public static string Copy(string prefs)
+        {
+            string p = NewPrefs();
+            File.Copy(prefs, p);
+            return p;
         }
     }
 }

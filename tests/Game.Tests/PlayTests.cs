@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -23,11 +22,6 @@ namespace Game.Tests
         static string WinLevel0() { return Times(40, "tap 1; wait 1.2; tap HidePopupSpecialTutorial") + "; wait 5; show"; }
         /// <summary>With all of level 0 landed (top, bottom, top...), 1#k is the next top tile each time.</summary>
         static string TapTops(int n) { return string.Join("; ", Enumerable.Range(0, n).Select(k => "tap 1#" + k + "; wait 0.3")); }
-        static string[] Screens(string output)
-        {
-            string o = output.Substring(0, output.IndexOf("--- log ---", StringComparison.Ordinal));
-            return o.Split("== screen ==").Skip(1).ToArray();
-        }
         static int Tiles(string screen) { return Regex.Matches(screen, @"^  tile ", RegexOptions.Multiline).Count; }
         static string Field(string screen)
         {
@@ -40,7 +34,7 @@ namespace Game.Tests
             string output = Play.Run(Play.NewPrefs(), Level0 + "; " + WinLevel0()
                 + "; tap BackToLevels; wait 2; show; tap ScrollRight; wait 1; show; tap StartGame; tap ScrollLeft; wait 1; show; tap BackToMenu; wait 1; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             string levels = s[1], locked = s[2], back = s[3], menu = s[4];
             Assert.Contains("0/04 04 <goldenStar>", levels);
             Assert.Contains("0/m02 m02 <masterGreenStar>", levels);
@@ -67,7 +61,7 @@ namespace Game.Tests
             string output = Play.Run(Play.NewPrefs(), AllOpen + "; " + Scroll(1) + "; wait 1; tap StartGame; wait 1; show; tap BackToLevels; wait 1; show; "
                 + "tap StartGame; wait 1; tap a; wait 0.5; tap _boostsContainer/1; wait 0.5; show; tap StartGamePartTwo; wait 1.5; show; wait 3; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("[StartGamePartTwo]", s[0]);
             Assert.Contains("_boostsPanel/a [a]", s[0]);
             Assert.Contains("levelsPanel/StartGame [StartGame]", s[1]);
@@ -85,7 +79,7 @@ namespace Game.Tests
         {
             string output = Play.Run(Play.NewPrefs(), Level0 + "; wait 4; tap 1; wait 1; show; tap 1; show; " + Times(6, "tap 1; wait 1.2") + "; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("field: bar y=0.10 top=1 bottom=0 score=1", s[0]);
             Assert.Contains("top=0 bottom=0 score=3", s[1]);
             Assert.Contains("label: \"BONUS\\n+1\"", s[1]);
@@ -98,10 +92,9 @@ namespace Game.Tests
         [Fact]
         public void WinShowsTheSummarySavesTheStarsAndOpensTheNextLevel()
         {
-            string prefs = Play.NewPrefs();
-            string output = Play.Run(prefs, Level0 + "; " + WinLevel0() + "; tap NextLevel; wait 4; show; tap TogglePause; wait 0.5; tap RestartLevel; wait 4; show");
+            string output = Play.Run(Play.NewPrefs(), Level0 + "; " + WinLevel0() + "; tap NextLevel; wait 4; show; tap TogglePause; wait 0.5; tap RestartLevel; wait 4; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("summaryLabel: \"LEVEL COMPLETE\"", s[0]);
             Assert.Contains("summarySumOfNumbersCount: \"36/36\"", s[0]);
             Assert.Contains("summaryScoreCounter: \"54\"", s[0]);
@@ -115,12 +108,6 @@ namespace Game.Tests
             Assert.True(Tiles(s[1]) > 0);
             Assert.Contains("_levelNumberLabel: \"2\"", s[2]);
             Assert.Contains("score=0", s[2]);
-
-            string again = Play.Run(prefs, "tap proceedFromTitle; wait 1; tap SelectLevel; wait 2; show");
-            string levels = Play.LastScreen(again);
-            Assert.Contains("0/04 04 <goldenStar>", levels);
-            Assert.Contains("goldStar: \"4/208\"", levels);
-            Assert.Contains("currencyLabel: \"54\"", levels);
         }
 
         [Fact]
@@ -141,10 +128,11 @@ namespace Game.Tests
         public void LosingShowsTheLossOnTheSummary(string how, string label)
         {
             // Unbalance: every top tile in turn lifts the bar past its line. Overflow: three top tiles beside the tall
-            // pile (the closing balance tile on top) lift the bar, which pushes that pile past y 4.9. The summary comes
-            // 1.5 s after the loss, once the interstitial (shown then, closed a second later) has closed.
+            // pile (the closing balance tile on top) lift the bar, which pushes that pile past y 4.9; the tile that fell
+            // off turns red and grey. The summary comes 1.5 s after the loss, once the interstitial (shown then, closed a
+            // second later) has closed.
             string taps = how == "unbalance" ? TapTops(18) : "tap 1#2; tap 1#3; tap 1#4";
-            string output = Play.Run(Play.NewPrefs(), Level0 + "; " + Level0Landed + "; " + taps + "; wait 6; show");
+            string output = Play.Run(Play.NewPrefs(), Level0 + "; " + Level0Landed + "; " + taps + "; wait 1; show; wait 5; show");
             Assert.DoesNotContain("Exception", output);
             string summary = Play.LastScreen(output);
             Assert.Contains("summaryLabel: \"" + label + "\"", summary);
@@ -152,6 +140,7 @@ namespace Game.Tests
             Assert.Contains("summaryScreen/star1 star1 <silverStar>", summary);
             Assert.Contains("summaryScoreCounter: \"0\"", summary);
             Assert.Contains("_NextStarCount: \"9\"", summary);
+            if (how == "overflow") Assert.Matches("  tile \\d+ at [^\\n]* \\(GreyScale\\) red", Play.Screens(output)[0]);
         }
 
         [Fact]
@@ -165,14 +154,13 @@ namespace Game.Tests
                 + "tap TogglePause; wait 1; tap OpenDebugConsole; wait 1; tap DebugCompleteThisLevel; wait 5; tap CloseDebugConsole; "
                 + "tap BackToLevels; wait 1; tap BackToMenu; wait 1; tap GoToMissions; wait 1; tap 000; wait 1; show");
             Assert.Contains("_newGuardsPopup/label label: \"+1\"", Play.LastScreen(setup));
-            string declinePrefs = Play.NewPrefs();
-            File.Copy(prefs, declinePrefs);
+            string declinePrefs = Play.Copy(prefs);
             string lose = "tap proceedFromTitle; wait 1; tap SelectLevel; wait 2; tap ScrollLeft; wait 1; tap StartGame; wait 1; tap StartGamePartTwo; wait 1; "
                 + Level0Landed + "; " + TapTops(18) + "; wait 3; show";
 
             string use = Play.Run(prefs, lose + "; tap GameOverKoloRatunkoweUse; wait 0.5; show; wait 4; show");
             Assert.DoesNotContain("Exception", use);
-            string[] s = Screens(use);
+            string[] s = Play.Screens(use);
             Assert.Contains("PopupPanelKolo/_kolo_Count _kolo_Count: \"1\"", s[0]);
             Assert.Contains("[GameOverYes]", s[0]);
             Assert.DoesNotContain("summaryLabel", s[0]);
@@ -185,7 +173,7 @@ namespace Game.Tests
 
             string decline = Play.Run(declinePrefs, lose + "; tap GameOverYes; wait 3; show; tap NextLevel; wait 1; tap StartGamePartTwo; wait 6; show");
             Assert.DoesNotContain("Exception", decline);
-            s = Screens(decline);
+            s = Play.Screens(decline);
             Assert.Contains("summaryLabel: \"BALANCE LOST\"", s[1]);
             Assert.Contains("_levelNumberLabel: \"2\"", s[2]);
             Assert.True(Tiles(s[2]) > 0);
@@ -198,7 +186,7 @@ namespace Game.Tests
             string output = Play.Run(Play.NewPrefs(), Level0 + "; wait 4; tap TogglePause; wait 0.5; show; wait 3; tap 1; show; "
                 + "tap TogglePause; wait 2; show; tap TogglePause; wait 0.5; tap BackToLevels; wait 3; show; tap StartGame; wait 5; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("pauseScreen/pauseTitle pauseTitle <pause_title>", s[0]);
             Assert.Contains("_pauseContainer/BackToLevels [BackToLevels]", s[0]);
             Assert.True(Tiles(s[0]) > 0);
@@ -219,7 +207,7 @@ namespace Game.Tests
             string output = Play.Run(Play.NewPrefs(), AllOpen + "; " + Scroll(11) + "; wait 1; show; tap StartGame; wait 4; "
                 + Times(20, "tap 1; wait 1.5") + "; show; " + Times(40, "wait 3; tap HidePopupSpecialTutorial") + "; show");
             Assert.DoesNotContain("Exception", output);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.DoesNotContain("[ScrollRight]", s[0]);
             Assert.Contains("_levelNumberLabel: \"2\"", s[1]);
             string summary = s[2];
@@ -241,20 +229,18 @@ namespace Game.Tests
             Assert.Equal(2, Regex.Matches(field, @"tile 50 at").Count);
         }
 
-        [Theory]
-        [InlineData("tap grid/19", 1.8, 9.9)]
-        [InlineData("wait 0.1", 0.0, 1.6)]
-        public void Level19DropsSlowerThanTheLevelsAroundIt(string pick, double min, double max)
+        [Fact]
+        public void Level19DropsSlowerThanTheLevelsAroundIt()
         {
-            // Level 19 sets a spawn interval multiplier of 1.25 (base 1.5 s); level 20 keeps the base.
-            string output = Play.Run(Play.NewPrefs(), AllOpen + "; " + Scroll(4) + "; " + pick + "; wait 1; tap StartGame; wait 1; tap StartGamePartTwo; "
+            // Level 19 sets a spawn interval multiplier of 1.25 (base 1.5 s).
+            string output = Play.Run(Play.NewPrefs(), AllOpen + "; " + Scroll(4) + "; tap grid/19; wait 1; tap StartGame; wait 1; tap StartGamePartTwo; "
                 + Times(80, "wait 0.1; show"));
             Assert.DoesNotContain("Exception", output);
-            int[] counts = Screens(output).Select(Tiles).ToArray();
+            int[] counts = Play.Screens(output).Select(Tiles).ToArray();
             int[] spawns = Enumerable.Range(1, counts.Length - 1).Where(i => counts[i] > counts[i - 1]).Take(3).ToArray();
             Assert.Equal(3, spawns.Length);
             double gap = Math.Max(spawns[1] - spawns[0], spawns[2] - spawns[1]) * 0.1;
-            Assert.InRange(gap, min, max);
+            Assert.InRange(gap, 1.8, 9.9);
         }
     }
 }

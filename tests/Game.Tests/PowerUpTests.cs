@@ -33,11 +33,6 @@ namespace Game.Tests
             return c + "; wait 1; tap StartGame; wait 1; " + boosts + "tap StartGamePartTwo";
         }
 
-        static string[] Screens(string output)
-        {
-            return output.Substring(0, output.IndexOf("--- log ---", StringComparison.Ordinal)).Split("== screen ==").Skip(1).ToArray();
-        }
-
         static float BarY(string screen)
         {
             return float.Parse(Regex.Match(screen, "bar y=(-?[0-9.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
@@ -58,7 +53,7 @@ namespace Game.Tests
         {
             string output = Run(Unlocked(), 13, Title + "; " + Level(45) + "; wait 22; tap HidePopupSpecialTutorial; wait 4.5; show; tap 104; wait 0.1; show; "
                 + "tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 0.1; show; wait 4; tap HidePopupSpecialTutorial; wait 0.3; show; tap 102; wait 0.1; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_titleText: \"SPEED UP\"", s[0]);
             Assert.Contains("tile 104 at", s[1]);                                   // tapped under the popup: still there
             Assert.DoesNotContain("_speedBuffIcon", s[1]);
@@ -83,7 +78,7 @@ namespace Game.Tests
                 + "tap items/1; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show";
             string output = Run(prefs, 13, Title + "; " + Level(45) + "; wait 22; tap HidePopupSpecialTutorial; wait 4.5; show; tap HidePopupSpecialTutorial; wait 0.5; tap 104; wait 4; show; "
                 + "tap HidePopupSpecialTutorial; wait 0.3; tap TogglePause; wait 1; tap BackToLevels; wait 1; tap BackToMenu; wait 1; " + buy);
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_titleText: \"SPEED UP\"", s[0]);
             Assert.Contains("_titleText: \"SLOW DOWN\"", s[1]);
             Assert.Contains("currencyLabel: \"4000\"", s[2]);                      // two tiers at 3000 each
@@ -92,7 +87,7 @@ namespace Game.Tests
                 + "tap _SpecialLevelSelector_Speed/3; tap _SpecialLevelSelector_Speed/1; wait 0.3; show; wait 7; show; tap HidePopupSpecialTutorial; wait 0.3; "
                 + "tap 102; wait 1.2; show; wait 4; show");
             Assert.Contains("3 can't be tapped now", output);
-            s = Screens(output);
+            s = Play.Screens(output);
             Assert.Contains("_titleText: \"UPGRADED SPEED UP\"", s[0]);
             Assert.Contains("tile 104 at (0.66, 1.15) <speedB_1>", s[0]);         // the tile shows the bought tier
             Assert.Contains("_SpecialLevelSelector_Speed/1 [1]", s[1]);
@@ -114,7 +109,7 @@ namespace Game.Tests
             string output = Run(Unlocked(), 146, Title + "; " + Level(45) + "; wait 8.5; tap HidePopupSpecialTutorial; wait 7.3; tap HidePopupSpecialTutorial; "
                 + "wait 5.8; tap HidePopupSpecialTutorial; wait 5.8; tap 117; wait 0.04; show; wait 0.04; show; wait 1.42; tap 117; wait 0.1; show; wait 9.1; show; "
                 + "wait 1.3; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_gridBuffs/_shakeBuffIcon _shakeBuffIcon <upgradable11_0>", s[0]);
             Assert.Contains("label label: \"EARTHQUAKE\"", s[1]);
             Assert.Contains(s.Take(4), screen => Math.Abs(BarY(screen)) >= 0.01);     // nothing was scored: the shake moves it
@@ -130,7 +125,7 @@ namespace Game.Tests
         {
             string output = Run(Unlocked(), 39, Title + "; " + Level(45) + "; wait 11.5; tap HidePopupSpecialTutorial; wait 7.3; tap HidePopupSpecialTutorial; "
                 + "wait 2.3; tap 116; wait 3; tap 116; wait 0.1; tap 221; wait 1; show; tap 214; wait 2; show; wait 2.5; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_gridBuffs/_shieldBuffIcon _shieldBuffIcon <upgradable10_0>", s[0]);
             Assert.Contains("bar y=1.55 top=21 bottom=0", s[0]);                    // the bottom -21 (21 to the top) would take it to 2.10
             Assert.DoesNotContain("summaryLabel", s[0]);
@@ -144,7 +139,7 @@ namespace Game.Tests
         public void FreezeStopsTheDropUnderIce()
         {
             string output = Run(Unlocked(), 5, Title + "; " + Level(45) + "; wait 10; tap HidePopupSpecialTutorial; wait 0.3; tap 107; wait 0.1; show; wait 4; show; wait 1.5; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_gridBuffs/_freezeBuffIcon _freezeBuffIcon <freezeB_0>", s[0]);
             Assert.Contains("label label: \"FREEZE\"", s[0]);
             Assert.NotEmpty(Tiles(s[0]));
@@ -166,7 +161,7 @@ namespace Game.Tests
         {
             string output = Run(Unlocked(), 14, Title + "; " + Level(35) + "; wait 14.5; tap HidePopupSpecialTutorial; wait 4.3; tap HidePopupSpecialTutorial; wait 0.3; "
                 + "tap 201; tap 11; tap 106; wait 0.2; show");
-            string s = Screens(output)[0];
+            string s = Play.Screens(output)[0];
             Assert.Contains("_gridBuffs/_lightBuffIcon _lightBuffIcon <lightBulb_0>", s);
             Assert.Contains("label label: \"HINT\"", s);
             Assert.Contains("top=11 bottom=1", s);
@@ -182,7 +177,7 @@ namespace Game.Tests
         {
             string output = Run(Unlocked(), 3, Title + "; " + Level(35) + "; wait 14.5; tap HidePopupSpecialTutorial; wait 10.3; tap HidePopupSpecialTutorial; wait 0.3; "
                 + "tap 112; wait 0.1; show; wait 3; show; wait 6; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_gridBuffs/_extendBuffIcon _extendBuffIcon <enlarge_0>", s[0]);
             Assert.Contains("label label: \"WIDER ZONE\"", s[0]);
             Assert.Contains("lines top=3.55 bottom=-3.55", s[1]);
@@ -196,19 +191,14 @@ namespace Game.Tests
         public void PetClearsAShareOfTheTiles()
         {
             string output = Run(Unlocked(), 22, Title + "; " + Level(45) + "; wait 8.2; tap HidePopupSpecialTutorial; wait 3.9; show; tap 118; wait 0.05; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             string[] before = Tiles(s[0]).Where(t => !t.StartsWith("  tile 118 ")).ToArray(), after = Tiles(s[1]);
             Assert.Contains(Tiles(s[0]), t => t.StartsWith("  tile 118 at"));
             Assert.Equal(6, before.Length);
             Assert.Contains("label label: \"CLEANER\"", s[1]);
             Assert.Equal(4, after.Length);                                          // 6 x 0.25 = 1.5, rounded to 2
             Assert.Contains("Removing 1.5 out of 6 runes.", output);
-            Assert.Equal(2, Count(output, "sound: sound_21"));
-        }
-
-        static int Count(string text, string part)
-        {
-            return Regex.Matches(text, Regex.Escape(part)).Count;
+            Assert.Equal(2, Play.Count(output, "sound: sound_21"));
         }
 
         // Boosts that change the tiles: hidden numbers (the first tap only uncovers a tile), the lottery (a new tile
@@ -221,7 +211,7 @@ namespace Game.Tests
                 + "tap _boostsContainer/12; wait 0.5; show; ";
             string output = Run(Unlocked(), 3, Title + "; " + Level(20, boosts) + "; wait 4; show; wait 2; show; tap 108; show; tap 108; show; tap 108; tap 108; show; "
                 + "tap 108; wait 0.1; show; wait 2; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("_slotAname: \"HIDDEN NUMBERS\"", s[0]);
             Assert.Contains("_slotBname: \"LOTTERY\"", s[0]);
             Assert.Contains("_slotCname: \"MYSTERY WEIGHTS\"", s[0]);
@@ -243,7 +233,7 @@ namespace Game.Tests
             string item6 = "tap _boostsPanel/6; wait 1; tap ResolveClickBuy; wait 1; tap HidePopupBuy; wait 0.5; tap _boostsPanel/6; wait 0.5; ";
             string output = Run(Unlocked(Upgrades), 36, Title + "; " + Level(35, item6) + "; wait 7; tap HidePopupSpecialTutorial; wait 6; show; tap 113; wait 1.5; show; "
                 + "tap HidePopupSpecialTutorial; wait 0.3; tap 113; wait 0.1; show; wait 3; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("consumablesGrid/hudItem6 hudItem6 <item_6>", s[0]);
             Assert.Contains("tile 113 at (0.66, -0.45) <shrink_0> unseen [present]", s[0]);
             Assert.Contains("tile 113 at (0.66, -0.45) <shrink_0>\n", s[1]);
@@ -254,19 +244,6 @@ namespace Game.Tests
             Assert.Contains("lines top=0.55 bottom=-0.55", s[3]);
         }
 
-        // A tile pushed off the field (the endless level, nothing tapped) turns red and greyscale before the level is
-        // lost.
-        [Fact]
-        public void TileThatFellOffTurnsRedAndGrey()
-        {
-            string play = string.Concat(Enumerable.Repeat("; wait 3; tap HidePopupSpecialTutorial; show", 25));
-            string output = Run(Unlocked(), 7, Title + "; " + Level(51) + play);
-            string[] s = Screens(output);
-            int lost = Array.FindIndex(s, x => x.Contains("summaryLabel: \"A TILE FELL OFF\""));
-            Assert.True(lost > 0, "the level is lost");
-            Assert.Matches("  tile \\d+ at [^\\n]* \\(GreyScale\\) red", s[lost - 1]);
-        }
-
         // The lottery on a power-up tile: while it shuffles, the tile shows number sprites; when it ends
         // (upgradableNumber.CorrectSpriteAfterLotto) it shows the tier bought in the shop, here speed at tier 1.
         [Fact]
@@ -275,7 +252,7 @@ namespace Game.Tests
             string prefs = Unlocked(Upgrades);
             Assert.Contains("currencyLabel: \"7000\"", Play.LastScreen(Run(prefs, 7, Title + "; tap GoToShop; wait 1; tap items/0; wait 1; tap BUY; wait 1; tap AreYouSureYes; wait 1; show")));
             string output = Run(prefs, 20, Title + "; " + Level(45, "tap a; wait 0.5; tap _boostsContainer/13; wait 0.5; ") + "; wait 9; tap HidePopupSpecialTutorial; wait 6; show; wait 3.5; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Matches("tile 104 at [^\\n]* <number_\\d+> \\[loteriaEffect\\]", s[0]);
             Assert.Contains("tile 104 at (-2.00, -1.15) <speedB_1>\n", s[1]);
             Assert.Contains("tile 116 at (2.00, -0.45) <upgradable10_0>\n", s[1]);                      // shield: no tier bought
@@ -289,11 +266,11 @@ namespace Game.Tests
         {
             string output = Run(Unlocked(), 3, Title + "; " + Level(5, "tap a; wait 0.5; tap _boostsContainer/3; wait 0.5; ")
                 + "; wait 20; tap HidePopupSpecialTutorial; wait 0.3; show; tap 101; wait 0.1; show; wait 15; show; tap HidePopupSpecialTutorial; wait 0.3; tap 111; wait 0.1; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             Assert.Contains("tile 101 at (-2.00, -1.15)", s[0]);
             Assert.DoesNotContain("tile 101 at (-2.00, -1.15)", s[1]);
             Assert.Contains("top=0 bottom=0 score=0", s[1]);
-            Assert.Equal(2, Count(output, "sound: sound_1\n"));                     // the 101 with even totals, then the 111
+            Assert.Equal(2, Play.Count(output, "sound: sound_1\n"));                // the 101 with even totals, then the 111
             Assert.Contains("_titleText: \"BALANCE\"", s[2]);
             Assert.Contains("tile 111 at", s[2]);
             Assert.Contains("label label: \"BALANCE\"", s[3]);
@@ -310,14 +287,14 @@ namespace Game.Tests
                 + "tap 2; tap 2; tap 5; tap 5; tap 8; tap 8; wait 6; tap NextStaticLevel; wait 10; tap 3; tap 3; tap 6; tap 6; tap 9; tap 9; tap 3; tap 3; wait 6; tap NextStaticLevel";
             string output = Run(Unlocked(), 7, Title + "; " + reach + string.Concat(Enumerable.Repeat("; wait 0.25; show", 56))
                 + "; tap 110; wait 0.1; show; tap 4; tap 4; tap 7; tap 7; wait 6; show");
-            string[] s = Screens(output);
+            string[] s = Play.Screens(output);
             int laid = Array.FindIndex(s, x => x.Contains("tile 103 at (2.00, 0.45)") && x.Contains("tile 114 at (2.00, -0.45)"));
             Assert.True(laid >= 0, "the bombs are laid out");
             int gone = Array.FindIndex(s, laid, x => !x.Contains("tile 103") && !x.Contains("tile 114"));
             Assert.True(gone > laid, "then go off");
             Assert.Contains("_staticLevelLabel: \"4\"", s[laid]);
-            Assert.Equal(6, Count(output, "sound: sound_13\n"));                    // three ticks each
-            Assert.Equal(2, Count(output, "sound: sound_12\n"));                    // two explosions
+            Assert.Equal(6, Play.Count(output, "sound: sound_13\n"));               // three ticks each
+            Assert.Equal(2, Play.Count(output, "sound: sound_12\n"));               // two explosions
             Assert.True(BarY(s[gone]) < -0.3f, "the bar is pushed");
             Assert.True(Math.Abs(BarY(s[55])) < 0.01f, "and comes back");
             Assert.Contains("label label: \"GWIAZDKA +1\"", s[56]);
