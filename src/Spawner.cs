@@ -835,7 +835,7 @@ public class Spawner : MonoBehaviour
                 // remaining amounts from going negative.
                 if (remainingRunesBottom == 0 && remainingRunesTop == 0)
                 {
-                    lvl += 1;
+                    lvl = (lvl + 1) % 50;
                     progressCurrent = 0f;
                         _currentLevelSpecialDrop = lmanager.levelSpecialDropCurrent[lvl];
                     spadnieteRunesTop = spadnieteRunesBottom = 0;
@@ -2263,7 +2263,7 @@ public class Spawner : MonoBehaviour
                 // Once the full total has spawned, the spawner waits 0.6 s and then drops the
                 // closing special piece exactly once.
                 if (spadnieteRunesBottom + spadnieteRunesTop >=
-                    lmanager.levelDrop[gmanager.currentLevelInt] * _dropMultiplayer * 1f)
+                    lmanager.levelDrop[lvl] * _dropMultiplayer * 1f)
                 {
                     if (!_spawnedStars[4])
                     {

@@ -52,7 +52,7 @@ public class balance_bonus : MonoBehaviour
                 }
                 else
                 {
-                    _spawnedAchievement.GetComponentInChildren<UILabel>().text = Localization.Get("hud_penalty") + " +" + _balanceScore;
+                    _spawnedAchievement.GetComponentInChildren<UILabel>().text = Localization.Get("hud_penalty") + " " + _balanceScore;
                 }
 
                 // The value 999 is treated as a sentinel and replaces any bonus text with the

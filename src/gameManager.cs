@@ -813,8 +813,8 @@ public class gameManager : MonoBehaviour
         GameObject[] runesBefore = GameObject.FindGameObjectsWithTag("Rune");
         GameObject[] specialsBefore = GameObject.FindGameObjectsWithTag("RuneSpecial");
 
-        // Runes named "100" are always destroyed first and are not counted in the share, because
-        // the array is searched again afterwards.
+        // Runes named "100" are always destroyed first and are not counted in the share. Destroy
+        // waits for the end of the frame, so the new search leaves them out by name.
         for (int j = 0; j < runesBefore.Length; j++)
         {
             if (runesBefore[j].name == "100")
@@ -823,7 +823,7 @@ public class gameManager : MonoBehaviour
             }
         }
 
-        runesBefore = GameObject.FindGameObjectsWithTag("Rune");
+        runesBefore = Array.FindAll(GameObject.FindGameObjectsWithTag("Rune"), _rune => _rune.name != "100");
         float numToRemove = runesBefore.Length * _level;
 
         // The share of runes to remove is rounded with Mathf.RoundToInt, which rounds halves to

@@ -85,7 +85,7 @@ public class ingameStars : MonoBehaviour {
         {
             Destroy(thisSongScale);
         }
-        TweenScale star = NGUITools.AddMissingComponent<TweenScale>(this.gameObject);
+        TweenScale star = gameObject.AddComponent<TweenScale>();
         star.from = new Vector3(1, 1, 1);
         star.to = new Vector3(1.3f, 1.3f, 1.3f);
         // Destroy is deferred to frame end, so this curve still comes from a tween that existed
@@ -96,9 +96,8 @@ public class ingameStars : MonoBehaviour {
 
         GetComponent<UISprite>().spriteName = _sprite;
 
-        // A second TweenScale is already present, so AddMissingComponent may return the first one
-        // instead of adding a new one.
-        TweenScale star2 = NGUITools.AddMissingComponent<TweenScale>(this.gameObject);
+        // A tween of its own, so the shrink settings leave the grow tween as it is.
+        TweenScale star2 = gameObject.AddComponent<TweenScale>();
         star2.from = new Vector3(1.3f, 1.3f, 1.3f);
         star2.to = new Vector3(1, 1, 1);
         star2.duration = 0.3f;
@@ -117,7 +116,7 @@ public class ingameStars : MonoBehaviour {
         {
             Destroy(thisSongScale);
         }
-        TweenScale star = NGUITools.AddMissingComponent<TweenScale>(this.gameObject);
+        TweenScale star = gameObject.AddComponent<TweenScale>();
         star.from = new Vector3(1, 1, 1);
         star.to = new Vector3(2f, 2f, 2f);
         star.animationCurve = this.GetComponent<TweenScale>().animationCurve;
@@ -126,7 +125,7 @@ public class ingameStars : MonoBehaviour {
 
         GetComponent<UISprite>().spriteName = _sprite;
 
-        TweenScale star2 = NGUITools.AddMissingComponent<TweenScale>(this.gameObject);
+        TweenScale star2 = gameObject.AddComponent<TweenScale>();
         star2.from = new Vector3(2f, 2f, 2f);
         star2.to = new Vector3(1, 1, 1);
         star2.duration = 0.3f;

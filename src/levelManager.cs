@@ -221,11 +221,12 @@ public class levelManager : MonoBehaviour {
         // trophies are still checked below.
         if (levelStatus[level] < levelStat)
         {
-            // The gold gain is the capped new value minus the old status. For example, going from
-            // 2 to 6 adds 2 gold. Once the old status is already 4 or more, this never adds gold.
-            if (_updatedLevelStatus - levelStatus[level] > 0)
+            // The gold gain is the capped new value minus the old status, a locked (negative) one
+            // counting as 0. For example, going from 2 to 6 adds 2 gold. Once the old status is
+            // already 4 or more, this never adds gold.
+            if (_updatedLevelStatus - Mathf.Max(levelStatus[level], 0) > 0)
             {
-                goldStarsCount += _updatedLevelStatus - levelStatus[level];
+                goldStarsCount += _updatedLevelStatus - Mathf.Max(levelStatus[level], 0);
             }
 
             // The silver gain is (new status − 4) minus the silver already counted (old status −

@@ -94,14 +94,14 @@ public class randomMission2 : MonoBehaviour {
 		_chosenNumber = UnityEngine.Random.Range (1, _timedMission.CountUnlockedLevels());
 		
 		
-		int tmp = _chosenNumber;
+		int tmp = Mathf.Min(_chosenNumber, 50);
 		if (_chosenNumber > 25){
-			tmp = 25 - _chosenNumber;
+			tmp = 25 - tmp;
 		}
 		_description.text = Localization.Get("random2_mission_desc_01") + " " + _chosenNumberOfTimes + " " + Localization.Get("random2_mission_desc_02") + " " + tmp;
 		
-		// The description above is built before this cap, so it uses the uncapped number. The cap
-		// keeps the Spawner.Numbers lookup and the saved value at 50 or below.
+		// The cap keeps the description, the Spawner.Numbers lookup and the saved value at 50 or
+		// below.
 		if (_chosenNumber > 50){
 			_chosenNumber = 50;
 		}

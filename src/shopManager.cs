@@ -38,7 +38,8 @@ public class shopManager : MonoBehaviour
 
     /// <summary>
     /// The row is the item id and the column is the level being bought, so column 0 buys the first
-    /// star. Rows 6 to 9 are never read here, because those ids use consumablePrices.
+    /// star. Rows 6 to 9 and 13 and above are never read here, because those ids use
+    /// consumablePrices.
     /// </summary>
     public int[,] itemPrices = new int[,]
     {
@@ -68,7 +69,7 @@ public class shopManager : MonoBehaviour
 
     /// <summary>
     /// This is empty unless assigned in the scene, and any consumable lookup then throws. Ids 6 to
-    /// 9 read index id - 6. UpdateShop reads i - 9 for ids 13 and above, so id 13 reads index 4.
+    /// 9 read index id - 6, and ids 13 and above read id - 9, so id 13 reads index 4.
     /// </summary>
     public int[] consumablePrices = new int[]{ };
 
@@ -146,9 +147,9 @@ public class shopManager : MonoBehaviour
         int.TryParse(upgradeGrid.GetComponentInChildren<UICenterOnChild>().centeredObject.name, out _selectedItemId);
         Debug.Log("selcected id = " + _selectedItemId);
 
-        // Ids 6 to 9 are priced from consumablePrices. Every other id, including 13 and above, is
-        // priced from itemPrices.
-        if (_selectedItemId < 6 || _selectedItemId > 9)
+        // Ids 6 to 9 and 13 and above are priced from consumablePrices, as UpdateShop shows them.
+        // The other ids are priced from itemPrices.
+        if (_selectedItemId < 6 || (_selectedItemId > 9 && _selectedItemId < 13))
         {
             if (itemPurchaseStatus[_selectedItemId] < 3 && itemPurchaseStatus[_selectedItemId] > -1)
             {
@@ -193,7 +194,7 @@ public class shopManager : MonoBehaviour
         }
         else
         {
-            if (lmanager.currencyCount >= consumablePrices[_selectedItemId - 6])
+            if (lmanager.currencyCount >= consumablePrices[_selectedItemId < 13 ? _selectedItemId - 6 : _selectedItemId - 9])
             {
                 if (_lastSelectedItem != _selectedItemId)
                 {
@@ -281,7 +282,7 @@ public class shopManager : MonoBehaviour
         // one. For example, item 0 at level 1 becomes 2 and is charged itemPrices[0, 1] = 10000.
         itemPurchaseStatus[_selectedItemId] += 1;
 
-        if (_selectedItemId < 6 || _selectedItemId > 9)
+        if (_selectedItemId < 6 || (_selectedItemId > 9 && _selectedItemId < 13))
         {
             // Caps the level at 3, which is the last price column.
             if (itemPurchaseStatus[_selectedItemId] > 3)
@@ -298,9 +299,9 @@ public class shopManager : MonoBehaviour
         }
         else
         {
-            // For ids 6 to 9 the status is an owned count, so each purchase adds one unit. These
-            // ids index consumablePrices from 0.
-            lmanager.currencyCount -= consumablePrices[_selectedItemId - 6];
+            // For ids 6 to 9 and 13 and above the status is an owned count, so each purchase adds
+            // one unit. Ids 6 to 9 index consumablePrices from 0, ids 13 and above from 4.
+            lmanager.currencyCount -= consumablePrices[_selectedItemId < 13 ? _selectedItemId - 6 : _selectedItemId - 9];
             
         }
         // Saved before the currency label refresh and the shop redraw. _lastSelectedItem is

@@ -515,8 +515,7 @@ public class trophyManager : MonoBehaviour
 		_soundMan = GameObject.Find ("SoundManager").GetComponent<soundManager>();
 		_soundInt = 0;
 
-		// Ids 7, 8, 9 and 99 have their own layouts. The menu variant also sends 99 through the
-		// generic branch first, because its test has no upper bound.
+		// Ids 7, 8, 9 and 99 have their own layouts.
 		if ((_id<7) || (_id>9&&_id<99))
 		{
 			string _captionString = "upgrades_"+_id+"_title";
@@ -662,10 +661,9 @@ public class trophyManager : MonoBehaviour
 
 		int.TryParse(_go.name, out _id);
 
-		// Unlike the in-level version, there is no upper bound, so id 99 takes this branch and
-		// never reaches the dedicated 99 branch below. Id 13 here also has no icon case, so the
-		// previous sprite stays.
-		if ((_id<7) || (_id>9))
+		// Id 99 has its own branch below, as in the in-level version. Id 13 here has no icon
+		// case, so the previous sprite stays.
+		if ((_id<7) || (_id>9&&_id!=99))
 		{
 			string _captionString = "upgrades_"+_id+"_title";
 			string _contentString = "upgrades_"+_id+"_title_desc";
@@ -973,6 +971,12 @@ public class trophyManager : MonoBehaviour
 
 	public void ClaimReward (int _id)
 	{
+		// A mission still waiting for HideMission is hidden now, before currentMissionID changes.
+		if (IsInvoking("HideMission"))
+		{
+			CancelInvoke("HideMission");
+			HideMission();
+		}
 		currentMissionID = _id;
 
 		Debug.Log("claim reward "+_id);
@@ -1034,7 +1038,7 @@ public class trophyManager : MonoBehaviour
 		else
 		{
 			// HideMission reads currentMissionID when it fires, 0.5 s later. A second claim or
-			// fail inside that window changes which mission gets hidden.
+			// fail inside that window hides this mission first.
 			Invoke("HideMission", 0.5f);
 			// Slides the row off to the left at its current height. The 0.3 s tween ends before
 			// the 0.5 s HideMission reparents it.
@@ -1044,6 +1048,11 @@ public class trophyManager : MonoBehaviour
 
 	public void FailMission (int _id)
 	{
+		if (IsInvoking("HideMission"))
+		{
+			CancelInvoke("HideMission");
+			HideMission();
+		}
 		currentMissionID = _id;
 
 		missionCompleteStatus[currentMissionID] = 1001;
@@ -1466,8 +1475,8 @@ public class trophyManager : MonoBehaviour
 		{
 			_newGuardsPopup.transform.GetChild(1).GetComponent<UILabel>().text = "+"+_guards;
 
-			// Guards sit at -440 below both shamrocks, at -320 below green alone, and otherwise at
-			// -200. With only gold shown, guards and gold share -200.
+			// Guards sit at -440 below both shamrocks, at -320 below green or gold alone, and
+			// otherwise at -200.
 			if (_greenShamrocks > 0)
 			{
 				if(_goldenShamrocks >0) {
@@ -1476,7 +1485,7 @@ public class trophyManager : MonoBehaviour
 					guardsY = -320;
 				}
 			} else {
-				guardsY = -200;
+				guardsY = _goldenShamrocks > 0 ? -320 : -200;
 			}
 
 			TweenPosition.Begin (_newGuardsPopup, 0.25f, new Vector3 (-1000, guardsY, 0)).method = UITweener.Method.EaseOut;

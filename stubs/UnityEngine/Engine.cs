@@ -166,6 +166,7 @@ namespace UnityEngine
         }
 
         internal static void AddInvoke(MonoBehaviour mb, string method, float t) { invokes.Add((mb, method, Time.time + t)); }
+        internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Exists(i => i.mb == mb && i.method == method); }
         internal static void CancelInvokes(MonoBehaviour mb, string method)
         {
             invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
