@@ -103,13 +103,15 @@ namespace Game.Tests
             Assert.DoesNotContain("[AreYouSureYes]", screens[5]);             // 7000 is too few for 35000
 
             output = Play.Run(prefs, Menu + "; tap GoToShop; wait 1; tap items/0; wait 1; show; tap HidePanel2; wait 1; tap items/6; wait 1; "
-                + "tap BUY; tap AreYouSureYes; wait 2; tap HidePanel2; wait 1; show");
+                + "tap BUY; tap AreYouSureYes; wait 2; tap HidePanel2; wait 1; show; tap items/13; wait 1; " + Repeat(4, "tap BUY; tap AreYouSureYes; wait 2") + "; show");
             Assert.DoesNotContain("Exception", output);
             string[] again = output.Split("== screen ==");
             Assert.Contains("currencyLabel: \"7000\"", again[1]);
             Assert.Contains("aktualneDescription2: \"LEVEL 2: DROP SPEED +55%\"", again[1]);
             Assert.Contains("currencyLabel: \"5000\"", again[2]);             // a consumable: 2000
             Assert.Contains("6/count count: \"1\"", again[2]);
+            Assert.Contains("currencyLabel: \"1000\"", again[3]);             // item 13 is a consumable: 1000 each, no cap
+            Assert.Contains("13/Conusmable_owned_count Conusmable_owned_count: \"4\"", again[3]);
         }
 
         [Fact]

@@ -184,6 +184,12 @@ namespace Game.Tests
             Assert.Contains("Mission31/description description: \"PLAY LEVEL", Play.LastScreen(drawn));
             Assert.Contains("Mission32/description description: \"PLAY LEVEL", Play.LastScreen(drawn));
             Assert.Equal("4", Pref(prefs, "random_boost1_31").Substring(1));
+
+            // With all 52 levels open the tile drawn may be 51, capped to 50 (tile -25); the text names the capped tile.
+            string all = Play.Run(Play.NewPrefs(), "tap proceedFromTitle; wait 1; tap OpenDebugConsole; wait 1; tap UnlockAllLevelsToFull; wait 0.5; "
+                + "tap HidePopupNew; wait 0.5; tap OpenDebugConsole; wait 1; tap DebugUnhideAllMissions; wait 1; tap HidePopupNew; tap CloseDebugConsole; "
+                + "wait 1; tap GoToMissions; wait 1; show", ("GAME_SEED", "1"));
+            Assert.Contains("Mission35/description description: \"TAP 10 TIMES THE TILE -25\"", Play.LastScreen(all));
         }
 
         // Jobs 22-24: a won level posts its score and reports achievements; the summary's leaderboards button shows
