@@ -318,16 +318,16 @@ public class Rune : MonoBehaviour
     
 
         //mission update
-        int gameObjectInt = 0;
+        int tileNumber = 0;
         // A name that does not parse gives 0, which only matches a mission number of 0.
-        int.TryParse(transform.name, out gameObjectInt);
+        int.TryParse(transform.name, out tileNumber);
 
         // The mission counts only while its status is between -1 and 999, exclusive at both ends.
         if (gm._tm.missionCompleteStatus[35] > -1 && gm._tm.missionCompleteStatus[35] < 999)
         {
             var currentNumber = gm._tm._missions[35].GetComponent<randomMission2>()._chosenNumber;
 
-            if (gameObjectInt== currentNumber)
+            if (tileNumber== currentNumber)
             {
                 gm._tm.UpdateMissionProgress(35, 1);
             }
@@ -538,8 +538,7 @@ public class Rune : MonoBehaviour
         else if (gameObject.name == "111")
         {
             Transform balaceLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            var langugageGetterText = Localization.Get("hud_balance");
-            balaceLabel.GetComponent<textLabelPrefab>()._text = langugageGetterText;
+            balaceLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("hud_balance");
             gm._balaceCollected = true;
             runePoints = 0;
 
@@ -549,7 +548,7 @@ public class Rune : MonoBehaviour
         else if (gameObject.name == "104")
         {
             spawn.speedhits++;
-            Transform slowModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            Transform speedModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
             float speedModif = 0;
             int itemNo = 0;
             float time = 0;
@@ -608,7 +607,7 @@ public class Rune : MonoBehaviour
 
             }
            
-            slowModifier.GetComponent<speedModifierNumber>()._speedModifier = speedModif;
+            speedModifier.GetComponent<speedModifierNumber>()._speedModifier = speedModif;
             runePoints = 0;
         }
 
@@ -616,8 +615,8 @@ public class Rune : MonoBehaviour
         else if (gameObject.name == "106")
         {
             spawn.hinthits++;
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_2_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_2_title");
             var hintModif = 0f;
             if (!gm._StaticLevel)
             {
@@ -673,8 +672,8 @@ public class Rune : MonoBehaviour
         //enlarge
         else if (gameObject.name == "112")
         {
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_3_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_3_title");
             var boost = 0f;
             var time = 0f;
             if (!gm._StaticLevel)
@@ -737,8 +736,8 @@ public class Rune : MonoBehaviour
         //shrink
         else if (gameObject.name == "113")
         {
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_4_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_4_title");
             var boost = 0f;
             var time = 0f;
             if (!gm._StaticLevel)
@@ -801,8 +800,8 @@ public class Rune : MonoBehaviour
         //stop
         else if (gameObject.name == "107")
         {
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_5_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_5_title");
             var time = 0f;
             if (!gm._StaticLevel)
             {
@@ -855,8 +854,8 @@ public class Rune : MonoBehaviour
         //shield
         else if (gameObject.name == "116")
         {
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_10_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_10_title");
             var time = 0f;
             // Unlike the earlier power-ups, this one always uses the shop level, even in static
             // levels.
@@ -887,8 +886,8 @@ public class Rune : MonoBehaviour
         //shake rumble
         else if (gameObject.name == "117")
         {
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_11_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_11_title");
             var time = 0f;
             if (sm.itemPurchaseStatus[11] == -1 || sm.itemPurchaseStatus[11] == 0)
             {
@@ -916,8 +915,8 @@ public class Rune : MonoBehaviour
         //pet
         else if (gameObject.name == "118")
         {
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_12_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_12_title");
             var load = 0f;
             if (sm.itemPurchaseStatus[12] == -1 || sm.itemPurchaseStatus[12] == 0)
             {
@@ -943,8 +942,8 @@ public class Rune : MonoBehaviour
         //languageupgrade
         else if (gameObject.name == "119")
         {
-            Transform hintModifier = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            hintModifier.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_13_title");
+            Transform titleLabel = Instantiate(textLabelPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            titleLabel.GetComponent<textLabelPrefab>()._text = Localization.Get("upgrades_13_title");
             runePoints = 0;
         }
 
@@ -1089,27 +1088,27 @@ public class Rune : MonoBehaviour
         //additional points
 
         var r = UnityEngine.Random.Range(0, 100);
-        var exr = false;
+        var doubleBonus = false;
         if (spawn._item_3_active && !spawn._item_4_active)
         {
 
             if (r < 30)
             {
-                exr = true;
+                doubleBonus = true;
                 balanceScore.GetComponent<SpriteRenderer>().sprite = balanceScore.GetComponent<balance_bonus>()._shamrockGreen;
             }
         } else if (!spawn._item_3_active && spawn._item_4_active)
         {
             if (r < 70)
             {
-                exr = true;
+                doubleBonus = true;
                 balanceScore.GetComponent<SpriteRenderer>().sprite = balanceScore.GetComponent<balance_bonus>()._shamrockGolden;
             }
         } else if(spawn._item_3_active && spawn._item_4_active)
         {
             if (r < 101)
             {
-                exr = true;
+                doubleBonus = true;
                 balanceScore.GetComponent<SpriteRenderer>().sprite = balanceScore.GetComponent<balance_bonus>()._shamrockDouble;
             }
         }
@@ -1117,7 +1116,7 @@ public class Rune : MonoBehaviour
         // Example with level factor 11 and boost 2: the bonus is 22, or 44 when doubled.
         // Mathf.RoundToInt is applied after the multiply, and the label below is computed the same
         // way.
-        if (exr)
+        if (doubleBonus)
         {
             balanceScore.GetComponent<balance_bonus>()._doubleScoreKoniczynka = true;
             spawn.finalScore += Mathf.RoundToInt((lvl * spawn.GetCurrentBoost())*2);
@@ -1134,7 +1133,7 @@ public class Rune : MonoBehaviour
 
 
 
-        if (exr)
+        if (doubleBonus)
         {
             balanceScore.GetComponent<balance_bonus>()._balanceScore = Mathf.RoundToInt(lvl * spawn.GetCurrentBoost()*2);
         } else

@@ -442,7 +442,7 @@ public class levelManager : MonoBehaviour {
         for(int i = 0; i < level.Length; i++)
         {
             UI2DSprite[] _chilrenOfLevels = level[i].GetComponentsInChildren<UI2DSprite>();
-            UISprite[] _chilrenOfLevels2 = level[i].GetComponentsInChildren<UISprite>();
+            UISprite[] _spritesOfLevels = level[i].GetComponentsInChildren<UISprite>();
             UILabel[] _labelsOfLevels = level[i].GetComponentsInChildren<UILabel>();
 
 
@@ -450,7 +450,7 @@ public class levelManager : MonoBehaviour {
             // and fills it with how many more gold stars are needed.
             if (levelStatus[i] < 0)
             {
-                foreach (UISprite child in _chilrenOfLevels2)
+                foreach (UISprite child in _spritesOfLevels)
                 {
                     child.color = new Color(255f, 255f, 255f, 0.2f);
 
@@ -553,7 +553,7 @@ public class levelManager : MonoBehaviour {
                 // placeholders in all slots and no best score yet.
                 if(levelStatus[i] == 0)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         child.color = new Color(255f, 255f, 255f, 0.2f);
 
@@ -616,7 +616,7 @@ public class levelManager : MonoBehaviour {
 
                 if(levelStatus[i] == 1)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         if (child.gameObject.name != "lockedText")
                         {
@@ -657,7 +657,7 @@ public class levelManager : MonoBehaviour {
                 }
                 if (levelStatus[i] == 2)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         if (child.gameObject.name == "0i" || child.gameObject.name == "specialText")
                         {
@@ -690,7 +690,7 @@ public class levelManager : MonoBehaviour {
                 }
                 if (levelStatus[i] == 3)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         if (child.gameObject.name == "0i" || child.gameObject.name == "specialText")
                         {
@@ -723,7 +723,7 @@ public class levelManager : MonoBehaviour {
                 }
                 if (levelStatus[i] == 4)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         if (child.gameObject.name == "0i" || child.gameObject.name == "specialText")
                         {
@@ -758,7 +758,7 @@ public class levelManager : MonoBehaviour {
                 // per point above 4.
                 if (levelStatus[i] == 5)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         if (child.gameObject.name == "0i" || child.gameObject.name == "specialText")
                         {
@@ -797,7 +797,7 @@ public class levelManager : MonoBehaviour {
                 }
                 if (levelStatus[i] == 6)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         if (child.gameObject.name == "0i" || child.gameObject.name == "specialText")
                         {
@@ -836,7 +836,7 @@ public class levelManager : MonoBehaviour {
                 }
                 if (levelStatus[i] == 7)
                 {
-                    foreach (UISprite child in _chilrenOfLevels2)
+                    foreach (UISprite child in _spritesOfLevels)
                     {
                         if (child.gameObject.name == "0i" || child.gameObject.name == "specialText")
                         {
@@ -892,7 +892,7 @@ public class levelManager : MonoBehaviour {
                         }
                     }
                 }
-                foreach (UISprite child in _chilrenOfLevels2)
+                foreach (UISprite child in _spritesOfLevels)
                 {
                     if (child.gameObject.name == "lockedText")
                     {

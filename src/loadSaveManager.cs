@@ -598,32 +598,32 @@ public class loadSaveManager : MonoBehaviour {
 
 			_lidman.positionStatus = new int[100];
 			string[] _positionStatusResults = _lidman.positionStatusString.Split(',');
-			int parsed2;
+			int parsedPosition;
 			for(int i = 0; i < _positionStatusResults.Length; i++){
-				int.TryParse(_positionStatusResults[i], out parsed2);
-				_lidman.positionStatus[i] = parsed2;
+				int.TryParse(_positionStatusResults[i], out parsedPosition);
+				_lidman.positionStatus[i] = parsedPosition;
 			}
 			
 			_lm.levelStatus = new int[100];
 			string[] _levelResults = _lm.levelStatusString.Split(',');
-			int parsed3;
+			int parsedLevel;
 			for(int i = 0; i < _levelResults.Length; i++){
-				int.TryParse(_levelResults[i], out parsed3);
-				_lm.levelStatus[i] = parsed3;
+				int.TryParse(_levelResults[i], out parsedLevel);
+				_lm.levelStatus[i] = parsedLevel;
 			}
 			
 			_sm.itemPurchaseStatus = new int[100];
 			string[] _purchaseResults = _sm.itemPurchaseStatusString.Split(',');
-			int parsed4;
+			int parsedPurchase;
 			for(int i = 0; i < _purchaseResults.Length; i++){
-				int.TryParse(_purchaseResults[i], out parsed4);
-				_sm.itemPurchaseStatus[i] = parsed4;
+				int.TryParse(_purchaseResults[i], out parsedPurchase);
+				_sm.itemPurchaseStatus[i] = parsedPurchase;
 				
 				// Items 10 to 12 read as 0 are forced back to -1 while item 5 is still -1, so they
 				// never appear owned before it.
 				if (i == 10 || i == 11 || i == 12)
 				{
-					if (parsed4 == 0 && _sm.itemPurchaseStatus[5] == -1)
+					if (parsedPurchase == 0 && _sm.itemPurchaseStatus[5] == -1)
 					{
 						_sm.itemPurchaseStatus[i] = -1;
 					}
@@ -634,10 +634,10 @@ public class loadSaveManager : MonoBehaviour {
 				_tm.missionCompleteStatusString = PlayerPrefs.GetString(_missionCompleteSave);
 				_tm.missionCompleteStatus = new int[100];
 				string[] _missionResults = _tm.missionCompleteStatusString.Split(',');
-				int parsed5;
+				int parsedMission;
 				for(int i = 0; i < _missionResults.Length; i++){
-					int.TryParse(_missionResults[i], out parsed5);
-					_tm.missionCompleteStatus[i] = parsed5;
+					int.TryParse(_missionResults[i], out parsedMission);
+					_tm.missionCompleteStatus[i] = parsedMission;
 				}
 			}
 			else
@@ -662,10 +662,10 @@ public class loadSaveManager : MonoBehaviour {
 				// Boost arrays always have 20 slots. More than 20 stored values would throw here.
 				spawnr._boostUnlockStatus = new int[20];
 				string[] _boostUnlockResults = spawnr._boostUnlockStatusString.Split(',');
-				int parsed6;
+				int parsedBoost;
 				for(int i = 0; i < _boostUnlockResults.Length; i++){
-					int.TryParse(_boostUnlockResults[i], out parsed6);
-					spawnr._boostUnlockStatus[i] = parsed6;
+					int.TryParse(_boostUnlockResults[i], out parsedBoost);
+					spawnr._boostUnlockStatus[i] = parsedBoost;
 				}
 			}
 			else
