@@ -286,9 +286,9 @@ public class Spawner : MonoBehaviour
         _bottomYtargetPos = _bottomUnbalanceValue;
     }
 
-    public float SetGlobalSpeedMultiplayer(float _f)
+    public float SetGlobalSpeedMultiplayer(float _multiplier)
     {
-        _globalSpeedMultiplayer = _globalSpeedBase = _f;
+        _globalSpeedMultiplayer = _globalSpeedBase = _multiplier;
 
         return _globalSpeedMultiplayer;
     }
@@ -2881,9 +2881,9 @@ public class Spawner : MonoBehaviour
 
         var _spriteComps = _freezeBuffIcon.GetComponentsInChildren<UISprite>();
 
-        foreach (UISprite _sprite2 in _spriteComps)
+        foreach (UISprite _iconSprite in _spriteComps)
         {
-            _sprite2.spriteName = _sprite.name;
+            _iconSprite.spriteName = _sprite.name;
         }
 
         runes = GameObject.FindGameObjectsWithTag("Rune");
@@ -3217,7 +3217,7 @@ public class Spawner : MonoBehaviour
                     }
                     else
                     {
-                        _runeSprite.color = new Color(255, 255, 255, 1f);
+                        _runeSprite.color = _activeDuringLight;
 
                         if (!_boost_2)
                         {
@@ -3277,18 +3277,18 @@ public class Spawner : MonoBehaviour
                                 // Pairs each smaller positive piece with every other piece on its
                                 // side and lights both when their sum equals the difference.
                                 // Example: a difference of 7 lights a 3 together with a 4.
-                                GameObject[] tmp = GameObject.FindGameObjectsWithTag("Rune");
-                                for (int j = 0; j < tmp.Length; j++)
+                                GameObject[] _otherRunes = GameObject.FindGameObjectsWithTag("Rune");
+                                for (int j = 0; j < _otherRunes.Length; j++)
                                 {
-                                    SpriteRenderer _tRS = tmp[j].GetComponent<SpriteRenderer>();
-                                    Rune _r2 = tmp[j].GetComponent<Rune>();
-                                    Rigidbody2D _tRB = tmp[j].GetComponent<Rigidbody2D>();
+                                    SpriteRenderer _tRS = _otherRunes[j].GetComponent<SpriteRenderer>();
+                                    Rune _otherRune = _otherRunes[j].GetComponent<Rune>();
+                                    Rigidbody2D _tRB = _otherRunes[j].GetComponent<Rigidbody2D>();
 
-                                    if (tmp[j].gameObject.name == "103(Clone)" || tmp[j].gameObject.name == "102" ||
-                                        tmp[j].gameObject.name == "104" || tmp[j].gameObject.name == "106" ||
-                                        tmp[j].gameObject.name == "112" || tmp[j].gameObject.name == "113" ||
-                                        tmp[j].gameObject.name == "114(Clone)" ||
-                                        tmp[j].gameObject.name == "115(Clone)")
+                                    if (_otherRunes[j].gameObject.name == "103(Clone)" || _otherRunes[j].gameObject.name == "102" ||
+                                        _otherRunes[j].gameObject.name == "104" || _otherRunes[j].gameObject.name == "106" ||
+                                        _otherRunes[j].gameObject.name == "112" || _otherRunes[j].gameObject.name == "113" ||
+                                        _otherRunes[j].gameObject.name == "114(Clone)" ||
+                                        _otherRunes[j].gameObject.name == "115(Clone)")
                                         continue;
 
                                     if (_tRS.color == Color.red)
@@ -3298,10 +3298,10 @@ public class Spawner : MonoBehaviour
 
                                     if (_tRB.gravityScale == -1)
                                     {
-                                        if ((_r2.runePoints < (gmanager.topBalance - gmanager.bottomBalance) &&
-                                             tmp[j].gameObject != _r.gameObject) && !_r2._isNegative)
+                                        if ((_otherRune.runePoints < (gmanager.topBalance - gmanager.bottomBalance) &&
+                                             _otherRunes[j].gameObject != _r.gameObject) && !_otherRune._isNegative)
                                         {
-                                            if ((_r2.runePoints + _r.runePoints) ==
+                                            if ((_otherRune.runePoints + _r.runePoints) ==
                                                 (gmanager.topBalance - gmanager.bottomBalance))
                                             {
                                                 _runeSprite.color = _tRS.color = _activeDuringLight;
@@ -3336,18 +3336,18 @@ public class Spawner : MonoBehaviour
                             else if ((runes[i].GetComponent<Rune>().runePoints <
                                       (gmanager.bottomBalance - gmanager.topBalance)) && !_r._isNegative)
                             {
-                                GameObject[] tmp = GameObject.FindGameObjectsWithTag("Rune");
-                                for (int j = 0; j < tmp.Length; j++)
+                                GameObject[] _otherRunes = GameObject.FindGameObjectsWithTag("Rune");
+                                for (int j = 0; j < _otherRunes.Length; j++)
                                 {
-                                    SpriteRenderer _tRS = tmp[j].GetComponent<SpriteRenderer>();
-                                    Rune _r2 = tmp[j].GetComponent<Rune>();
-                                    Rigidbody2D _tRB = tmp[j].GetComponent<Rigidbody2D>();
+                                    SpriteRenderer _tRS = _otherRunes[j].GetComponent<SpriteRenderer>();
+                                    Rune _otherRune = _otherRunes[j].GetComponent<Rune>();
+                                    Rigidbody2D _tRB = _otherRunes[j].GetComponent<Rigidbody2D>();
 
-                                    if (tmp[j].gameObject.name == "103(Clone)" || tmp[j].gameObject.name == "102" ||
-                                        tmp[j].gameObject.name == "104" || tmp[j].gameObject.name == "106" ||
-                                        tmp[j].gameObject.name == "112" || tmp[j].gameObject.name == "113" ||
-                                        tmp[j].gameObject.name == "114(Clone)" ||
-                                        tmp[j].gameObject.name == "115(Clone)")
+                                    if (_otherRunes[j].gameObject.name == "103(Clone)" || _otherRunes[j].gameObject.name == "102" ||
+                                        _otherRunes[j].gameObject.name == "104" || _otherRunes[j].gameObject.name == "106" ||
+                                        _otherRunes[j].gameObject.name == "112" || _otherRunes[j].gameObject.name == "113" ||
+                                        _otherRunes[j].gameObject.name == "114(Clone)" ||
+                                        _otherRunes[j].gameObject.name == "115(Clone)")
                                         continue;
 
                                     if (_tRS.color == Color.red)
@@ -3357,10 +3357,10 @@ public class Spawner : MonoBehaviour
 
                                     if (_tRB.gravityScale == 1)
                                     {
-                                        if ((_r2.runePoints < (gmanager.bottomBalance - gmanager.topBalance) &&
-                                             tmp[j].gameObject != _r.gameObject) && !_r2._isNegative)
+                                        if ((_otherRune.runePoints < (gmanager.bottomBalance - gmanager.topBalance) &&
+                                             _otherRunes[j].gameObject != _r.gameObject) && !_otherRune._isNegative)
                                         {
-                                            if ((_r2.runePoints + _r.runePoints) ==
+                                            if ((_otherRune.runePoints + _r.runePoints) ==
                                                 (gmanager.bottomBalance - gmanager.topBalance))
                                             {
                                                 _runeSprite.color = _tRS.color = _activeDuringLight;
@@ -4404,78 +4404,78 @@ public class Spawner : MonoBehaviour
     /// </summary>
     private int NumberOfUnlockedBoosts()
     {
-        List<int> _null = new List<int>();
+        List<int> _unlockedBoosts = new List<int>();
         if (lmanager.levelStatus[4] > 2)
         {
-            _null.Add(4);
+            _unlockedBoosts.Add(4);
         }
 
         if (lmanager.levelStatus[9] > 2)
         {
-            _null.Add(8);
+            _unlockedBoosts.Add(8);
         }
 
         if (lmanager.levelStatus[9] > 2)
         {
-            _null.Add(11);
+            _unlockedBoosts.Add(11);
         }
 
         if (lmanager.levelStatus[14] > 2)
         {
-            _null.Add(1);
+            _unlockedBoosts.Add(1);
         }
 
         if (lmanager.levelStatus[19] > 2)
         {
-            _null.Add(5);
+            _unlockedBoosts.Add(5);
         }
 
         if (lmanager.levelStatus[24] > 2)
         {
-            _null.Add(2);
+            _unlockedBoosts.Add(2);
         }
 
         if (lmanager.levelStatus[24] > 2)
         {
-            _null.Add(9);
+            _unlockedBoosts.Add(9);
         }
 
         if (lmanager.levelStatus[24] > 2)
         {
-            _null.Add(14);
+            _unlockedBoosts.Add(14);
         }
 
         if (lmanager.levelStatus[29] > 2)
         {
-            _null.Add(12);
+            _unlockedBoosts.Add(12);
         }
 
         if (lmanager.levelStatus[29] > 2)
         {
-            _null.Add(15);
+            _unlockedBoosts.Add(15);
         }
 
         if (lmanager.levelStatus[34] > 2)
         {
-            _null.Add(3);
+            _unlockedBoosts.Add(3);
         }
 
         if (lmanager.levelStatus[39] > 2)
         {
-            _null.Add(6);
+            _unlockedBoosts.Add(6);
         }
 
         if (lmanager.levelStatus[44] > 2)
         {
-            _null.Add(10);
+            _unlockedBoosts.Add(10);
         }
 
         if (lmanager.levelStatus[49] > 2)
         {
-            _null.Add(13);
+            _unlockedBoosts.Add(13);
         }
 
-        return _null.Count;
+        return _unlockedBoosts.Count;
     }
 
     /// <summary>
@@ -4486,158 +4486,158 @@ public class Spawner : MonoBehaviour
     {
         // A re-roll first drops the column boosts of the previous roll, else SetBoost's safeguard turns the new one off.
         _boost_4 = _boost_5 = _boost_6 = false;
-        List<int> _null = new List<int>();
+        List<int> _unlockedBoosts = new List<int>();
 
         if (lmanager.levelStatus[4] > 2)
         {
-            _null.Add(4);
+            _unlockedBoosts.Add(4);
         }
 
         if (lmanager.levelStatus[9] > 2)
         {
-            _null.Add(8);
+            _unlockedBoosts.Add(8);
         }
 
         if (lmanager.levelStatus[9] > 2)
         {
-            _null.Add(11);
+            _unlockedBoosts.Add(11);
         }
 
         if (lmanager.levelStatus[14] > 2)
         {
-            _null.Add(1);
+            _unlockedBoosts.Add(1);
         }
 
         if (lmanager.levelStatus[19] > 2)
         {
-            _null.Add(5);
+            _unlockedBoosts.Add(5);
         }
 
         if (lmanager.levelStatus[24] > 2)
         {
-            _null.Add(2);
+            _unlockedBoosts.Add(2);
         }
 
         if (lmanager.levelStatus[24] > 2)
         {
-            _null.Add(9);
+            _unlockedBoosts.Add(9);
         }
 
         if (lmanager.levelStatus[24] > 2)
         {
-            _null.Add(14);
+            _unlockedBoosts.Add(14);
         }
 
         if (lmanager.levelStatus[29] > 2)
         {
-            _null.Add(12);
+            _unlockedBoosts.Add(12);
         }
 
         if (lmanager.levelStatus[29] > 2)
         {
-            _null.Add(15);
+            _unlockedBoosts.Add(15);
         }
 
         if (lmanager.levelStatus[34] > 2)
         {
-            _null.Add(3);
+            _unlockedBoosts.Add(3);
         }
 
         if (lmanager.levelStatus[39] > 2)
         {
-            _null.Add(6);
+            _unlockedBoosts.Add(6);
         }
 
         if (lmanager.levelStatus[44] > 2)
         {
-            _null.Add(10);
+            _unlockedBoosts.Add(10);
         }
 
         if (lmanager.levelStatus[49] > 2)
         {
-            _null.Add(13);
+            _unlockedBoosts.Add(13);
         }
 
-        if (_null.Count > 0)
+        if (_unlockedBoosts.Count > 0)
         {
-            if (lmanager.levelStatus[4] > 0 && _null.Count > 0)
+            if (lmanager.levelStatus[4] > 0 && _unlockedBoosts.Count > 0)
             {
                 OpenSlot(_slots[0]);
-                int _t = _null[UnityEngine.Random.Range(0, _null.Count)];
-                SetBoost(_boostsGO[_t]);
+                int _boostID = _unlockedBoosts[UnityEngine.Random.Range(0, _unlockedBoosts.Count)];
+                SetBoost(_boostsGO[_boostID]);
 
-                if (_t == 4)
+                if (_boostID == 4)
                 {
-                    if (_null.Contains(5))
+                    if (_unlockedBoosts.Contains(5))
                     {
-                        _null.Remove(5);
+                        _unlockedBoosts.Remove(5);
                     }
 
-                    if (_null.Contains(6))
+                    if (_unlockedBoosts.Contains(6))
                     {
-                        _null.Remove(6);
+                        _unlockedBoosts.Remove(6);
                     }
                 }
 
-                if (_t == 5)
+                if (_boostID == 5)
                 {
-                    if (_null.Contains(4))
+                    if (_unlockedBoosts.Contains(4))
                     {
-                        _null.Remove(4);
+                        _unlockedBoosts.Remove(4);
                     }
 
-                    if (_null.Contains(6))
+                    if (_unlockedBoosts.Contains(6))
                     {
-                        _null.Remove(6);
+                        _unlockedBoosts.Remove(6);
                     }
                 }
 
-                if (_t == 6)
+                if (_boostID == 6)
                 {
-                    if (_null.Contains(4))
+                    if (_unlockedBoosts.Contains(4))
                     {
-                        _null.Remove(4);
+                        _unlockedBoosts.Remove(4);
                     }
 
-                    if (_null.Contains(5))
+                    if (_unlockedBoosts.Contains(5))
                     {
-                        _null.Remove(5);
+                        _unlockedBoosts.Remove(5);
                     }
                 }
 
-                if (_t == 10)
+                if (_boostID == 10)
                 {
-                    if (_null.Contains(2))
+                    if (_unlockedBoosts.Contains(2))
                     {
-                        _null.Remove(2);
+                        _unlockedBoosts.Remove(2);
                     }
                 }
 
-                if (_t == 2)
+                if (_boostID == 2)
                 {
-                    if (_null.Contains(10))
+                    if (_unlockedBoosts.Contains(10))
                     {
-                        _null.Remove(10);
+                        _unlockedBoosts.Remove(10);
                     }
                 }
 
-                if (_t == 14)
+                if (_boostID == 14)
                 {
-                    if (_null.Contains(15))
+                    if (_unlockedBoosts.Contains(15))
                     {
-                        _null.Remove(15);
+                        _unlockedBoosts.Remove(15);
                     }
                 }
 
-                if (_t == 15)
+                if (_boostID == 15)
                 {
-                    if (_null.Contains(14))
+                    if (_unlockedBoosts.Contains(14))
                     {
-                        _null.Remove(14);
+                        _unlockedBoosts.Remove(14);
                     }
                 }
 
-                _null.Remove(_t);
+                _unlockedBoosts.Remove(_boostID);
 
                 _slots[0].GetComponent<UISprite>().spriteName = _randomButtonSprite.name;
 
@@ -4652,84 +4652,84 @@ public class Spawner : MonoBehaviour
                 _slotAname.text = "???";
             }
 
-            if (lmanager.levelStatus[14] > 0 && _null.Count > 0)
+            if (lmanager.levelStatus[14] > 0 && _unlockedBoosts.Count > 0)
             {
                 OpenSlot(_slots[1]);
-                int _t = _null[UnityEngine.Random.Range(0, _null.Count)];
-                SetBoost(_boostsGO[_t]);
+                int _boostID = _unlockedBoosts[UnityEngine.Random.Range(0, _unlockedBoosts.Count)];
+                SetBoost(_boostsGO[_boostID]);
 
-                if (_t == 4)
+                if (_boostID == 4)
                 {
-                    if (_null.Contains(5))
+                    if (_unlockedBoosts.Contains(5))
                     {
-                        _null.Remove(5);
+                        _unlockedBoosts.Remove(5);
                     }
 
-                    if (_null.Contains(6))
+                    if (_unlockedBoosts.Contains(6))
                     {
-                        _null.Remove(6);
+                        _unlockedBoosts.Remove(6);
                     }
                 }
 
-                if (_t == 5)
+                if (_boostID == 5)
                 {
-                    if (_null.Contains(4))
+                    if (_unlockedBoosts.Contains(4))
                     {
-                        _null.Remove(4);
+                        _unlockedBoosts.Remove(4);
                     }
 
-                    if (_null.Contains(6))
+                    if (_unlockedBoosts.Contains(6))
                     {
-                        _null.Remove(6);
+                        _unlockedBoosts.Remove(6);
                     }
                 }
 
-                if (_t == 6)
+                if (_boostID == 6)
                 {
-                    if (_null.Contains(4))
+                    if (_unlockedBoosts.Contains(4))
                     {
-                        _null.Remove(4);
+                        _unlockedBoosts.Remove(4);
                     }
 
-                    if (_null.Contains(5))
+                    if (_unlockedBoosts.Contains(5))
                     {
-                        _null.Remove(5);
+                        _unlockedBoosts.Remove(5);
                     }
                 }
 
-                if (_t == 10)
+                if (_boostID == 10)
                 {
-                    if (_null.Contains(2))
+                    if (_unlockedBoosts.Contains(2))
                     {
-                        _null.Remove(2);
+                        _unlockedBoosts.Remove(2);
                     }
                 }
 
-                if (_t == 2)
+                if (_boostID == 2)
                 {
-                    if (_null.Contains(10))
+                    if (_unlockedBoosts.Contains(10))
                     {
-                        _null.Remove(10);
+                        _unlockedBoosts.Remove(10);
                     }
                 }
 
-                if (_t == 14)
+                if (_boostID == 14)
                 {
-                    if (_null.Contains(15))
+                    if (_unlockedBoosts.Contains(15))
                     {
-                        _null.Remove(15);
+                        _unlockedBoosts.Remove(15);
                     }
                 }
 
-                if (_t == 15)
+                if (_boostID == 15)
                 {
-                    if (_null.Contains(14))
+                    if (_unlockedBoosts.Contains(14))
                     {
-                        _null.Remove(14);
+                        _unlockedBoosts.Remove(14);
                     }
                 }
 
-                _null.Remove(_t);
+                _unlockedBoosts.Remove(_boostID);
 
                 _slots[1].GetComponent<UISprite>().spriteName = _randomButtonSprite.name;
 
@@ -4743,84 +4743,84 @@ public class Spawner : MonoBehaviour
                 _slotBname.text = "???";
             }
 
-            if (lmanager.levelStatus[29] > 0 && _null.Count > 0)
+            if (lmanager.levelStatus[29] > 0 && _unlockedBoosts.Count > 0)
             {
                 OpenSlot(_slots[2]);
-                int _t = _null[UnityEngine.Random.Range(0, _null.Count)];
-                SetBoost(_boostsGO[_t]);
+                int _boostID = _unlockedBoosts[UnityEngine.Random.Range(0, _unlockedBoosts.Count)];
+                SetBoost(_boostsGO[_boostID]);
 
-                if (_t == 4)
+                if (_boostID == 4)
                 {
-                    if (_null.Contains(5))
+                    if (_unlockedBoosts.Contains(5))
                     {
-                        _null.Remove(5);
+                        _unlockedBoosts.Remove(5);
                     }
 
-                    if (_null.Contains(6))
+                    if (_unlockedBoosts.Contains(6))
                     {
-                        _null.Remove(6);
+                        _unlockedBoosts.Remove(6);
                     }
                 }
 
-                if (_t == 5)
+                if (_boostID == 5)
                 {
-                    if (_null.Contains(4))
+                    if (_unlockedBoosts.Contains(4))
                     {
-                        _null.Remove(4);
+                        _unlockedBoosts.Remove(4);
                     }
 
-                    if (_null.Contains(6))
+                    if (_unlockedBoosts.Contains(6))
                     {
-                        _null.Remove(6);
+                        _unlockedBoosts.Remove(6);
                     }
                 }
 
-                if (_t == 6)
+                if (_boostID == 6)
                 {
-                    if (_null.Contains(4))
+                    if (_unlockedBoosts.Contains(4))
                     {
-                        _null.Remove(4);
+                        _unlockedBoosts.Remove(4);
                     }
 
-                    if (_null.Contains(5))
+                    if (_unlockedBoosts.Contains(5))
                     {
-                        _null.Remove(5);
+                        _unlockedBoosts.Remove(5);
                     }
                 }
 
-                if (_t == 10)
+                if (_boostID == 10)
                 {
-                    if (_null.Contains(2))
+                    if (_unlockedBoosts.Contains(2))
                     {
-                        _null.Remove(2);
+                        _unlockedBoosts.Remove(2);
                     }
                 }
 
-                if (_t == 2)
+                if (_boostID == 2)
                 {
-                    if (_null.Contains(10))
+                    if (_unlockedBoosts.Contains(10))
                     {
-                        _null.Remove(10);
+                        _unlockedBoosts.Remove(10);
                     }
                 }
 
-                if (_t == 14)
+                if (_boostID == 14)
                 {
-                    if (_null.Contains(15))
+                    if (_unlockedBoosts.Contains(15))
                     {
-                        _null.Remove(15);
+                        _unlockedBoosts.Remove(15);
                     }
                 }
 
-                if (_t == 15)
+                if (_boostID == 15)
                 {
-                    if (_null.Contains(14))
+                    if (_unlockedBoosts.Contains(14))
                     {
-                        _null.Remove(14);
+                        _unlockedBoosts.Remove(14);
                     }
                 }
 
-                _null.Remove(_t);
+                _unlockedBoosts.Remove(_boostID);
 
                 _slots[2].GetComponent<UISprite>().spriteName = _randomButtonSprite.name;
 
@@ -5148,28 +5148,28 @@ public class Spawner : MonoBehaviour
         }
 
 
-        string _t = "mods_" + _boostID;
+        string _nameKey = "mods_" + _boostID;
         if (_boostID == 7)
         {
-            _t = string.Empty;
+            _nameKey = string.Empty;
         }
 
         if (_currentBoostSlot.name == "a")
         {
             _slot_a_boost = _boostID;
-            _slotAname.text = Localization.Get(_t);
+            _slotAname.text = Localization.Get(_nameKey);
         }
 
         if (_currentBoostSlot.name == "b")
         {
             _slot_b_boost = _boostID;
-            _slotBname.text = Localization.Get(_t);
+            _slotBname.text = Localization.Get(_nameKey);
         }
 
         if (_currentBoostSlot.name == "c")
         {
             _slot_c_boost = _boostID;
-            _slotCname.text = Localization.Get(_t);
+            _slotCname.text = Localization.Get(_nameKey);
         }
 
         _boostsContainer.SetActive(false);
@@ -5230,98 +5230,98 @@ public class Spawner : MonoBehaviour
     /// </summary>
     public float GetCurrentBoost()
     {
-        float _t = 1.0f;
+        float _multiplier = 1.0f;
 
         if (_boost_1)
         {
-            _t += 0.5f;
+            _multiplier += 0.5f;
         }
 
         if (_boost_2)
         {
-            _t += 0.25f;
+            _multiplier += 0.25f;
         }
 
         if (_boost_3)
         {
-            _t += 0.25f;
+            _multiplier += 0.25f;
         }
 
         if (_boost_4)
         {
-            _t += 0.5f;
+            _multiplier += 0.5f;
         }
 
         if (_boost_5)
         {
-            _t += 1.0f;
+            _multiplier += 1.0f;
         }
 
         if (_boost_6)
         {
-            _t += 2f;
+            _multiplier += 2f;
         }
 
         if (_boost_8)
         {
-            _t += 3f;
+            _multiplier += 3f;
         }
 
         if (_boost_10)
         {
-            _t += 1;
+            _multiplier += 1;
         }
 
         if (_boost_12)
         {
-            _t += 0.5f;
+            _multiplier += 0.5f;
         }
 
         if (_boost_13)
         {
-            _t += 1f;
+            _multiplier += 1f;
         }
 
         if (_boost_14)
         {
-            _t -= 0.5f;
+            _multiplier -= 0.5f;
         }
 
         if (_boost_15)
         {
-            _t += 2f;
+            _multiplier += 2f;
         }
 
         // earn when effect
         
         if (_speedBonus)
         {
-            _t *= 2f;
+            _multiplier *= 2f;
         }
 
         // These compare floats for exact equality, so only these exact modifier values apply a
         // multiplier.
         if (_speedModifier == 0.75f)
         {
-            _t *= 2f;
+            _multiplier *= 2f;
         }
 
         if (_speedModifier == 0.6f)
         {
-            _t *= 3f;
+            _multiplier *= 3f;
         }
 
         if (_speedModifier == 0.45f)
         {
-            _t *= 4f;
+            _multiplier *= 4f;
         }
 
         if (_speedModifier == 0.35f)
         {
-            _t *= 5f;
+            _multiplier *= 5f;
         }
 
-        _currentBoostMultiplayer = _t;
+        _currentBoostMultiplayer = _multiplier;
 
         return _currentBoostMultiplayer;
     }
@@ -5418,9 +5418,9 @@ public class Spawner : MonoBehaviour
             RemoveFromBoostGrid(_shrinkBuffIcon);
 
             var _spriteComps = _extendBuffIcon.GetComponentsInChildren<UISprite>();
-            foreach (UISprite _sprite2 in _spriteComps)
+            foreach (UISprite _iconSprite in _spriteComps)
             {
-                _sprite2.spriteName = _sprite.name;
+                _iconSprite.spriteName = _sprite.name;
             }
 
             _extendBuffDuration = _extendBuffTimeLeft = _bonusTime;
@@ -5432,9 +5432,9 @@ public class Spawner : MonoBehaviour
             RemoveFromBoostGrid(_extendBuffIcon);
 
             var _spriteComps = _shrinkBuffIcon.GetComponentsInChildren<UISprite>();
-            foreach (UISprite _sprite2 in _spriteComps)
+            foreach (UISprite _iconSprite in _spriteComps)
             {
-                _sprite2.spriteName = _sprite.name;
+                _iconSprite.spriteName = _sprite.name;
             }
 
             _shrinkBuffDuration = _shrinkBuffTimeLeft = _bonusTime;
