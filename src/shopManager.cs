@@ -236,10 +236,8 @@ public class shopManager : MonoBehaviour
         // Setting -1 forces UpdateBuyButton to replay the fade on the first frame, even if this id
         // was the last one shown.
         _lastSelectedItem = -1;
-        int _tempId = 0;
         // The tapped object's name is the item id. A non-numeric name yields 0.
-        int.TryParse(_upgradeSelected.name, out _tempId);
-        _selectedItemId = _tempId;
+        int.TryParse(_upgradeSelected.name, out _selectedItemId);
         TweenPosition.Begin(_upgradePanel, 0.5f, new Vector3(-1080, 0, 0)).method = UITweener.Method.EaseOut;
 
         upgradeGrid.GetComponent<UICenterOnChild>().enabled = true;
@@ -379,9 +377,9 @@ public class shopManager : MonoBehaviour
 
         // Thousands are grouped with a space, so 35000 shows as "35 000". The decimal separator
         // has no effect with N0.
-        NumberFormatInfo _testNumberInfo = new NumberFormatInfo();
-        _testNumberInfo.NumberGroupSeparator = " ";
-        _testNumberInfo.NumberDecimalSeparator = ",";
+        NumberFormatInfo _priceNumberFormat = new NumberFormatInfo();
+        _priceNumberFormat.NumberGroupSeparator = " ";
+        _priceNumberFormat.NumberDecimalSeparator = ",";
 
         for (int i = 0; i < item.Length; i++)
         {
@@ -845,7 +843,7 @@ public class shopManager : MonoBehaviour
                         {
                             // The price shown is for the next level: level 0 shows column 0, level
                             // 1 shows column 1, and level 2 shows column 2.
-                            Item.text = itemPrices[i, 0].ToString("N0", _testNumberInfo);
+                            Item.text = itemPrices[i, 0].ToString("N0", _priceNumberFormat);
                         }
                     }
                 }
@@ -921,7 +919,7 @@ public class shopManager : MonoBehaviour
 
                         if (Item.name == "ulepszeniePrice")
                         {
-                            Item.text = itemPrices[i, 1].ToString("N0", _testNumberInfo);
+                            Item.text = itemPrices[i, 1].ToString("N0", _priceNumberFormat);
                         }
                     }
                 }
@@ -996,7 +994,7 @@ public class shopManager : MonoBehaviour
 
                         if (Item.name == "ulepszeniePrice")
                         {
-                            Item.text = itemPrices[i, 2].ToString("N0", _testNumberInfo);
+                            Item.text = itemPrices[i, 2].ToString("N0", _priceNumberFormat);
                         }
                     }
                 }
@@ -1090,9 +1088,9 @@ public class shopManager : MonoBehaviour
                         // This branch covers ids 6 to 9, which read index i - 6 (0 to 3), and ids
                         // 13 and above, which read index i - 9 (so id 13 reads 4).
                         if(i < 13)
-                        Item.text = consumablePrices[i - 6].ToString("N0", _testNumberInfo);
+                        Item.text = consumablePrices[i - 6].ToString("N0", _priceNumberFormat);
                         else
-                            Item.text = consumablePrices[i - 9].ToString("N0", _testNumberInfo);
+                            Item.text = consumablePrices[i - 9].ToString("N0", _priceNumberFormat);
                     }
                     if (Item.name == "Conusmable_owned_count")
                     {
@@ -1216,13 +1214,13 @@ public class shopManager : MonoBehaviour
         _backButton.gameObject.SetActive(true);
     }
 
-    public void SkinChoose(GameObject _skinId)
+    public void SkinChoose(GameObject _skinButton)
     {
-        int _tempId = 0;
+        int _skinId = 0;
         // The tapped object's name is the skin id. A non-numeric name yields 0.
-        int.TryParse(_skinId.name, out _tempId);
+        int.TryParse(_skinButton.name, out _skinId);
         // _currentSkin is set before the settings are saved.
-        ApplySkin(_tempId);
+        ApplySkin(_skinId);
         _gm._lsm.SaveSettings();
     }
 

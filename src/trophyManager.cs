@@ -345,7 +345,7 @@ public class trophyManager : MonoBehaviour
 		_unlockedTemp = _unlocked;
 		_nextNextIDTemp = _nextNextId;
 		// The mod icons start at index 5 in _itemSprites. For example, mod 2 uses sprite 7.
-		int _iconField = _id+5;
+		int _iconIndex = _id+5;
 
 		string _captionString = "mods_"+_id;
 		string _contentString = "mods_"+_id+"_DESC";
@@ -372,7 +372,7 @@ public class trophyManager : MonoBehaviour
 			_pa._descriptionText.gameObject.SetActive(true);
 		}
 
-		// This flag was set by the previous call, at 374 or 378, not by the _showHowTo argument,
+		// This flag was set by the previous call, just below, not by the _showHowTo argument,
 		// which is never read. The "how to unlock" text therefore belongs to the tutorial that was
 		// chained from the earlier popup.
 		if (_showHowToUnlockTemp)
@@ -405,7 +405,7 @@ public class trophyManager : MonoBehaviour
 
 
 		_pa._descriptionText.text = Localization.Get(_contentString);
-		_pa._mainIcon.sprite2D = _gm.smanager._itemSprites[_iconField];
+		_pa._mainIcon.sprite2D = _gm.smanager._itemSprites[_iconIndex];
 
 		Invoke ("TweenPopupModTutorialIn", 0.1f);
 
@@ -462,7 +462,7 @@ public class trophyManager : MonoBehaviour
 		_pa._descriptionText.text = Localization.Get(_contentString);
 
 
-		Invoke ("TweenBasicTutorialPopup", (float)_delay);
+		Invoke ("TweenBasicTutorialPopup", _delay);
 		_gm.spawnr._popupPaused = true;
 
 		// The last tutorial (id 4) hides Skip and OK and shows a separate final OK button.
@@ -1198,7 +1198,7 @@ public class trophyManager : MonoBehaviour
 			}
 			else
 			{
-				mission _pa = _missions[_id].GetComponent<mission>();
+				mission _missionComponent = _missions[_id].GetComponent<mission>();
 				// The total is not clamped, so it can pass MaximumProgressValue. The label then
 				// shows something like "12/10" until the mission is completed or reset.
 				missionCompleteStatus[_id]+=_count;
@@ -1207,10 +1207,10 @@ public class trophyManager : MonoBehaviour
 				{
 					// Float division turns the count into a 0..1 bar value. For example, 3 of 10
 					// gives 0.3. With a maximum of 0 the result is infinity or NaN.
-					_missions[_id].GetComponent<timedMission>()._progressBar.value = (float)missionCompleteStatus[_id]/(float)_pa.MaximumProgressValue;
+					_missions[_id].GetComponent<timedMission>()._progressBar.value = (float)missionCompleteStatus[_id]/_missionComponent.MaximumProgressValue;
 				}
 
-				_missions[_id].transform.GetChild(1).GetComponent<UILabel>().text = missionCompleteStatus[_id]+"/"+_pa.MaximumProgressValue;
+				_missions[_id].transform.GetChild(1).GetComponent<UILabel>().text = missionCompleteStatus[_id]+"/"+_missionComponent.MaximumProgressValue;
 
 				// Missions 11, 14, 15 form a chain (and 17, 18, 19, and 26, 27, 28). Finishing one
 				// unhides the next id and queues a "new mission" popup after the completed popup.
@@ -1218,7 +1218,7 @@ public class trophyManager : MonoBehaviour
 				{
 					// The "!= 999" test cannot fail at this point, because the outer check already
 					// excludes 999. Completion depends only on reaching the maximum.
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(14);
@@ -1231,7 +1231,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 14)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(15);
@@ -1241,7 +1241,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 15)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(16);
@@ -1251,7 +1251,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 17)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(18);
@@ -1261,7 +1261,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 18)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(19);
@@ -1271,7 +1271,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 19)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(20);
@@ -1281,7 +1281,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 26)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(27);
@@ -1291,7 +1291,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 27)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(28);
@@ -1301,7 +1301,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else if (_id == 28)
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 						UnhideMission(29);
@@ -1311,7 +1311,7 @@ public class trophyManager : MonoBehaviour
 				}
 				else
 				{
-					if (missionCompleteStatus[_id] >= _pa.MaximumProgressValue && missionCompleteStatus[_id] != 999)
+					if (missionCompleteStatus[_id] >= _missionComponent.MaximumProgressValue && missionCompleteStatus[_id] != 999)
 					{
 						CompleteMissionWithAutoPopup(_id);
 					}
@@ -1362,7 +1362,7 @@ public class trophyManager : MonoBehaviour
 
 				if (_missions[i].GetComponent<timedMission>())
 				{
-					_missions[i].GetComponent<timedMission>()._progressBar.value = (float)missionCompleteStatus[i]/(float)_missions[i].GetComponent<mission>().MaximumProgressValue;
+					_missions[i].GetComponent<timedMission>()._progressBar.value = (float)missionCompleteStatus[i]/_missions[i].GetComponent<mission>().MaximumProgressValue;
 					// Only timed missions have a progress bar. Those with a progress-based reward
 					// recompute it from the restored count.
 					if (_missions[i].GetComponent<timedMission>()._rewardBasedOnProgress)
