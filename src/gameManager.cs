@@ -766,15 +766,15 @@ public class gameManager : MonoBehaviour
         // survive once the removed runes are subtracted, round the total up to an even number, and
         // split it equally between top and bottom, so play resumes level. Example: top 13, bottom
         // 10, removed 6 gives 17, which becomes 18, so each side gets 9.
-        int num = (spawnr.spadnieteRunesTop + spawnr.spadnieteRunesBottom) - (_spadnieteRunesTop_substract + _spadnieteRunesBottom_substract);
+        int remainingSpadniete = (spawnr.spadnieteRunesTop + spawnr.spadnieteRunesBottom) - (_spadnieteRunesTop_substract + _spadnieteRunesBottom_substract);
 
-        if (num % 2 != 0)
+        if (remainingSpadniete % 2 != 0)
         {
-            num = num + 1;
+            remainingSpadniete = remainingSpadniete + 1;
         }
 
-        spawnr.spadnieteRunesTop = num / 2;
-        spawnr.spadnieteRunesBottom = num / 2;
+        spawnr.spadnieteRunesTop = remainingSpadniete / 2;
+        spawnr.spadnieteRunesBottom = remainingSpadniete / 2;
 
         // Special runes still on screen are handed back to the pool of specials still to drop
         // before they are destroyed. This keeps the level's total special count unchanged.
@@ -790,7 +790,7 @@ public class gameManager : MonoBehaviour
             Destroy(specialsBefore[j]);
         }
 
-        Debug.Log("FINAL NOWE SPADNIETE = " + (num / 2));
+        Debug.Log("FINAL NOWE SPADNIETE = " + (remainingSpadniete / 2));
 
         bottomBalance = topBalance = 0;
         spawnr._unbalanced = false;
@@ -862,7 +862,7 @@ public class gameManager : MonoBehaviour
             }
 
             _sm.PlaySelectedSound(21);
-            var obj = Instantiate(spawnr._cleanupPrefab, r.transform.position, r.transform.rotation);
+            Instantiate(spawnr._cleanupPrefab, r.transform.position, r.transform.rotation);
             Destroy(runesBefore[i]);
         }
 
@@ -917,22 +917,22 @@ public class gameManager : MonoBehaviour
         {
             if (_lastRuneGravityScale == 1)
             {
-                UpdateBar(((float)_lastRunePoints / 10f));
+                UpdateBar((_lastRunePoints / 10f));
             }
             else
             {
-                UpdateBar(-((float)_lastRunePoints / 10f));
+                UpdateBar(-(_lastRunePoints / 10f));
             }
         }
         else
         {
             if (_lastRuneGravityScale == 1)
             {
-                UpdateBar(-((float)_lastRunePoints / 10f));
+                UpdateBar(-(_lastRunePoints / 10f));
             }
             else
             {
-                UpdateBar(((float)_lastRunePoints / 10f));
+                UpdateBar((_lastRunePoints / 10f));
             }
         }
     }
@@ -1404,8 +1404,7 @@ public class gameManager : MonoBehaviour
             // been read, so the next run starts empty.
             spawnr.runes = GameObject.FindGameObjectsWithTag("Rune");
 
-            GameObject[] r = GameObject.FindGameObjectsWithTag("RuneSpecial");
-            foreach (GameObject rune in r)
+            foreach (GameObject rune in GameObject.FindGameObjectsWithTag("RuneSpecial"))
                 GameObject.Destroy(rune);
             foreach (GameObject rune in spawnr.runes)
                 GameObject.Destroy(rune);
@@ -2899,9 +2898,9 @@ public class gameManager : MonoBehaviour
     {
         UILabel[] _labels = _tm.PopupPanelBuy.GetComponentsInChildren<UILabel>();
 
-        System.Globalization.NumberFormatInfo _f = new System.Globalization.NumberFormatInfo();
-        _f.NumberGroupSeparator = " ";
-        _f.NumberDecimalSeparator = ",";
+        System.Globalization.NumberFormatInfo numberFormat = new System.Globalization.NumberFormatInfo();
+        numberFormat.NumberGroupSeparator = " ";
+        numberFormat.NumberDecimalSeparator = ",";
 
         foreach (UILabel _label in _labels)
         {
@@ -2909,11 +2908,11 @@ public class gameManager : MonoBehaviour
             {
                 if (_currentOpenConsumableBuyWindow < 13)
                 {
-                    _label.text = smanager.consumablePrices[_currentOpenConsumableBuyWindow - 6].ToString("N0", _f);
+                    _label.text = smanager.consumablePrices[_currentOpenConsumableBuyWindow - 6].ToString("N0", numberFormat);
                 }
                 else
                 {
-                    _label.text = smanager.consumablePrices[_currentOpenConsumableBuyWindow - 9].ToString("N0", _f);
+                    _label.text = smanager.consumablePrices[_currentOpenConsumableBuyWindow - 9].ToString("N0", numberFormat);
                 }
             }
 
@@ -2989,13 +2988,13 @@ public class gameManager : MonoBehaviour
         TweenPosition.Begin(_challengesContainer, 0.5f, new Vector3(0, 0, 0)).method = UITweener.Method.EaseOut;
     }
 
-    public void StartStaticGame(GameObject currentId)
+    public void StartStaticGame(GameObject challengeButton)
     {
         spawn.GetComponent<Spawner>().started = false;
-        _lastStaticGame = currentId;
+        _lastStaticGame = challengeButton;
 
         int _id;
-        int.TryParse(currentId.name, out _id);
+        int.TryParse(challengeButton.name, out _id);
         currentStaticInt = _id;
         // A challenge opens only when the previous one has status 3 or more. The first one is
         // always open.
@@ -3875,7 +3874,7 @@ public class gameManager : MonoBehaviour
         HideSpecialSlowLevelSelector();
     }
 
-    public void StartSpeedBonus(GameObject _id)
+    public void StartSpeedBonus(GameObject tierButton)
     {
         if(slowCoroutine != null)
         { 
@@ -3891,7 +3890,7 @@ public class gameManager : MonoBehaviour
         
 
         int _ID = 0;
-        int.TryParse(_id.name, out _ID);
+        int.TryParse(tierButton.name, out _ID);
 
         float _time = 0f;
         float _multiplayer = 0f;
@@ -4006,7 +4005,7 @@ public class gameManager : MonoBehaviour
         TweenPosition.Begin(_SpecialLevelSelector_Slow, 0.2f, new Vector3(0, -1200, 0)).method = UITweener.Method.EaseIn;
     }
 
-    public void StartSlowBonus(GameObject _id)
+    public void StartSlowBonus(GameObject tierButton)
     {
         if (slowCoroutine != null)
         {
@@ -4021,7 +4020,7 @@ public class gameManager : MonoBehaviour
         _updateTimer = false;
 
         int _ID = 0;
-        int.TryParse(_id.name, out _ID);
+        int.TryParse(tierButton.name, out _ID);
 
         float _time = 0f;
         float _multiplayer = 0f;
@@ -4151,9 +4150,7 @@ public class gameManager : MonoBehaviour
         int intTime = (int)time;
         int minutes = intTime / 60;
         int seconds = intTime % 60;
-        float fraction = (time * 1000) % 1000;
-        string timeText = String.Format("{0:00}:{1:00}", minutes, seconds);
-        return timeText;
+        return String.Format("{0:00}:{1:00}", minutes, seconds);
     }
 
     public void UnlockChallenges()
@@ -4189,17 +4186,17 @@ public class gameManager : MonoBehaviour
         _leftButton.SetActive(true);
 
         // Arrows jump five levels, clamped to 0 and 51, and currentLevelInt follows the jump.
-        int num = currentLevelInt;
-        num = num + 5;
+        int targetLevel = currentLevelInt;
+        targetLevel = targetLevel + 5;
 
-        if(num > 51)
+        if(targetLevel > 51)
         {
-            num = 51;
+            targetLevel = 51;
             _rightButton.SetActive(false);
         }
-        currentLevelInt = num;
+        currentLevelInt = targetLevel;
         
-        grid.GetComponent<UICenterOnChild>().CenterOn(lmanager.level[num]);
+        grid.GetComponent<UICenterOnChild>().CenterOn(lmanager.level[targetLevel]);
     }
 
     public void ScrollLeft()
@@ -4207,16 +4204,16 @@ public class gameManager : MonoBehaviour
         LeftAnimation();
         _rightButton.SetActive(true);
 
-        int num = currentLevelInt;
-        num = num - 5;
+        int targetLevel = currentLevelInt;
+        targetLevel = targetLevel - 5;
 
-        if (num < 0)
+        if (targetLevel < 0)
         {
             _leftButton.SetActive(false);
-            num = 0;
+            targetLevel = 0;
         }
-        currentLevelInt = num;
-        grid.GetComponent<UICenterOnChild>().CenterOn(lmanager.level[num]);
+        currentLevelInt = targetLevel;
+        grid.GetComponent<UICenterOnChild>().CenterOn(lmanager.level[targetLevel]);
     }
 
     public void RightAnimation()
