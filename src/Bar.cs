@@ -83,12 +83,12 @@ public class Bar : MonoBehaviour
     /// </summary>
     public void SwitchBarColor(GameObject _go)
     {
-        int num = 0;
-        int.TryParse(_go.name, out num);
+        int colorIndex = 0;
+        int.TryParse(_go.name, out colorIndex);
 
         // Colours are compared by value, so two slots with equal colours count as already
         // selected.
-        if (_barColors[_currentBarColor] == _barColors[num])
+        if (_barColors[_currentBarColor] == _barColors[colorIndex])
         {
             return;
         }
@@ -100,12 +100,12 @@ public class Bar : MonoBehaviour
             return;
         }
 
-        _barLine.color = _barColors[num];
-        _currentBarColor = num;
+        _barLine.color = _barColors[colorIndex];
+        _currentBarColor = colorIndex;
         _gm._lsm.SaveSettings();
 
         // Choosing any colour other than index 0 completes mission 10 the first time.
-        if (_gm._tm.missionCompleteStatus[10] == 0 && num != 0)
+        if (_gm._tm.missionCompleteStatus[10] == 0 && colorIndex != 0)
         {
             _gm._tm.CompleteMissionWithAutoPopup(10);
         }
@@ -117,16 +117,16 @@ public class Bar : MonoBehaviour
     /// </summary>
     public void SwitchBarParticle(GameObject _go)
     {
-        int num = 0;
-        int.TryParse(_go.name, out num);
+        int materialIndex = 0;
+        int.TryParse(_go.name, out materialIndex);
 
         if (_go.transform.GetChild(0).gameObject.activeSelf)
         {
             return;
         }
 
-        _particleSystem.gameObject.GetComponent<ParticleSystemRenderer>().material = _particleMaterials[num];
-        _currentParticleMaterial = num;
+        _particleSystem.gameObject.GetComponent<ParticleSystemRenderer>().material = _particleMaterials[materialIndex];
+        _currentParticleMaterial = materialIndex;
         _particleSystem.Play();
         _gm._lsm.SaveSettings();
     }

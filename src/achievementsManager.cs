@@ -348,219 +348,219 @@ public class achievementsManager : MonoBehaviour
         this.GetComponent<gameManager>().SetupButtonsDependingOnConnection();
         if (Social.localUser.authenticated)
         {
-            // For example, currentLevelInt 4 gives num 5, which selects the fifth board id. A
+            // For example, currentLevelInt 4 gives leaderboardNumber 5, which selects the fifth board id. A
             // level index of 52 or more, or a negative one, leaves the id empty.
-            int num = this.GetComponent<gameManager>().currentLevelInt + 1;
-            string leaderboardUI = string.Empty;
-            if (num == 1)
+            int leaderboardNumber = this.GetComponent<gameManager>().currentLevelInt + 1;
+            string leaderboardId = string.Empty;
+            if (leaderboardNumber == 1)
             {
-                leaderboardUI = "LEADERBOARD_ID_01";
+                leaderboardId = "LEADERBOARD_ID_01";
             }
-            else if (num == 2)
+            else if (leaderboardNumber == 2)
             {
-                leaderboardUI = "LEADERBOARD_ID_02";
+                leaderboardId = "LEADERBOARD_ID_02";
             }
-            else if (num == 3)
+            else if (leaderboardNumber == 3)
             {
-                leaderboardUI = "LEADERBOARD_ID_03";
+                leaderboardId = "LEADERBOARD_ID_03";
             }
-            else if (num == 4)
+            else if (leaderboardNumber == 4)
             {
-                leaderboardUI = "LEADERBOARD_ID_04";
+                leaderboardId = "LEADERBOARD_ID_04";
             }
-            else if (num == 5)
+            else if (leaderboardNumber == 5)
             {
-                leaderboardUI = "LEADERBOARD_ID_05";
+                leaderboardId = "LEADERBOARD_ID_05";
             }
-            else if (num == 6)
+            else if (leaderboardNumber == 6)
             {
-                leaderboardUI = "LEADERBOARD_ID_06";
+                leaderboardId = "LEADERBOARD_ID_06";
             }
-            else if (num == 7)
+            else if (leaderboardNumber == 7)
             {
-                leaderboardUI = "LEADERBOARD_ID_07";
+                leaderboardId = "LEADERBOARD_ID_07";
             }
-            else if (num == 8)
+            else if (leaderboardNumber == 8)
             {
-                leaderboardUI = "LEADERBOARD_ID_08";
+                leaderboardId = "LEADERBOARD_ID_08";
             }
-            else if (num == 9)
+            else if (leaderboardNumber == 9)
             {
-                leaderboardUI = "LEADERBOARD_ID_09";
+                leaderboardId = "LEADERBOARD_ID_09";
             }
-            else if (num == 10)
+            else if (leaderboardNumber == 10)
             {
-                leaderboardUI = "LEADERBOARD_ID_10";
+                leaderboardId = "LEADERBOARD_ID_10";
             }
-            else if (num == 11)
+            else if (leaderboardNumber == 11)
             {
-                leaderboardUI = "LEADERBOARD_ID_11";
+                leaderboardId = "LEADERBOARD_ID_11";
             }
-            else if (num == 12)
+            else if (leaderboardNumber == 12)
             {
-                leaderboardUI = "LEADERBOARD_ID_12";
+                leaderboardId = "LEADERBOARD_ID_12";
             }
-            else if (num == 13)
+            else if (leaderboardNumber == 13)
             {
-                leaderboardUI = "LEADERBOARD_ID_13";
+                leaderboardId = "LEADERBOARD_ID_13";
             }
-            else if (num == 14)
+            else if (leaderboardNumber == 14)
             {
-                leaderboardUI = "LEADERBOARD_ID_14";
+                leaderboardId = "LEADERBOARD_ID_14";
             }
-            else if (num == 15)
+            else if (leaderboardNumber == 15)
             {
-                leaderboardUI = "LEADERBOARD_ID_15";
+                leaderboardId = "LEADERBOARD_ID_15";
             }
-            else if (num == 16)
+            else if (leaderboardNumber == 16)
             {
-                leaderboardUI = "LEADERBOARD_ID_16";
+                leaderboardId = "LEADERBOARD_ID_16";
             }
-            else if (num == 17)
+            else if (leaderboardNumber == 17)
             {
-                leaderboardUI = "LEADERBOARD_ID_17";
+                leaderboardId = "LEADERBOARD_ID_17";
             }
-            else if (num == 18)
+            else if (leaderboardNumber == 18)
             {
-                leaderboardUI = "LEADERBOARD_ID_18";
+                leaderboardId = "LEADERBOARD_ID_18";
             }
-            else if (num == 19)
+            else if (leaderboardNumber == 19)
             {
-                leaderboardUI = "LEADERBOARD_ID_19";
+                leaderboardId = "LEADERBOARD_ID_19";
             }
-            else if (num == 20)
+            else if (leaderboardNumber == 20)
             {
-                leaderboardUI = "LEADERBOARD_ID_20";
+                leaderboardId = "LEADERBOARD_ID_20";
             }
-            else if (num == 21)
+            else if (leaderboardNumber == 21)
             {
-                leaderboardUI = "LEADERBOARD_ID_21";
+                leaderboardId = "LEADERBOARD_ID_21";
             }
-            else if (num == 22)
+            else if (leaderboardNumber == 22)
             {
-                leaderboardUI = "LEADERBOARD_ID_22";
+                leaderboardId = "LEADERBOARD_ID_22";
             }
-            else if (num == 23)
+            else if (leaderboardNumber == 23)
             {
-                leaderboardUI = "LEADERBOARD_ID_23";
+                leaderboardId = "LEADERBOARD_ID_23";
             }
-            else if (num == 24)
+            else if (leaderboardNumber == 24)
             {
-                leaderboardUI = "LEADERBOARD_ID_24";
+                leaderboardId = "LEADERBOARD_ID_24";
             }
-            else if (num == 25)
+            else if (leaderboardNumber == 25)
             {
-                leaderboardUI = "LEADERBOARD_ID_25";
+                leaderboardId = "LEADERBOARD_ID_25";
             }
-            else if (num == 26)
+            else if (leaderboardNumber == 26)
             {
-                leaderboardUI = "LEADERBOARD_ID_26";
+                leaderboardId = "LEADERBOARD_ID_26";
             }
-            else if (num == 27)
+            else if (leaderboardNumber == 27)
             {
-                leaderboardUI = "LEADERBOARD_ID_27";
+                leaderboardId = "LEADERBOARD_ID_27";
             }
-            else if (num == 28)
+            else if (leaderboardNumber == 28)
             {
-                leaderboardUI = "LEADERBOARD_ID_28";
+                leaderboardId = "LEADERBOARD_ID_28";
             }
-            else if (num == 29)
+            else if (leaderboardNumber == 29)
             {
-                leaderboardUI = "LEADERBOARD_ID_29";
+                leaderboardId = "LEADERBOARD_ID_29";
             }
-            else if (num == 30)
+            else if (leaderboardNumber == 30)
             {
-                leaderboardUI = "LEADERBOARD_ID_30";
+                leaderboardId = "LEADERBOARD_ID_30";
             }
-            else if (num == 31)
+            else if (leaderboardNumber == 31)
             {
-                leaderboardUI = "LEADERBOARD_ID_31";
+                leaderboardId = "LEADERBOARD_ID_31";
             }
-            else if (num == 32)
+            else if (leaderboardNumber == 32)
             {
-                leaderboardUI = "LEADERBOARD_ID_32";
+                leaderboardId = "LEADERBOARD_ID_32";
             }
-            else if (num == 33)
+            else if (leaderboardNumber == 33)
             {
-                leaderboardUI = "LEADERBOARD_ID_33";
+                leaderboardId = "LEADERBOARD_ID_33";
             }
-            else if (num == 34)
+            else if (leaderboardNumber == 34)
             {
-                leaderboardUI = "LEADERBOARD_ID_34";
+                leaderboardId = "LEADERBOARD_ID_34";
             }
-            else if (num == 35)
+            else if (leaderboardNumber == 35)
             {
-                leaderboardUI = "LEADERBOARD_ID_35";
+                leaderboardId = "LEADERBOARD_ID_35";
             }
-            else if (num == 36)
+            else if (leaderboardNumber == 36)
             {
-                leaderboardUI = "LEADERBOARD_ID_36";
+                leaderboardId = "LEADERBOARD_ID_36";
             }
-            else if (num == 37)
+            else if (leaderboardNumber == 37)
             {
-                leaderboardUI = "LEADERBOARD_ID_37";
+                leaderboardId = "LEADERBOARD_ID_37";
             }
-            else if (num == 38)
+            else if (leaderboardNumber == 38)
             {
-                leaderboardUI = "LEADERBOARD_ID_38";
+                leaderboardId = "LEADERBOARD_ID_38";
             }
-            else if (num == 39)
+            else if (leaderboardNumber == 39)
             {
-                leaderboardUI = "LEADERBOARD_ID_39";
+                leaderboardId = "LEADERBOARD_ID_39";
             }
-            else if (num == 40)
+            else if (leaderboardNumber == 40)
             {
-                leaderboardUI = "LEADERBOARD_ID_40";
+                leaderboardId = "LEADERBOARD_ID_40";
             }
-            else if (num == 41)
+            else if (leaderboardNumber == 41)
             {
-                leaderboardUI = "LEADERBOARD_ID_41";
+                leaderboardId = "LEADERBOARD_ID_41";
             }
-            else if (num == 42)
+            else if (leaderboardNumber == 42)
             {
-                leaderboardUI = "LEADERBOARD_ID_42";
+                leaderboardId = "LEADERBOARD_ID_42";
             }
-            else if (num == 43)
+            else if (leaderboardNumber == 43)
             {
-                leaderboardUI = "LEADERBOARD_ID_43";
+                leaderboardId = "LEADERBOARD_ID_43";
             }
-            else if (num == 44)
+            else if (leaderboardNumber == 44)
             {
-                leaderboardUI = "LEADERBOARD_ID_44";
+                leaderboardId = "LEADERBOARD_ID_44";
             }
-            else if (num == 45)
+            else if (leaderboardNumber == 45)
             {
-                leaderboardUI = "LEADERBOARD_ID_45";
+                leaderboardId = "LEADERBOARD_ID_45";
             }
-            else if (num == 46)
+            else if (leaderboardNumber == 46)
             {
-                leaderboardUI = "LEADERBOARD_ID_46";
+                leaderboardId = "LEADERBOARD_ID_46";
             }
-            else if (num == 47)
+            else if (leaderboardNumber == 47)
             {
-                leaderboardUI = "LEADERBOARD_ID_47";
+                leaderboardId = "LEADERBOARD_ID_47";
             }
-            else if (num == 48)
+            else if (leaderboardNumber == 48)
             {
-                leaderboardUI = "LEADERBOARD_ID_48";
+                leaderboardId = "LEADERBOARD_ID_48";
             }
-            else if (num == 49)
+            else if (leaderboardNumber == 49)
             {
-                leaderboardUI = "LEADERBOARD_ID_49";
+                leaderboardId = "LEADERBOARD_ID_49";
             }
-            else if (num == 50)
+            else if (leaderboardNumber == 50)
             {
-                leaderboardUI = "LEADERBOARD_ID_50";
+                leaderboardId = "LEADERBOARD_ID_50";
             }
-            else if (num == 51)
+            else if (leaderboardNumber == 51)
             {
-                leaderboardUI = "LEADERBOARD_ID_51";
+                leaderboardId = "LEADERBOARD_ID_51";
             }
-            else if (num == 52)
+            else if (leaderboardNumber == 52)
             {
-                leaderboardUI = "LEADERBOARD_ID_52";
+                leaderboardId = "LEADERBOARD_ID_52";
             }
-            PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboardUI);
+            PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboardId);
         }
         else
         {
@@ -803,7 +803,7 @@ public class achievementsManager : MonoBehaviour
             }
             // The score is widened to long because the platform API takes long. The callback
             // discards success, so a failed post is lost.
-            Social.ReportScore((long)_finalScore, id, delegate (bool success)
+            Social.ReportScore(_finalScore, id, delegate (bool success)
             {
             });
         }

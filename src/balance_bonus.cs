@@ -26,20 +26,19 @@ public class balance_bonus : MonoBehaviour
         if (_spawnScoreText)
         {
             _uiRoot = GameObject.Find("UI Root");
-            var scoreLabel = BBL;
             // A zero score spawns no label, but the object still schedules its own destruction.
             if (_balanceScore != 0f)
             {
-                GameObject _spawnedAchievement = NGUITools.AddChild(_uiRoot, scoreLabel);
+                GameObject spawnedLabel = NGUITools.AddChild(_uiRoot, BBL);
                 // The label is anchored to this object, offset 300 units below it.
-                _spawnedAchievement.GetComponent<UIWidget>().SetAnchor(gameObject, 0, -300, 0, 0);
+                spawnedLabel.GetComponent<UIWidget>().SetAnchor(gameObject, 0, -300, 0, 0);
                 if (_balanceScore > 0f)
                 {
-                    _spawnedAchievement.GetComponentInChildren<UILabel>().text = Localization.Get("hud_bonus") + "\n+" + _balanceScore;
+                    spawnedLabel.GetComponentInChildren<UILabel>().text = Localization.Get("hud_bonus") + "\n+" + _balanceScore;
 
                     if (_doubleScoreKoniczynka)
                     {
-                        _spawnedAchievement.GetComponentInChildren<UILabel>().text = Localization.Get("hud_double_bonus") + "\n+" + _balanceScore;
+                        spawnedLabel.GetComponentInChildren<UILabel>().text = Localization.Get("hud_double_bonus") + "\n+" + _balanceScore;
                     }
 
                     // The checks run in order and each later one overwrites the label text, so
@@ -47,22 +46,22 @@ public class balance_bonus : MonoBehaviour
                     // bonus.
                     if (_speedBonus)
                     {
-                        _spawnedAchievement.GetComponentInChildren<UILabel>().text = Localization.Get("hud_speed_bonus") + "\n+" + _balanceScore;
+                        spawnedLabel.GetComponentInChildren<UILabel>().text = Localization.Get("hud_speed_bonus") + "\n+" + _balanceScore;
                     }
                 }
                 else
                 {
-                    _spawnedAchievement.GetComponentInChildren<UILabel>().text = Localization.Get("hud_penalty") + " " + _balanceScore;
+                    spawnedLabel.GetComponentInChildren<UILabel>().text = Localization.Get("hud_penalty") + " " + _balanceScore;
                 }
 
                 // The value 999 is treated as a sentinel and replaces any bonus text with the
                 // lost-balance message.
                 if (_balanceScore == 999f)
                 {
-                    _spawnedAchievement.GetComponentInChildren<UILabel>().text = Localization.Get("hud_balance_lost");
+                    spawnedLabel.GetComponentInChildren<UILabel>().text = Localization.Get("hud_balance_lost");
                 }
 
-                _spawnedScore = _spawnedAchievement;
+                _spawnedScore = spawnedLabel;
             }
         }
         // The spawned label is a separate child of UI Root, so destroying this object does not

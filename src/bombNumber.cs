@@ -27,7 +27,7 @@ public class bombNumber : MonoBehaviour
         
         if (!gameObject.GetComponent<Rune>()._isHidden)
         {
-            Invoke("DestroyBomb", (float)_destructionDelay);
+            Invoke("DestroyBomb", _destructionDelay);
             // Five flags are allocated, but only three ticks are used.
             _ticks = new bool[5];
             _invoked = true;
@@ -43,7 +43,7 @@ public class bombNumber : MonoBehaviour
         if (!_invoked && !gameObject.GetComponent<Rune>()._isHidden)
         {
             _invoked = true;
-            Invoke("DestroyBomb", (float)_destructionDelay);
+            Invoke("DestroyBomb", _destructionDelay);
             _ticks = new bool[5];
             gameObject.GetComponent<TweenAlpha>().enabled = true;
             gameObject.GetComponent<TweenAlpha>().ResetToBeginning();

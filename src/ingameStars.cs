@@ -80,30 +80,30 @@ public class ingameStars : MonoBehaviour {
     {
         // Old tweens are destroyed first so repeated activations don't stack competing scale
         // tweens.
-        TweenScale[] songScales = GetComponents<TweenScale>();
-        foreach (TweenScale thisSongScale in songScales)
+        TweenScale[] oldTweens = GetComponents<TweenScale>();
+        foreach (TweenScale oldTween in oldTweens)
         {
-            Destroy(thisSongScale);
+            Destroy(oldTween);
         }
-        TweenScale star = gameObject.AddComponent<TweenScale>();
-        star.from = new Vector3(1, 1, 1);
-        star.to = new Vector3(1.3f, 1.3f, 1.3f);
+        TweenScale growTween = gameObject.AddComponent<TweenScale>();
+        growTween.from = new Vector3(1, 1, 1);
+        growTween.to = new Vector3(1.3f, 1.3f, 1.3f);
         // Destroy is deferred to frame end, so this curve still comes from a tween that existed
         // before this call.
-        star.animationCurve = this.GetComponent<TweenScale>().animationCurve;
-        star.duration = 1;
-        star.PlayForward();
+        growTween.animationCurve = this.GetComponent<TweenScale>().animationCurve;
+        growTween.duration = 1;
+        growTween.PlayForward();
 
         GetComponent<UISprite>().spriteName = _sprite;
 
         // A tween of its own, so the shrink settings leave the grow tween as it is.
-        TweenScale star2 = gameObject.AddComponent<TweenScale>();
-        star2.from = new Vector3(1.3f, 1.3f, 1.3f);
-        star2.to = new Vector3(1, 1, 1);
-        star2.duration = 0.3f;
+        TweenScale shrinkTween = gameObject.AddComponent<TweenScale>();
+        shrinkTween.from = new Vector3(1.3f, 1.3f, 1.3f);
+        shrinkTween.to = new Vector3(1, 1, 1);
+        shrinkTween.duration = 0.3f;
         // With a one second delay this shrink back starts when the grow tween ends.
-        star2.delay = 1f;
-        star2.PlayForward();
+        shrinkTween.delay = 1f;
+        shrinkTween.PlayForward();
     }
 
     /// <summary>
@@ -111,34 +111,34 @@ public class ingameStars : MonoBehaviour {
     /// </summary>
     void AnimateThisSummary()
     {
-        TweenScale[] songScales = GetComponents<TweenScale>();
-        foreach (TweenScale thisSongScale in songScales)
+        TweenScale[] oldTweens = GetComponents<TweenScale>();
+        foreach (TweenScale oldTween in oldTweens)
         {
-            Destroy(thisSongScale);
+            Destroy(oldTween);
         }
-        TweenScale star = gameObject.AddComponent<TweenScale>();
-        star.from = new Vector3(1, 1, 1);
-        star.to = new Vector3(2f, 2f, 2f);
-        star.animationCurve = this.GetComponent<TweenScale>().animationCurve;
-        star.duration = 1;
-        star.PlayForward();
+        TweenScale growTween = gameObject.AddComponent<TweenScale>();
+        growTween.from = new Vector3(1, 1, 1);
+        growTween.to = new Vector3(2f, 2f, 2f);
+        growTween.animationCurve = this.GetComponent<TweenScale>().animationCurve;
+        growTween.duration = 1;
+        growTween.PlayForward();
 
         GetComponent<UISprite>().spriteName = _sprite;
 
-        TweenScale star2 = gameObject.AddComponent<TweenScale>();
-        star2.from = new Vector3(2f, 2f, 2f);
-        star2.to = new Vector3(1, 1, 1);
-        star2.duration = 0.3f;
-        star2.delay = 1f;
-        star2.PlayForward();
+        TweenScale shrinkTween = gameObject.AddComponent<TweenScale>();
+        shrinkTween.from = new Vector3(2f, 2f, 2f);
+        shrinkTween.to = new Vector3(1, 1, 1);
+        shrinkTween.duration = 0.3f;
+        shrinkTween.delay = 1f;
+        shrinkTween.PlayForward();
     }
 
     public void ResetMe()
     {
-        TweenScale[] songScales = GetComponents<TweenScale>();
-        foreach (TweenScale thisSongScale in songScales)
+        TweenScale[] oldTweens = GetComponents<TweenScale>();
+        foreach (TweenScale oldTween in oldTweens)
         {
-            Destroy(thisSongScale);
+            Destroy(oldTween);
         }
         this.transform.localScale = new Vector3(1, 1, 1);
         // The 0.2 alpha dims the icon until it is activated again.

@@ -61,7 +61,7 @@ public class randomMission : MonoBehaviour {
 	public bool _boost_15;
 	
 	//An auxiliar list to help in the generation of a random boost.
-	private System.Collections.Generic.List<int> list;
+	private System.Collections.Generic.List<int> availableBoosts;
 	
 	//The initial indexes of the boosts in the levelManager list.
 	private int[] _boostlevels = new int[] {0,1,2,3,5,6,7,8,10,11,12,13,15,16,17,18,20,21,22,23,25,26,27,28,30,31,32,33,35,36,37,38,40,41,42,43,45,46,47,48};
@@ -106,7 +106,7 @@ public class randomMission : MonoBehaviour {
 	public void LoadSavedMission(){
 		// The list is recreated here because SetBoostSprite and the display code don't rely on the
 		// contents ChooseRandomBoosts left behind.
-		list = new System.Collections.Generic.List<int>();
+		availableBoosts = new System.Collections.Generic.List<int>();
 		
 		// The three flags are checked one after another, not with else. If more than one is set,
 		// the last matching block decides the description text.
@@ -147,7 +147,7 @@ public class randomMission : MonoBehaviour {
 		//First, the random boosts are chosen. Then a random unlocked level is picked.
 		ChooseRandomBoosts();
 		
-		System.Collections.Generic.List<int> aux = new System.Collections.Generic.List<int>();
+		System.Collections.Generic.List<int> eligibleLevels = new System.Collections.Generic.List<int>();
 				
 		// Only levels with a status above -1 are eligible. The loop runs over
 		// lmanager.level.Length, so levelStatus must be at least that long.
@@ -157,17 +157,17 @@ public class randomMission : MonoBehaviour {
 				// Indexes 4 to 49 are the same ones whose status unlocks boosts in
 				// ChooseRandomBoosts.
 				if (i!=4 && i!=9 && i!=14 && i!=19 && i!=24 && i!=29 && i!=34 && i!=39 && i!=44 && i!=49 && i!=50 && i!=51 && i!=52 && i!=53){
-					aux.Add(i);
+					eligibleLevels.Add(i);
 				}
 			}
 		}
 
 		
 		// Unity's int Random.Range excludes the upper bound, so this always gives a valid index
-		// into aux. With 7 eligible levels it returns 0 to 6.
-		int randomIndex = UnityEngine.Random.Range(0, aux.Count);
+		// into eligibleLevels. With 7 eligible levels it returns 0 to 6.
+		int randomIndex = UnityEngine.Random.Range(0, eligibleLevels.Count);
 		
-		int chosenLevelAux = aux[randomIndex];
+		int chosenLevelAux = eligibleLevels[randomIndex];
 		
 		if (_oneBoost){
 			_description.text = Localization.Get("random_mission_desc_01") + " " + (chosenLevelAux+1) + "\n" + Localization.Get("random_mission_desc_02");
@@ -208,72 +208,72 @@ public class randomMission : MonoBehaviour {
 	//Chooses random boosts excluding the boosts that the user didn't unlocked so far.
 	private void ChooseRandomBoosts(){
 		
-		list = new System.Collections.Generic.List<int>();
+		availableBoosts = new System.Collections.Generic.List<int>();
 		
 		// A boost becomes available once the player's status on its linked level is above 2. Some
 		// levels unlock more than one boost, for example index 24 unlocks boosts 2, 9 and 14.
 		if (lmanager.levelStatus[4] > 2){
-			list.Add(4);
+			availableBoosts.Add(4);
 		}
 		
 		if (lmanager.levelStatus[9] > 2){
-			list.Add(8);
+			availableBoosts.Add(8);
 		}
 		
 		if (lmanager.levelStatus[9] > 2){
-			list.Add(11);
+			availableBoosts.Add(11);
 		}
 		
 		if (lmanager.levelStatus[14] > 2){
-			list.Add(1);
+			availableBoosts.Add(1);
 		}
 		
 		if (lmanager.levelStatus[19] > 2){
-			list.Add(5);
+			availableBoosts.Add(5);
 		}
 		
 		if (lmanager.levelStatus[24] > 2){
-			list.Add(2);
+			availableBoosts.Add(2);
 		}
 		
 		if (lmanager.levelStatus[24] > 2){
-			list.Add(9);
+			availableBoosts.Add(9);
 		}
 		
 		if (lmanager.levelStatus[24] > 2){
-			list.Add(14);
+			availableBoosts.Add(14);
 		}
 		
 		if (lmanager.levelStatus[29] > 2){
-			list.Add(12);
+			availableBoosts.Add(12);
 		}
 		
 		if (lmanager.levelStatus[29] > 2){
-			list.Add(15);
+			availableBoosts.Add(15);
 		}
 		
 		if (lmanager.levelStatus[34] > 2){
-			list.Add(3);
+			availableBoosts.Add(3);
 		}
 		
 		if (lmanager.levelStatus[39] > 2){
-			list.Add(6);
+			availableBoosts.Add(6);
 		}
 		
 		if (lmanager.levelStatus[44] > 2){
-			list.Add(10);
+			availableBoosts.Add(10);
 		}
 		
 		if (lmanager.levelStatus[49] > 2){
-			list.Add(13);
+			availableBoosts.Add(13);
 		}
 		
 		// If nothing is unlocked, the chosen boost fields are left as they were and saved as they
 		// are.
-		if (list.Count > 0){
+		if (availableBoosts.Count > 0){
 			if (_oneBoost){
-				int indexOne = UnityEngine.Random.Range(0,list.Count);
-				_chosenBoost1 = list[indexOne];
+				int indexOne = UnityEngine.Random.Range(0,availableBoosts.Count);
+				_chosenBoost1 = availableBoosts[indexOne];
 				return;
 			}
 			
@@ -282,57 +282,57 @@ public class randomMission : MonoBehaviour {
 				// Conflicting boosts form the groups {4, 5, 6}, {2, 10} and {14, 15}. When one
 				// member is picked, the others in its group are removed from the list so they
 				// can't be drawn next.
-				int indexOne = UnityEngine.Random.Range(0,list.Count);
-				int chosenOne = list[indexOne];
+				int indexOne = UnityEngine.Random.Range(0,availableBoosts.Count);
+				int chosenOne = availableBoosts[indexOne];
 				
 				if (chosenOne == 4){
-					if (list.Contains(5)){
-						list.Remove(5);
+					if (availableBoosts.Contains(5)){
+						availableBoosts.Remove(5);
 					}
-					if (list.Contains(6)){
-						list.Remove(6);
+					if (availableBoosts.Contains(6)){
+						availableBoosts.Remove(6);
 					}
 				}
 				
 				if (chosenOne == 5){
-					if (list.Contains(4)){
-						list.Remove(4);
+					if (availableBoosts.Contains(4)){
+						availableBoosts.Remove(4);
 					}
-					if (list.Contains(6)){
-						list.Remove(6);
+					if (availableBoosts.Contains(6)){
+						availableBoosts.Remove(6);
 					}
 				}
 				
 				if (chosenOne == 6){
-					if (list.Contains(4)){
-						list.Remove(4);
+					if (availableBoosts.Contains(4)){
+						availableBoosts.Remove(4);
 					}
-					if (list.Contains(5)){
-						list.Remove(5);
+					if (availableBoosts.Contains(5)){
+						availableBoosts.Remove(5);
 					}
 				}
 				
 				if (chosenOne == 10){
-					if (list.Contains(2)){
-						list.Remove(2);
+					if (availableBoosts.Contains(2)){
+						availableBoosts.Remove(2);
 					}
 				}
 				
 				if (chosenOne == 2){
-					if (list.Contains(10)){
-						list.Remove(10);
+					if (availableBoosts.Contains(10)){
+						availableBoosts.Remove(10);
 					}
 				}
 				
 				if (chosenOne == 14){
-					if (list.Contains(15)){
-						list.Remove(15);
+					if (availableBoosts.Contains(15)){
+						availableBoosts.Remove(15);
 					}
 				}
 				
 				if (chosenOne == 15){
-					if (list.Contains(14)){
-						list.Remove(14);
+					if (availableBoosts.Contains(14)){
+						availableBoosts.Remove(14);
 					}
 				}
 				
@@ -340,139 +340,139 @@ public class randomMission : MonoBehaviour {
 				
 				// The first pick is removed so the second draw can't repeat it. For example, from
 				// [4, 8, 5, 6], picking 4 leaves only [8].
-				list.Remove(chosenOne);
+				availableBoosts.Remove(chosenOne);
 				
-				int indexTwo = UnityEngine.Random.Range(0,list.Count);
+				int indexTwo = UnityEngine.Random.Range(0,availableBoosts.Count);
 				
-				_chosenBoost2 = list.Count > 0 ? list[indexTwo] : 0;
+				_chosenBoost2 = availableBoosts.Count > 0 ? availableBoosts[indexTwo] : 0;
 				return;
 			}
 			
 			if (_threeBoosts){
 				
-				int indexOne = UnityEngine.Random.Range(0,list.Count);
-				int chosenOne = list[indexOne];
+				int indexOne = UnityEngine.Random.Range(0,availableBoosts.Count);
+				int chosenOne = availableBoosts[indexOne];
 				
 				if (chosenOne == 4){
-					if (list.Contains(5)){
-						list.Remove(5);
+					if (availableBoosts.Contains(5)){
+						availableBoosts.Remove(5);
 					}
-					if (list.Contains(6)){
-						list.Remove(6);
+					if (availableBoosts.Contains(6)){
+						availableBoosts.Remove(6);
 					}
 				}
 				
 				if (chosenOne == 5){
-					if (list.Contains(4)){
-						list.Remove(4);
+					if (availableBoosts.Contains(4)){
+						availableBoosts.Remove(4);
 					}
-					if (list.Contains(6)){
-						list.Remove(6);
+					if (availableBoosts.Contains(6)){
+						availableBoosts.Remove(6);
 					}
 				}
 				
 				if (chosenOne == 6){
-					if (list.Contains(4)){
-						list.Remove(4);
+					if (availableBoosts.Contains(4)){
+						availableBoosts.Remove(4);
 					}
-					if (list.Contains(5)){
-						list.Remove(5);
+					if (availableBoosts.Contains(5)){
+						availableBoosts.Remove(5);
 					}
 				}
 				
 				if (chosenOne == 10){
-					if (list.Contains(2)){
-						list.Remove(2);
+					if (availableBoosts.Contains(2)){
+						availableBoosts.Remove(2);
 					}
 				}
 				
 				if (chosenOne == 2){
-					if (list.Contains(10)){
-						list.Remove(10);
+					if (availableBoosts.Contains(10)){
+						availableBoosts.Remove(10);
 					}
 				}
 				
 				if (chosenOne == 14){
-					if (list.Contains(15)){
-						list.Remove(15);
+					if (availableBoosts.Contains(15)){
+						availableBoosts.Remove(15);
 					}
 				}
 				
 				if (chosenOne == 15){
-					if (list.Contains(14)){
-						list.Remove(14);
+					if (availableBoosts.Contains(14)){
+						availableBoosts.Remove(14);
 					}
 				}
 				
 				_chosenBoost1 = chosenOne;
 				
-				list.Remove(chosenOne);
+				availableBoosts.Remove(chosenOne);
 				
-				int indexTwo = UnityEngine.Random.Range(0,list.Count);
+				int indexTwo = UnityEngine.Random.Range(0,availableBoosts.Count);
 				
-				int chosenTwo = list.Count > 0 ? list[indexTwo] : 0;
+				int chosenTwo = availableBoosts.Count > 0 ? availableBoosts[indexTwo] : 0;
 				
 				// The same conflict removal is applied after the second pick, so the third boost
 				// clashes with neither of the first two.
 				if (chosenTwo == 4){
-					if (list.Contains(5)){
-						list.Remove(5);
+					if (availableBoosts.Contains(5)){
+						availableBoosts.Remove(5);
 					}
-					if (list.Contains(6)){
-						list.Remove(6);
+					if (availableBoosts.Contains(6)){
+						availableBoosts.Remove(6);
 					}
 				}
 				
 				if (chosenTwo == 5){
-					if (list.Contains(4)){
-						list.Remove(4);
+					if (availableBoosts.Contains(4)){
+						availableBoosts.Remove(4);
 					}
-					if (list.Contains(6)){
-						list.Remove(6);
+					if (availableBoosts.Contains(6)){
+						availableBoosts.Remove(6);
 					}
 				}
 				
 				if (chosenTwo == 6){
-					if (list.Contains(4)){
-						list.Remove(4);
+					if (availableBoosts.Contains(4)){
+						availableBoosts.Remove(4);
 					}
-					if (list.Contains(5)){
-						list.Remove(5);
+					if (availableBoosts.Contains(5)){
+						availableBoosts.Remove(5);
 					}
 				}
 				
 				if (chosenTwo == 10){
-					if (list.Contains(2)){
-						list.Remove(2);
+					if (availableBoosts.Contains(2)){
+						availableBoosts.Remove(2);
 					}
 				}
 				
 				if (chosenTwo == 2){
-					if (list.Contains(10)){
-						list.Remove(10);
+					if (availableBoosts.Contains(10)){
+						availableBoosts.Remove(10);
 					}
 				}
 				
 				if (chosenTwo == 14){
-					if (list.Contains(15)){
-						list.Remove(15);
+					if (availableBoosts.Contains(15)){
+						availableBoosts.Remove(15);
 					}
 				}
 				
 				if (chosenTwo == 15){
-					if (list.Contains(14)){
-						list.Remove(14);
+					if (availableBoosts.Contains(14)){
+						availableBoosts.Remove(14);
 					}
 				}
 				
 				_chosenBoost2 = chosenTwo;
 				
-				list.Remove(chosenTwo);
+				availableBoosts.Remove(chosenTwo);
 				
 				// The third draw uses whatever is left after both picks and their conflicting
 				// partners have been removed.
-				int indexThree = UnityEngine.Random.Range(0,list.Count);
-				_chosenBoost3 = list.Count > 0 ? list[indexThree] : 0;
+				int indexThree = UnityEngine.Random.Range(0,availableBoosts.Count);
+				_chosenBoost3 = availableBoosts.Count > 0 ? availableBoosts[indexThree] : 0;
 			}
 		}
 	}

@@ -67,13 +67,13 @@ public class randomMission2 : MonoBehaviour {
 	
 	//Loads the saved random number and the respective number of times
 	public void LoadSavedMission(){
-		int tmp = _chosenNumber;
+		int shownNumber = _chosenNumber;
 		// Numbers above 25 are shown as 25 minus the number, so 30 is displayed as -5. The
 		// unchanged number is still used to pick the icon.
 		if (_chosenNumber > 25){
-			tmp = 25 - _chosenNumber;
+			shownNumber = 25 - _chosenNumber;
 		}
-		_description.text = Localization.Get("random2_mission_desc_01") + " " + _chosenNumberOfTimes + " " + Localization.Get("random2_mission_desc_02") + " " + tmp;
+		_description.text = Localization.Get("random2_mission_desc_01") + " " + _chosenNumberOfTimes + " " + Localization.Get("random2_mission_desc_02") + " " + shownNumber;
 		_icon.spriteName = _spawner.Numbers[_chosenNumber].GetComponent<SpriteRenderer>().sprite.name;
 		_mission.MaximumProgressValue = _chosenNumberOfTimes;
 		// The progress bar needs one more step than the number of clears, so a 5-times mission
@@ -86,19 +86,17 @@ public class randomMission2 : MonoBehaviour {
 		
 		//Chooses a random number of times. 
 		int _times_index = UnityEngine.Random.Range(0,_times.Length);
-		int _chosenTimes = _times[_times_index];
-		
-		_chosenNumberOfTimes = _chosenTimes;
+		_chosenNumberOfTimes = _times[_times_index];
 		
 		// The upper bound is exclusive, so with 10 unlocked levels the number is between 1 and 9.
 		_chosenNumber = UnityEngine.Random.Range (1, _timedMission.CountUnlockedLevels());
 		
 		
-		int tmp = Mathf.Min(_chosenNumber, 50);
+		int shownNumber = Mathf.Min(_chosenNumber, 50);
 		if (_chosenNumber > 25){
-			tmp = 25 - tmp;
+			shownNumber = 25 - shownNumber;
 		}
-		_description.text = Localization.Get("random2_mission_desc_01") + " " + _chosenNumberOfTimes + " " + Localization.Get("random2_mission_desc_02") + " " + tmp;
+		_description.text = Localization.Get("random2_mission_desc_01") + " " + _chosenNumberOfTimes + " " + Localization.Get("random2_mission_desc_02") + " " + shownNumber;
 		
 		// The cap keeps the description, the Spawner.Numbers lookup and the saved value at 50 or
 		// below.

@@ -14,7 +14,7 @@ public class speedModifierNumber : MonoBehaviour
     public GameObject BBL;
    
 	GameObject _uiRoot;
-	GameObject _spawnedScore;
+	GameObject _spawnedBubble;
 
 	public  bool _spawnScoreText = true;
 
@@ -25,19 +25,19 @@ public class speedModifierNumber : MonoBehaviour
     {
         _uiRoot = GameObject.Find("UI Root");
 
-		GameObject Bubbleasda = NGUITools.AddChild(_uiRoot, BBL);
-		Bubbleasda.GetComponent<UIWidget>().SetAnchor(gameObject, 0,0,0,0);
+		GameObject bubble = NGUITools.AddChild(_uiRoot, BBL);
+		bubble.GetComponent<UIWidget>().SetAnchor(gameObject, 0,0,0,0);
         // Any modifier above 1 counts as a speed-up; exactly 1 or below shows the slow-down title.
         if (_speedModifier>1)
         {
-            Bubbleasda.GetComponentInChildren<UILabel>().text = Localization.Get("upgrades_1_title");
+            bubble.GetComponentInChildren<UILabel>().text = Localization.Get("upgrades_1_title");
         }
         else
         {
-            Bubbleasda.GetComponentInChildren<UILabel>().text = Localization.Get("upgrades_0_title");
+            bubble.GetComponentInChildren<UILabel>().text = Localization.Get("upgrades_0_title");
         }
 
-        _spawnedScore = Bubbleasda;
+        _spawnedBubble = bubble;
 
         
 
@@ -51,12 +51,12 @@ public class speedModifierNumber : MonoBehaviour
 		// frames from 1.0 to below 0.05.
 		alphA -= 0.01f;
 		
-		Color sprayeColor = GetComponent<SpriteRenderer>().color;
+		Color spriteColor = GetComponent<SpriteRenderer>().color;
 
         newScale = new Vector3(2, 2, 2);
         
 		transform.localScale =  Vector3.Lerp(transform.localScale, newScale, Time.deltaTime * 5.0f);
-		GetComponent<SpriteRenderer>().color = new Color(sprayeColor.r, sprayeColor.g, sprayeColor.b, alphA);
+		GetComponent<SpriteRenderer>().color = new Color(spriteColor.r, spriteColor.g, spriteColor.b, alphA);
 		
 		if (alphA < 0.05f)
 		{

@@ -26,11 +26,11 @@ public class textLabelPrefab : MonoBehaviour {
         _uiRoot = GameObject.Find("UI Root");
 
        
-        GameObject Bubbleasda = NGUITools.AddChild(_uiRoot, BBL);
-        Bubbleasda.GetComponent<UIWidget>().SetAnchor(gameObject, 0, 0, 0, 0);
+        GameObject bubble = NGUITools.AddChild(_uiRoot, BBL);
+        bubble.GetComponent<UIWidget>().SetAnchor(gameObject, 0, 0, 0, 0);
 
         // _text must be set before Start runs, since it is read only once here.
-        Bubbleasda.GetComponentInChildren<UILabel>().text = _text;
+        bubble.GetComponentInChildren<UILabel>().text = _text;
         
 
         
@@ -44,12 +44,12 @@ public class textLabelPrefab : MonoBehaviour {
         // with this object.
         alphA -= 0.01f;
 
-        Color sprayeColor = GetComponent<SpriteRenderer>().color;
+        Color spriteColor = GetComponent<SpriteRenderer>().color;
 
         newScale = new Vector3(4, 4, 4);
 
         transform.localScale = Vector3.Lerp(transform.localScale, newScale, Time.deltaTime * 5.0f);
-        GetComponent<SpriteRenderer>().color = new Color(sprayeColor.r, sprayeColor.g, sprayeColor.b, alphA);
+        GetComponent<SpriteRenderer>().color = new Color(spriteColor.r, spriteColor.g, spriteColor.b, alphA);
         
 
 

@@ -33,7 +33,7 @@ public class timedMission : MonoBehaviour
 
     //target time dat/time
     System.DateTime targetDateTime;
-    System.TimeSpan target;
+    System.TimeSpan cooldownDuration;
     bool _renewing;
 
 	// Use this for initialization
@@ -61,35 +61,34 @@ public class timedMission : MonoBehaviour
         if (_daily == true && _cooldownBg.activeSelf == true && _timedMissionBool == false)
         {
             //cooldown activated
-            System.DateTime DateTimeNow = System.DateTime.Now;
             // Remaining time is recomputed from the wall clock every frame, so the countdown keeps
             // running while the game is closed.
-            System.TimeSpan procesing = targetDateTime.Subtract(DateTimeNow);
+            System.TimeSpan timeLeft = targetDateTime.Subtract(System.DateTime.Now);
 
             string _zero_hours = string.Empty;
             // Pads each part to two digits, e.g. 1h 5m 9s shows "01:05:09". Hours over a day wrap
             // because only the Hours component is used.
-            if (procesing.Hours < 10)
+            if (timeLeft.Hours < 10)
             {
                 _zero_hours = "0";
             }
             string _zero_minutes = string.Empty;
-            if (procesing.Minutes < 10)
+            if (timeLeft.Minutes < 10)
             {
                 _zero_minutes = "0";
             }
             string _zero_seconds = string.Empty;
-            if (procesing.Seconds < 10)
+            if (timeLeft.Seconds < 10)
             {
                 _zero_seconds = "0";
             }
 
-            _timeCounter.text = _zero_hours + procesing.Hours + ":" + _zero_minutes + procesing.Minutes + ":" + _zero_seconds + procesing.Seconds;
+            _timeCounter.text = _zero_hours + timeLeft.Hours + ":" + _zero_minutes + timeLeft.Minutes + ":" + _zero_seconds + timeLeft.Seconds;
 
 
             // Checks the components rather than TotalSeconds, so a negative remainder also counts
             // as expired. The mission is renewed once; the cover hides about 1.5 s later.
-            if (procesing.Hours <= 0 && procesing.Minutes <= 0 && procesing.Seconds <= 0 && !_renewing)
+            if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0 && !_renewing)
             {
                 _renewing = true;
                 ActivateThisMissionWithNewDetails();
@@ -99,31 +98,30 @@ public class timedMission : MonoBehaviour
         else if (_daily == true && _timedMissionBool == true && _zaslonaBg != null && _failBg != null && _completedBg != null && _zaslonaBg.activeSelf == false && _failBg.activeSelf == false && _completedBg.activeSelf == false)
         {
             //cooldown activated
-            System.DateTime DateTimeNow = System.DateTime.Now;
-            System.TimeSpan procesing = targetDateTime.Subtract(DateTimeNow);
+            System.TimeSpan timeLeft = targetDateTime.Subtract(System.DateTime.Now);
 
             string _zero_hours = string.Empty;
-            if (procesing.Hours < 10)
+            if (timeLeft.Hours < 10)
             {
                 _zero_hours = "0";
             }
             string _zero_minutes = string.Empty;
-            if (procesing.Minutes < 10)
+            if (timeLeft.Minutes < 10)
             {
                 _zero_minutes = "0";
             }
             string _zero_seconds = string.Empty;
-            if (procesing.Seconds < 10)
+            if (timeLeft.Seconds < 10)
             {
                 _zero_seconds = "0";
             }
 
-            _timeCounter.text = _zero_hours + procesing.Hours + ":" + _zero_minutes + procesing.Minutes + ":" + _zero_seconds + procesing.Seconds;
+            _timeCounter.text = _zero_hours + timeLeft.Hours + ":" + _zero_minutes + timeLeft.Minutes + ":" + _zero_seconds + timeLeft.Seconds;
 
 
             // Expired timed mission: showing _failBg makes the branch condition false, so failure
             // fires only once.
-            if (procesing.Hours <= 0 && procesing.Minutes <= 0 && procesing.Seconds <= 0)
+            if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0)
             {
                 FailThisMission();
             }
@@ -235,7 +233,7 @@ public class timedMission : MonoBehaviour
 
         // Slides the cooldown cover off to the left, hides it, then moves it back to x = 0 so it
         // is in place the next time it is shown.
-        TweenPosition _tp = (TweenPosition)TweenPosition.Begin(_cooldownBg, 0.5f, new Vector3(-2000f, _cooldownBg.transform.localPosition.y, 0f));
+        TweenPosition _tp = TweenPosition.Begin(_cooldownBg, 0.5f, new Vector3(-2000f, _cooldownBg.transform.localPosition.y, 0f));
         _tp.method = UITweener.Method.EaseIn;
 
         _soundMan.PlaySelectedSound(16);
@@ -244,7 +242,7 @@ public class timedMission : MonoBehaviour
 
         _cooldownBg.SetActive(false);
 
-        TweenPosition _tp2 = (TweenPosition)TweenPosition.Begin(_cooldownBg, 0.1f, new Vector3(0f, _cooldownBg.transform.localPosition.y, 0f));
+        TweenPosition _tp2 = TweenPosition.Begin(_cooldownBg, 0.1f, new Vector3(0f, _cooldownBg.transform.localPosition.y, 0f));
         _tp2.method = UITweener.Method.EaseOut;
 
         
@@ -258,7 +256,7 @@ public class timedMission : MonoBehaviour
 
         yield return new WaitForSeconds(1.0f);
 
-        TweenPosition _tp = (TweenPosition)TweenPosition.Begin(_cooldownBg, 0.5f, new Vector3(-2000f, _cooldownBg.transform.localPosition.y, 0f));
+        TweenPosition _tp = TweenPosition.Begin(_cooldownBg, 0.5f, new Vector3(-2000f, _cooldownBg.transform.localPosition.y, 0f));
         _tp.method = UITweener.Method.EaseIn;
 
         _soundMan.PlaySelectedSound(16);
@@ -267,7 +265,7 @@ public class timedMission : MonoBehaviour
 
         _cooldownBg.SetActive(false);
 
-        TweenPosition _tp2 = (TweenPosition)TweenPosition.Begin(_cooldownBg, 0.1f, new Vector3(0f, _cooldownBg.transform.localPosition.y, 0f));
+        TweenPosition _tp2 = TweenPosition.Begin(_cooldownBg, 0.1f, new Vector3(0f, _cooldownBg.transform.localPosition.y, 0f));
         _tp2.method = UITweener.Method.EaseOut;
 
 
@@ -316,8 +314,7 @@ public class timedMission : MonoBehaviour
             }
         }
 
-        int playerProgress = levelsUnlocked.Count;
-        return playerProgress;
+        return levelsUnlocked.Count;
     }
 
     int PlayerProgressCount ()
@@ -349,14 +346,12 @@ public class timedMission : MonoBehaviour
         }
         _renewing = false;
         
-        target = new System.TimeSpan(_cooldownHours, _cooldownMinutes, _cooldownSeconds);
-        targetDateTime = System.DateTime.Now + target;
+        cooldownDuration = new System.TimeSpan(_cooldownHours, _cooldownMinutes, _cooldownSeconds);
+        targetDateTime = System.DateTime.Now + cooldownDuration;
 
         // Saved in the current culture's DateTime format and read back with Convert.ToDateTime, so
         // both must use the same culture.
-        string _stringify = System.Convert.ToString(targetDateTime);
-
-        PlayerPrefs.SetString(_saveStringId, _stringify); 
+        PlayerPrefs.SetString(_saveStringId, System.Convert.ToString(targetDateTime));
         PlayerPrefs.Save();
     }
 	
@@ -381,19 +376,18 @@ public class timedMission : MonoBehaviour
             targetDateTime = convertedTargetDateTime;
 
             //calculate time until it passes
-            System.DateTime DateTimeNow = System.DateTime.Now;
-            System.TimeSpan procesing = convertedTargetDateTime.Subtract(DateTimeNow);
+            System.TimeSpan timeLeft = convertedTargetDateTime.Subtract(System.DateTime.Now);
             
 
             if (_timedMissionBool == false)
             {
                 // Expired daily missions refresh only if the cover is still showing, which stops a
                 // second refresh.
-                if (procesing.Hours <= 0 && procesing.Minutes <= 0 && procesing.Seconds <= 0 && _cooldownBg.activeSelf == true)
+                if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0 && _cooldownBg.activeSelf == true)
                 {
                     ActivateThisMissionWithNewDetails();
                 }
-                else if (procesing.TotalSeconds > 0)
+                else if (timeLeft.TotalSeconds > 0)
                 {
                     //cooldown still not passed
 
@@ -404,11 +398,11 @@ public class timedMission : MonoBehaviour
             else
             {
                 // A timed mission whose deadline passed while the game was closed fails on load.
-                if (procesing.Hours <= 0 && procesing.Minutes <= 0 && procesing.Seconds <= 0 && _failBg.activeSelf == false)
+                if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0 && _failBg.activeSelf == false)
                 {
                     FailThisMission();
                 }
-                else if (procesing.TotalSeconds > 0)
+                else if (timeLeft.TotalSeconds > 0)
                 {
                     //cooldown still not passed
                     _lm.GetComponent<trophyManager>().missionCompleteStatus[_mission.MissionID] = 1001;
