@@ -917,7 +917,7 @@ public class gameManager : MonoBehaviour
         {
             if (_lastRuneGravityScale == 1)
             {
-                UpdateBar((_lastRunePoints / 10f));
+                UpdateBar(_lastRunePoints / 10f);
             }
             else
             {
@@ -932,7 +932,7 @@ public class gameManager : MonoBehaviour
             }
             else
             {
-                UpdateBar((_lastRunePoints / 10f));
+                UpdateBar(_lastRunePoints / 10f);
             }
         }
     }
